@@ -1,0 +1,157 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+
+namespace CLI_UISuitePlayer
+{
+  public delegate void SystemExecDelg(string exec, string param);
+
+  public unsafe class Player : IDisposable
+  {
+    public Player()
+    {
+      m_uisuite = null;
+      m_cbDelg = null;
+      m_cbPtr = IntPtr.Zero;
+      m_isDrag = false;
+    }
+
+    private unsafe void DestroyInstance()
+    {
+      void *h = m_uisuite;
+      if (h != null)
+      {
+        Module1.FreeInstance((UISuite *)h);
+        m_uisuite = null;
+      }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool Create(int w, int h, int pitch)
+    {
+      // The field takes the result even when it is null, so a failed Create leaves no handle.
+      void *i = m_uisuite = Module1.CreateInstance(w, h, pitch);
+      int r;
+      
+      if (i != null)
+      {
+        r = 1;
+      }
+      else
+      {
+        r = 0;
+      }
+      
+      return r != 0;
+    }
+
+    public unsafe void Destroy()
+    {
+      void *h = m_uisuite;
+      if (h != null)
+      {
+        Module1.FreeInstance((UISuite *)h);
+        // Clearing the handle makes a later Destroy or Dispose skip the free instead of freeing
+        // twice.
+        m_uisuite = null;
+      }
+    }
+    
+    public unsafe void Paint(Graphics gr)
+    {
+      IntPtr h = gr.GetHdc();
+      Module1.PaintInstance ((UISuite *)m_uisuite, (void *)h);
+      // Every GetHdc needs this release; until it runs, the Graphics object cannot be used for
+      // other drawing.
+      gr.ReleaseHdc();
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool Update()
+    {
+      return Module1.UpdateInstance((UISuite *)m_uisuite);
+    }
+    
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool Load(string layoutXmlFile, string resourceXmlFile, int pageCount, int homePage, int pageMax)
+    {
+      // This is a null-terminated UTF-16 copy of the path in unmanaged memory; a null path gives a
+      // null pointer.
+      char *argp1 = (char *) Marshal.StringToHGlobalUni(layoutXmlFile).ToPointer();
+      bool r = Module1.LoadInstance((UISuite *)m_uisuite, argp1, pageCount, homePage, pageMax);
+      // The copy must outlive the native call, so it is freed only after LoadInstance returns.
+      Marshal.FreeHGlobal((IntPtr) argp1);
+      return r;
+    }
+    
+    public unsafe void LButtonDown(int x, int y)
+    {
+      m_isDrag = true;
+      Module1.LButtonDownInstance ((UISuite *)m_uisuite, x, y);
+    }
+
+    public unsafe void LButtonUp(int x, int y)
+    {
+      // A release is forwarded only after a press seen by LButtonDown, and only once per press.
+      if (m_isDrag) {
+        m_isDrag = false;
+        Module1.LButtonUpInstance ((UISuite *)m_uisuite, x, y);
+      }
+    }
+    
+    public unsafe void MouseMove(int x, int y)
+    {
+      Module1.MouseMoveInstance ((UISuite *)m_uisuite, x, y);
+    }
+    
+    public unsafe int GetDesktopPageIndex ()
+    {
+      return Module1.GetDesktopPageIndexInstance ((UISuite *)m_uisuite);
+    }
+
+    public unsafe int GetCurrentPageIndex ()
+    {
+      return Module1.GetCurrentPageIndexInstance ((UISuite *)m_uisuite);
+    }
+
+    public unsafe int GetCurrentPage ()
+    {
+      return Module1.GetCurrentPageInstance ((UISuite *)m_uisuite);
+    }
+
+    public unsafe void SetCurrentPage (int page)
+    {
+      Module1.SetCurrentPageInstance ((UISuite *)m_uisuite, page);
+    }
+
+    public unsafe int GetPageCount ()
+    {
+      return Module1.GetPageCountInstance ((UISuite *)m_uisuite);
+    }
+    
+    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool h)
+    {
+      if (h)
+      {
+        void *t = m_uisuite;
+        if (t != null)
+        {
+          Module1.FreeInstance((UISuite *)t);
+          m_uisuite = null;
+        }
+      }
+    }
+    
+    public void Dispose()
+    {
+      Dispose(true);
+      GC.SuppressFinalize(this);
+    }  
+  
+    
+    private void *m_uisuite;
+    private SystemExecDelg m_cbDelg;
+    private IntPtr m_cbPtr;
+    private bool m_isDrag;
+  }
+}
