@@ -125,13 +125,13 @@ namespace Calrato.Japan.Windows.AcControls
 			Ac2DVector g3 = new Ac2DVector(point0.X + (point1.X - point0.X) * 2.0 / 3.0, point1.Y);
 
 			// 行き（始点から終点へ）
-			path.AddBezier(point0 - w, g2 - w, g3 - w, point1 - w);
+			path.AddBezier((PointF)(point0 - w), (PointF)(g2 - w), (PointF)(g3 - w), (PointF)(point1 - w));
 			// The path goes out along one edge and back along the other, joined at both ends, so
 			// it encloses a band of width 2*lineWidth.
-			path.AddLine(point1 - w, point1 + w);
+			path.AddLine((PointF)(point1 - w), (PointF)(point1 + w));
 			// 戻り（終点から始点へ）
-			path.AddBezier(point1 + w, g3 + w, g2 + w, point0 + w);
-			path.AddLine(point0 + w, point0 - w);
+			path.AddBezier((PointF)(point1 + w), (PointF)(g3 + w), (PointF)(g2 + w), (PointF)(point0 + w));
+			path.AddLine((PointF)(point0 + w), (PointF)(point0 - w));
 			
 			return path;			
 		}

@@ -39,7 +39,7 @@ namespace WelteVik
                 else
                 {
                     path = dir + "\\" + zipFile;
-                    ZipFile zip = ZipFile.Read(path,Encoding.Default);
+                    ZipFile zip = ZipFile.Read(path, new ReadOptions { Encoding = Encoding.Default });
                     using(zip)
                     {
                         zip.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;

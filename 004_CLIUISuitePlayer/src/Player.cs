@@ -129,6 +129,38 @@ namespace CLI_UISuitePlayer
       return Module1.GetPageCountInstance ((UISuite *)m_uisuite);
     }
     
+    public unsafe void SetDateTime (DateTime dateTime)
+    {
+      Module1.SetDateTimeInstance ((UISuite *)m_uisuite, dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second);
+    }
+
+    public unsafe void SetSystemExecCB (IntPtr cb)
+    {
+      m_cbPtr = cb;
+      Module1.SetSystemExecCBInstance ((UISuite *)m_uisuite, (void *)cb);
+    }
+
+    public unsafe void SetScriptLogCB (IntPtr cb)
+    {
+      Module1.SetScriptLogCBInstance ((UISuite *)m_uisuite, (void *)cb);
+    }
+
+    public unsafe void SetTexture (string[] textures, int count)
+    {
+      // Each path is a null-terminated UTF-16 copy in unmanaged memory, freed after the native call.
+      char **argp1 = (char **) Marshal.AllocHGlobal(sizeof(char *) * count).ToPointer();
+      for (int i = 0; i < count; i++)
+      {
+        argp1[i] = (char *) Marshal.StringToHGlobalUni(textures[i]).ToPointer();
+      }
+      Module1.SetTextureInstance ((UISuite *)m_uisuite, argp1, count);
+      for (int i = 0; i < count; i++)
+      {
+        Marshal.FreeHGlobal((IntPtr) argp1[i]);
+      }
+      Marshal.FreeHGlobal((IntPtr) argp1);
+    }
+
     protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool h)
     {
       if (h)

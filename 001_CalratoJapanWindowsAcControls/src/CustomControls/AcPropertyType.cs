@@ -243,7 +243,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                     }
                     var brushRed = new Pen(Color.Red);
                     brushRed.Width = 2.0f;
-                    ssef.splineEditor.splineCanvas.CreateSpline("TransitionSpline", brushRed, w.IsPolyline ? AcSplineSegment.CurveKind.Polyline : AcSplineSegment.CurveKind.HermiteSpline, listSp, true, true);
+                    ssef.splineEditor.splineCanvas.CreateSpline("TransitionSpline", brushRed, w.IsPolyline ? AcSplineSegment.CurveKind.Straight : AcSplineSegment.CurveKind.Bezier, listSp, true, true);
 
                     // 折れ線設定だった場合、ハンドルは見せない
                     ssef.splineEditor.IsTangentVisible = !w.IsPolyline;

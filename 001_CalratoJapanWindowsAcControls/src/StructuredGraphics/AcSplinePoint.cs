@@ -1,4 +1,3 @@
-using Calrato.Japan.Windows.AcControls.Gdi;
 using System;
 using System.ComponentModel;
 using System.Drawing;
