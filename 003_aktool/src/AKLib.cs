@@ -832,7 +832,7 @@ namespace aktool {
 			canvas.UpdateRect();
 
 			// The select mode is reset after each click.
-			base.SelectMode = SelectModeKind.AllItems;
+			base.SelectMode = SelectModeKind.Simple;
 		}
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Calrato.Japan.Windows.AcControls.AcUtils;
+using static Calrato.Japan.Windows.AcControls.AcUtils;
 using Calrato.Japan.Windows.AcControls.CustomControls;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -451,22 +451,22 @@ namespace aktool
             this.propertyInfos.Clear();
 
             // サムネイル画像用
-            this.propertyInfos.Add(new AKPropertyInfo("Thumbnail",             aktool.Properties.Resources.DescMetaThumbnail,              aktool.Properties.Resources.PropCategGeneral, () => { return this.ThumbnailImage; },     o => { this.ThumbnailImage = (AcResourceImageProperty)o; }));
+            this.propertyInfos.Add(new AKPropertyInfo("Thumbnail",             aktool.Properties.Resources.DescMetaThumbnail,              aktool.Properties.Resources.PropCategGeneral, () => { return this.ThumbnailImage; },     o => { this.ThumbnailImage = (AcResourceImageProperty)o; }, null));
 
-            this.propertyInfos.Add(new AKPropertyInfo("ExpireDate",            aktool.Properties.Resources.DescMetaContentExpireData,      aktool.Properties.Resources.PropCategGeneral, () => { return this.ExpireDateTime; },      o => { this.ExpireDateTime = (MyDateTime)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("ExpireDays",            aktool.Properties.Resources.DescMetaContentExpireDays,      aktool.Properties.Resources.PropCategGeneral, () => { return this.ExpireDays; },          o => { this.ExpireDays = (string)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("Language",              aktool.Properties.Resources.DescMetaLanguage,               aktool.Properties.Resources.PropCategLanguageDependency, () => { return this.currentLanguage; }, o => { this.currentLanguage = (AcEnumProperty)o; }));
+            this.propertyInfos.Add(new AKPropertyInfo("ExpireDate",            aktool.Properties.Resources.DescMetaContentExpireData,      aktool.Properties.Resources.PropCategGeneral, () => { return this.ExpireDateTime; },      o => { this.ExpireDateTime = (MyDateTime)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("ExpireDays",            aktool.Properties.Resources.DescMetaContentExpireDays,      aktool.Properties.Resources.PropCategGeneral, () => { return this.ExpireDays; },          o => { this.ExpireDays = (string)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("Language",              aktool.Properties.Resources.DescMetaLanguage,               aktool.Properties.Resources.PropCategLanguageDependency, () => { return this.currentLanguage; }, o => { this.currentLanguage = (AcEnumProperty)o; }, null));
             // These getters resolve the language at call time, so switching "Language" makes the
             // same grid rows show and edit the other language's entries.
-            this.propertyInfos.Add(new AKPropertyInfo("Title",                 aktool.Properties.Resources.DescMetaContentTitle,           aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentTitleText().Value0; }, o => { getCurrentTitleText().Value0 = (AcSimpleStringProperty)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("Explanation",           aktool.Properties.Resources.DescMetaContentExplanation,     aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentTitleText().Value1; }, o => { getCurrentTitleText().Value1 = (AcTextInputProperty)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("ProviderName",          aktool.Properties.Resources.DescMetaContentProviderName,    aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().Name; },       o => { getCurrentProvider().Name = (AcSimpleStringProperty)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("ProviderURL",           aktool.Properties.Resources.DescMetaContentURL,             aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().URL; },        o => { getCurrentProvider().URL = (AcSimpleStringProperty)o; }));
-            this.PropertyInfos.Add(new AKPropertyInfo("ProviderID",            aktool.Properties.Resources.DataMetaContentProviderID,      aktool.Properties.Resources.PropCategGeneral,            () => { return ProviderID; },                   o => { ProviderID = (AcSimpleStringProperty)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("Rotation",              aktool.Properties.Resources.DataMetaContentRotation,        aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.Rotation; }, o => { this.Rotation = (ROTATION_TYPE)o; }));
-            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionWidth",       aktool.Properties.Resources.DataMetaContentResolutionWidth, aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionWidth; }, o => { this.CapabilityResolutionWidth = (int)o; }));
-            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionHeight",      aktool.Properties.Resources.DataMetaContentResolutionHeight,aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionHeight; }, o => { this.CapabilityResolutionHeight = (int)o; }));
-            this.propertyInfos.Add(new AKPropertyInfo("ResolutionFit",         aktool.Properties.Resources.DataMetaContentResolutionFit,   aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.CapabilityResolutionFit; }, o => { this.CapabilityResolutionFit = (FIT_TYPE)o; }));
+            this.propertyInfos.Add(new AKPropertyInfo("Title",                 aktool.Properties.Resources.DescMetaContentTitle,           aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentTitleText().Value0; }, o => { getCurrentTitleText().Value0 = (AcSimpleStringProperty)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("Explanation",           aktool.Properties.Resources.DescMetaContentExplanation,     aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentTitleText().Value1; }, o => { getCurrentTitleText().Value1 = (AcTextInputProperty)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("ProviderName",          aktool.Properties.Resources.DescMetaContentProviderName,    aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().Name; },       o => { getCurrentProvider().Name = (AcSimpleStringProperty)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("ProviderURL",           aktool.Properties.Resources.DescMetaContentURL,             aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().URL; },        o => { getCurrentProvider().URL = (AcSimpleStringProperty)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo("ProviderID",            aktool.Properties.Resources.DataMetaContentProviderID,      aktool.Properties.Resources.PropCategGeneral,            () => { return ProviderID; },                   o => { ProviderID = (AcSimpleStringProperty)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("Rotation",              aktool.Properties.Resources.DataMetaContentRotation,        aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.Rotation; }, o => { this.Rotation = (ROTATION_TYPE)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionWidth",       aktool.Properties.Resources.DataMetaContentResolutionWidth, aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionWidth; }, o => { this.CapabilityResolutionWidth = (int)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionHeight",      aktool.Properties.Resources.DataMetaContentResolutionHeight,aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionHeight; }, o => { this.CapabilityResolutionHeight = (int)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("ResolutionFit",         aktool.Properties.Resources.DataMetaContentResolutionFit,   aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.CapabilityResolutionFit; }, o => { this.CapabilityResolutionFit = (FIT_TYPE)o; }, null));
         }
 
         // XML への書き出し

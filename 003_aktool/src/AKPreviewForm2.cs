@@ -115,11 +115,11 @@ namespace aktool
 
 			// 各モードのチェックを反映
 			if (toolStripButton_home.Checked)
-            playerControl1.SetMode(WelteVik.Player.EnumMode.Home);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.DRAWER);
 			else if (toolStripButton_trash.Checked)
-            playerControl1.SetMode(WelteVik.Player.EnumMode.DustBox);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.TRASHBOX);
 			else if (toolStripButton_lock.Checked)
-            playerControl1.SetMode(WelteVik.Player.EnumMode.Lock);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.LOCK);
 
          // Passing the combo as sender makes the handler read its Text and push the matching
          // position into the player. _stateLock must be false here or nothing is applied.
@@ -182,17 +182,17 @@ namespace aktool
 				// unknown mode leaves them unchanged.
 				switch (playerControl1.GetMode())
 				{
-					case WelteVik.Player.EnumMode.Home:			// ホームボタンモード設定
+					case WelteVik.Player.EnumMode.DRAWER:			// ホームボタンモード設定
 						ToolStripMenuItem_MenuHome.Checked = true;
 						ToolStripMenuItem_MenuTrash.Checked = false;
 						ToolStripMenuItem_MenuLock.Checked = false;
 						break;
-					case WelteVik.Player.EnumMode.DustBox:		// ゴミ箱モード
+					case WelteVik.Player.EnumMode.TRASHBOX:		// ゴミ箱モード
 						ToolStripMenuItem_MenuHome.Checked = false;
 						ToolStripMenuItem_MenuTrash.Checked = true;
 						ToolStripMenuItem_MenuLock.Checked = false;
 						break;
-					case WelteVik.Player.EnumMode.Lock:		// ロック
+					case WelteVik.Player.EnumMode.LOCK:		// ロック
 						ToolStripMenuItem_MenuHome.Checked = false;
 						ToolStripMenuItem_MenuTrash.Checked = false;
 						ToolStripMenuItem_MenuLock.Checked = true;
@@ -251,17 +251,17 @@ namespace aktool
 				// None and any unknown position both check Disable.
 				switch( playerControl1.GetIndicatorPos() )
 				{
-					case WelteVik.Player.EnumIndicatorPos.Up:			// 上表示
+					case WelteVik.Player.EnumIndicatorPos.TOP:			// 上表示
 						ToolStripMenuItem_MenuIndicatorTop.Checked = true;
 						ToolStripMenuItem_MenuIndicatorBottom.Checked = false;
 						ToolStripMenuItem_MenuIndicatorDisable.Checked = false;
 						break;
-					case WelteVik.Player.EnumIndicatorPos.Down:			// 下表示
+					case WelteVik.Player.EnumIndicatorPos.BOTTOM:			// 下表示
 						ToolStripMenuItem_MenuIndicatorTop.Checked = false;
 						ToolStripMenuItem_MenuIndicatorBottom.Checked = true;
 						ToolStripMenuItem_MenuIndicatorDisable.Checked = false;
 						break;
-					case WelteVik.Player.EnumIndicatorPos.None:	// なにもしない
+					case WelteVik.Player.EnumIndicatorPos.DISABLE:	// なにもしない
 					default:
 						ToolStripMenuItem_MenuIndicatorTop.Checked = false;
 						ToolStripMenuItem_MenuIndicatorBottom.Checked = false;
@@ -326,21 +326,21 @@ namespace aktool
 
 			if (sender == toolStripButton_lock || sender == ToolStripMenuItem_MenuLock)
 			{
-            playerControl1.SetMode(WelteVik.Player.EnumMode.Lock);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.LOCK);
 				toolStripButton_lock.Checked = true;
 				toolStripButton_home.Checked = false;
 				toolStripButton_trash.Checked = false;
 			}
 			else if (sender == toolStripButton_home || sender == ToolStripMenuItem_MenuHome)
 			{
-            playerControl1.SetMode(WelteVik.Player.EnumMode.Home);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.DRAWER);
 				toolStripButton_lock.Checked = false;
 				toolStripButton_trash.Checked = false;
 				toolStripButton_home.Checked = true;
 			}
 			else if (sender == toolStripButton_trash || sender == ToolStripMenuItem_MenuTrash)
 			{
-            playerControl1.SetMode(WelteVik.Player.EnumMode.DustBox);
+            playerControl1.SetMode(WelteVik.Player.EnumMode.TRASHBOX);
 				toolStripButton_trash.Checked = true;
 				toolStripButton_lock.Checked = false;
 				toolStripButton_home.Checked = false;
@@ -368,7 +368,7 @@ namespace aktool
             (sender == ToolStripMenuItem_MenuIndicatorTop) )
          {
             toolStripComboBox_indicatorPos.SelectedIndex = 1;
-            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.Up);
+            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.TOP);
          }
          else if ((state.CompareTo(Properties.Resources.IndicatorLower) == 0) ||
             (sender == ToolStripMenuItem_MenuIndicatorBottom) )
@@ -380,12 +380,12 @@ namespace aktool
             else
                toolStripComboBox_indicatorPos.SelectedIndex = 1;
 
-            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.Down);
+            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.BOTTOM);
          }
          else
          {
             toolStripComboBox_indicatorPos.SelectedIndex = 0;
-            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.None);
+            playerControl1.SetIndicatorPos(WelteVik.Player.EnumIndicatorPos.DISABLE);
          }
 
          _stateLock = false;

@@ -4,7 +4,6 @@ namespace aktool
     using System.Windows.Forms;
 
     using Calrato.Japan.Windows.AcControls;
-    using Calrato.Japan.Windows.AcControls.AdvancedControls;
 
     public partial class AKPreviewForm_Time : Form
     {

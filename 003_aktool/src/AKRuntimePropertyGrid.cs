@@ -70,9 +70,11 @@ namespace aktool {
 
 			this.AllowDrop = true;
 
-			// The private "gridView" field of PropertyGrid is read by reflection. If it is absent,
-			// propertyGridView stays null, and selection by index and hit testing do nothing.
-			gridViewFieldInfo = typeof(PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
+			// The private "gridView" field of PropertyGrid is read by reflection; Mono names it
+			// "property_grid_view". If both are absent, propertyGridView stays null, and selection
+			// by index and hit testing do nothing.
+			gridViewFieldInfo = typeof(PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic)
+				?? typeof(PropertyGrid).GetField("property_grid_view", BindingFlags.Instance | BindingFlags.NonPublic);
 			if (gridViewFieldInfo != null) {
 				propertyGridView = gridViewFieldInfo.GetValue(this);
 			}
@@ -81,7 +83,12 @@ namespace aktool {
 		public void SelectGridItem(int index) {
 			if (propertyGridView == null) return;
 			FieldInfo fi = propertyGridView.GetType().GetField("allGridEntries", BindingFlags.Instance | BindingFlags.NonPublic);
-			if (fi == null) return;
+			if (fi == null) {
+				// Mono's view keeps no flat row list; its own hit test finds the row instead.
+				GridItem item = getMonoGridItemAt(index * getMonoRowHeight() + 1);
+				if (item != null) this.SelectedGridItem = item;
+				return;
+			}
 			GridItemCollection gic = (GridItemCollection)fi.GetValue(propertyGridView);
 			if (gic == null) return;
 			// The index is not range-checked, so it must lie inside the collection; the update
@@ -97,6 +104,12 @@ namespace aktool {
 				MethodInfo mi = propertyGridView.GetType().GetMethod("MoveSplitterTo", BindingFlags.Instance | BindingFlags.NonPublic);
 				if (mi != null) {
 					mi.Invoke(propertyGridView, new object[] { width });
+				} else {
+					// Mono's view sets its splitter as a share of its width.
+					PropertyInfo pi = propertyGridView.GetType().GetProperty("SplitterPercent", BindingFlags.Instance | BindingFlags.NonPublic);
+					if (pi != null && ((Control)propertyGridView).Width > 0) {
+						pi.SetValue(propertyGridView, (double)width / ((Control)propertyGridView).Width, null);
+					}
 				}
 			}
 		}
@@ -105,7 +118,11 @@ namespace aktool {
 			// Unlike the other reflection helpers, this one does not check propertyGridView for
 			// null.
 			FieldInfo fi = propertyGridView.GetType().GetField("labelWidth", BindingFlags.Instance | BindingFlags.NonPublic);
-			if (fi == null) return 0;
+			if (fi == null) {
+				// Mono's view gives the splitter position as SplitterLocation.
+				PropertyInfo pi = propertyGridView.GetType().GetProperty("SplitterLocation", BindingFlags.Instance | BindingFlags.NonPublic);
+				return pi == null ? 0 : (int)pi.GetValue(propertyGridView, null);
+			}
 			return (int)fi.GetValue(propertyGridView);
 		}
 
@@ -270,7 +287,7 @@ namespace aktool {
 			}
 			FieldInfo fi = propertyGridView.GetType().GetField("allGridEntries", BindingFlags.Instance | BindingFlags.NonPublic);
 			if (fi == null) {
-				return null;
+				return getMonoGridItemAt(((Control)propertyGridView).PointToClient(pt).Y);
 			}
 			GridItemCollection gridItemCollection = (GridItemCollection)fi.GetValue(propertyGridView);
 			if (gridItemCollection == null) {
@@ -300,6 +317,27 @@ namespace aktool {
 			// A point below the last row gives an index past the end, so nothing is hit.
 			if (gridItemCollection.Count <= hitIndex) return null;
 			return gridItemCollection[hitIndex];
+		}
+
+		// Mono's row height, in pixels without a grid line
+		protected int getMonoRowHeight() {
+			FieldInfo fi = propertyGridView.GetType().GetField("row_height", BindingFlags.Instance | BindingFlags.NonPublic);
+			return fi == null ? 0 : (int)fi.GetValue(propertyGridView);
+		}
+
+		// Mono's hit test: GetSelectedGridItem walks the expanded rows from the root, counting y
+		// from the first row scrolled out of view.
+		protected GridItem getMonoGridItemAt(int y) {
+			Type viewType = propertyGridView.GetType();
+			MethodInfo mi = viewType.GetMethod("GetSelectedGridItem", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo fi = viewType.GetField("vbar", BindingFlags.Instance | BindingFlags.NonPublic);
+			PropertyInfo pi = viewType.GetProperty("RootGridItem", BindingFlags.Instance | BindingFlags.NonPublic);
+			int rowHeight = getMonoRowHeight();
+			if (mi == null || fi == null || pi == null || rowHeight == 0) return null;
+			GridItem root = (GridItem)pi.GetValue(propertyGridView, null);
+			if (root == null) return null;
+			object[] args = { root.GridItems, y, -((ScrollBar)fi.GetValue(propertyGridView)).Value * rowHeight };
+			return (GridItem)mi.Invoke(propertyGridView, args);
 		}
 
 		protected override void Dispose(bool disposing) {

@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using System.IO;
 using Calrato.Japan.Windows.AcControls.CustomControls;
 using System.Windows.Forms;
-using Calrato.Japan.Windows.AcControls.AcUtils;
+using static Calrato.Japan.Windows.AcControls.AcUtils;
 using System.Drawing;
 
 namespace aktool

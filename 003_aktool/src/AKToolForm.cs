@@ -738,7 +738,7 @@ namespace aktool
             doc.LoadFrom(fstream);
             fstream.Close();
 
-            doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All);
+            doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All, null);
             // When screens are created as in AskForDocumentFilePath, index 0 is the common page,
             // so index 1 selects the first individual screen. The count check covers files with a
             // single screen.
@@ -1096,7 +1096,7 @@ namespace aktool
 
                 AKToolDocument doc = Document;
                 if (doc == null) return;
-                doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All);
+                doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All, null);
                 if (doc.Screens.Count > 1)
                 {
                     // This selects index 1, the first individual screen, as after loading a file.
@@ -1350,8 +1350,8 @@ namespace aktool
                 {
                     AKMeta.AKProvider provider = langAndPresetProviders[lang];
                     RegistryKey lpKey = Registry.CurrentUser.CreateSubKey(softwareKey + "Provider\\" + lang);
-                    lpKey.SetValue("Name", provider.Name, RegistryValueKind.String);
-                    lpKey.SetValue("URL", provider.URL, RegistryValueKind.String);
+                    lpKey.SetValue("Name", provider.Name.String, RegistryValueKind.String);
+                    lpKey.SetValue("URL", provider.URL.String, RegistryValueKind.String);
                     lpKey.Close();
                 }
             };
@@ -1398,7 +1398,7 @@ namespace aktool
                 Show();
                 if (Document != null)
                 {
-                    Document.UpdateAllViews(this, AKToolDocument.UpdateViewParam.All);
+                    Document.UpdateAllViews(this, AKToolDocument.UpdateViewParam.All, null);
                     Document.CommandProcessor.UpdateCommand();
                 }
             }
@@ -1536,7 +1536,7 @@ namespace aktool
                 AKToolDocument doc = Document;
                 if (doc == null) return;
 
-                doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All);
+                doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All, null);
                 doc.CommandProcessor.UpdateCommand();
             }
         }

@@ -179,7 +179,7 @@ namespace aktool
         {
             if (_welteVik == null)
             {
-                return WelteVik.Player.EnumIndicatorPos.Bottom;
+                return WelteVik.Player.EnumIndicatorPos.BOTTOM;
             }
             return _welteVik.IndicatorPos;
         }
