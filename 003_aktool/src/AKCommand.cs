@@ -51,16 +51,18 @@ namespace aktool
             {
                 command.DoProcess();
             }
-            if (!command.IsUndoable) return;
-
-            if (multiStep != null)
+            if (command.IsUndoable)
             {
-                multiStep.Commands.Add(command);
-                return;
+                if (multiStep != null)
+                {
+                    multiStep.Commands.Add(command);
+                    return;
+                }
+                var step = new Step();
+                step.Commands.Add(command);
+                pushStep(step);
             }
-            var step = new Step();
-            step.Commands.Add(command);
-            pushStep(step);
+            // The views follow every command, a selection too.
             UpdateCommand();
         }
 

@@ -818,10 +818,11 @@ namespace aktool
         // プロパティグリッドの値が変更された場合の動作
         public override void OnPropertyGridValueChanged(GridItem changedItem, object oldItem)
         {
-            // Changing the language only redraws the grid so the language-dependent rows show the
-            // other entries; it is not passed to the base handler.
+            // Changing the language only takes the chosen value and redraws the grid so the
+            // language-dependent rows show the other entries; it is not passed to the base handler.
             if (changedItem.Label.Equals("Language"))
             {
+                this.currentLanguage = (AcEnumProperty)changedItem.Value;
                 AKToolDocument document = AKToolForm.Document;
                 if (document != null)
                 {

@@ -602,6 +602,7 @@ namespace aktool
                 doc.Screens.Add(screen);
             }
             AKScreen defaultScreen = doc.Screens.Find(s => s.PageNum == 1);
+            doc.DefaultScreen = defaultScreen;
 
             // The new project gets fresh section objects, replacing whatever the new document
             // carried over.

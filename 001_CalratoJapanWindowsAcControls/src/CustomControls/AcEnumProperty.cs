@@ -103,10 +103,12 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls{
                 if (lb.SelectedIndex < 0) {
                     return value;
                 }
-                enumValue.Select(lb.SelectedIndex);
-                // A fresh clone is returned because the grid may treat returning the same instance
-                // as no change and skip its update.
-                return enumValue.Clone();
+                // The choice goes into a fresh clone, leaving the grid's current value as it was,
+                // because the grid treats a value equal to the current one as no change and skips
+                // its update.
+                AcEnumProperty selected = enumValue.Clone() as AcEnumProperty;
+                selected.Select(lb.SelectedIndex);
+                return selected;
             }
         }
         public class AcEnumListBox : ListBox {
