@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.aktool
 {
-    public class AKCommandProcessorTests
+    public class AKCommandProcessorTests : ClearedProgramState
     {
         private static AKToolDocument NewDocument()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.aktool
 {
-    public class AKSettingTests
+    public class AKSettingTests : ClearedProgramState
     {
         [Fact]
         public void SettingColoursSurviveSaveAndLoadOfTheProject()
