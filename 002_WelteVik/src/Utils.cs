@@ -29,7 +29,10 @@ namespace WelteVik
                 string path = dir + "\\" + file;
                 if(File.Exists(path))
                 {
-                    using(Bitmap srcBmp = new Bitmap(path))
+                    // Read through a stream: a backslash path opens as a file stream under
+                    // MONO_IOMAP, but not as a Bitmap path.
+                    using(Stream stream = File.OpenRead(path))
+                    using(Bitmap srcBmp = new Bitmap(stream))
                     {
                         // Copying into a new Bitmap lets the file-backed one be disposed, so the
                         // image file is not left locked.

@@ -462,6 +462,7 @@ namespace aktool
             this.propertyInfos.Add(new AKPropertyInfo("Explanation",           aktool.Properties.Resources.DescMetaContentExplanation,     aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentTitleText().Value1; }, o => { getCurrentTitleText().Value1 = (AcTextInputProperty)o; }, null));
             this.propertyInfos.Add(new AKPropertyInfo("ProviderName",          aktool.Properties.Resources.DescMetaContentProviderName,    aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().Name; },       o => { getCurrentProvider().Name = (AcSimpleStringProperty)o; }, null));
             this.propertyInfos.Add(new AKPropertyInfo("ProviderURL",           aktool.Properties.Resources.DescMetaContentURL,             aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().URL; },        o => { getCurrentProvider().URL = (AcSimpleStringProperty)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo(PROP_NAME_CONTENT_ID,     aktool.Properties.Resources.DescMetaContentId,              aktool.Properties.Resources.PropCategGeneral,            () => { return ContentId; },                    o => { ContentId = (AcSimpleStringProperty)o; }, null));
             this.PropertyInfos.Add(new AKPropertyInfo("ProviderID",            aktool.Properties.Resources.DataMetaContentProviderID,      aktool.Properties.Resources.PropCategGeneral,            () => { return ProviderID; },                   o => { ProviderID = (AcSimpleStringProperty)o; }, null));
             this.propertyInfos.Add(new AKPropertyInfo("Rotation",              aktool.Properties.Resources.DataMetaContentRotation,        aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.Rotation; }, o => { this.Rotation = (ROTATION_TYPE)o; }, null));
             this.PropertyInfos.Add(new AKPropertyInfo("ResolutionWidth",       aktool.Properties.Resources.DataMetaContentResolutionWidth, aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionWidth; }, o => { this.CapabilityResolutionWidth = (int)o; }, null));
@@ -517,15 +518,13 @@ namespace aktool
                     {
                         XElement element_ = new XElement("content_id");
                         element.Add(element_);
-                        // The id and version are written as empty strings regardless of ContentId
-                        // and ContentVersion.
-                        element_.SetAttributeValue("id", "");
+                        element_.SetAttributeValue("id", (string)ContentId);
                     }
                     
                     {
                         XElement element_ = new XElement("content_version");
                         element.Add(element_);
-                        element_.SetAttributeValue("version", "");
+                        element_.SetAttributeValue("version", (string)ContentVersion);
                     }
                     
                     if (!isProjectXml)
@@ -699,6 +698,18 @@ namespace aktool
                 {
                     ProviderID = (AcSimpleStringProperty)attribute.Value.ToString();
                 }
+            }
+
+            // content_id, content_version
+            XElement xmlContentId = element.Element("content_id");
+            if (xmlContentId != null && (attribute = xmlContentId.Attribute("id")) != null)
+            {
+                ContentId = (AcSimpleStringProperty)attribute.Value.ToString();
+            }
+            XElement xmlContentVersion = element.Element("content_version");
+            if (xmlContentVersion != null && (attribute = xmlContentVersion.Attribute("version")) != null)
+            {
+                ContentVersion = (AcSimpleStringProperty)attribute.Value.ToString();
             }
 
             // provider

@@ -70,7 +70,7 @@ namespace aktool
             this.Controls.Add(label);
 
             TextBox textBox = new TextBox();
-            textBox.Location = new Point(150, 12 + row * 30);
+            textBox.Location = new Point(170, 12 + row * 30);
             textBox.Size = new Size(300, 20);
             textBox.TabIndex = row;
             this.Controls.Add(textBox);
@@ -90,7 +90,7 @@ namespace aktool
             // 
             this.okButton = new Button();
             this.okButton.DialogResult = DialogResult.OK;
-            this.okButton.Location = new Point(294, 165);
+            this.okButton.Location = new Point(314, 165);
             this.okButton.Size = new Size(75, 25);
             this.okButton.TabIndex = 5;
             this.okButton.Text = "OK";
@@ -100,7 +100,7 @@ namespace aktool
             // 
             this.cancelButton = new Button();
             this.cancelButton.DialogResult = DialogResult.Cancel;
-            this.cancelButton.Location = new Point(375, 165);
+            this.cancelButton.Location = new Point(395, 165);
             this.cancelButton.Size = new Size(75, 25);
             this.cancelButton.TabIndex = 6;
             this.cancelButton.Text = "Cancel";
@@ -109,7 +109,7 @@ namespace aktool
             // 
             this.AcceptButton = this.okButton;
             this.CancelButton = this.cancelButton;
-            this.ClientSize = new Size(462, 202);
+            this.ClientSize = new Size(482, 202);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

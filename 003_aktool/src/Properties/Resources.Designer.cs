@@ -413,6 +413,12 @@ namespace aktool.Properties {
             }
         }
 
+        internal static string DescMetaContentId {
+            get {
+                return ResourceManager.GetString("DescMetaContentId", resourceCulture);
+            }
+        }
+
         internal static string DescMetaContentProviderName {
             get {
                 return ResourceManager.GetString("DescMetaContentProviderName", resourceCulture);
