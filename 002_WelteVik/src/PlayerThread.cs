@@ -339,6 +339,13 @@ namespace WelteVik
                         break;
                     case HandleMode.UPDATE:
                         {
+                            // The mode and indicator position set on this object are handed to
+                            // the player here, on its own thread, once it has loaded.
+                            if (_player.Enable)
+                            {
+                                _player.Mode = Mode;
+                                _player.IndicatorPos = IndicatorPos;
+                            }
                             bool res = _player.Update();
                             // The buffer is repainted only when the player reports true, but the
                             // finish delegate is called either way.
