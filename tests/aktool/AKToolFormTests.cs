@@ -89,5 +89,17 @@ namespace Tests.aktool
                 Assert.Equal("/archive/" + root + "/x", form.OutputArchiveFolderPath);
             }
         }
+
+        [Fact]
+        public void ClosingTheMainWindowDeletesTheTempFolder()
+        {
+            string temp = AKToolForm.GetAppTempFolderPath("preview");
+            Directory.CreateDirectory(temp);
+            File.WriteAllText(Path.Combine(temp, "resource.xml"), "x");
+            var form = new AKToolForm();
+            form.Show();
+            form.Close();
+            Assert.False(Directory.Exists(AKToolForm.GetAppTempFolderPath(string.Empty)));
+        }
     }
 }
