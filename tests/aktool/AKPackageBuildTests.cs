@@ -13,7 +13,7 @@ namespace Tests.aktool
 {
     public class AKPackageBuildTests : ClearedProgramState
     {
-        private static string Image(string folder, string name, int width, int height)
+        internal static string Image(string folder, string name, int width, int height)
         {
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, name);
@@ -28,7 +28,7 @@ namespace Tests.aktool
         /// A saved project "theme" with an effect, a 300x500 wallpaper, a shortcut icon and a
         /// thumbnail, as the new-project dialog and the grid make it.
         /// </summary>
-        private static AKToolDocument Project(string root)
+        internal static AKToolDocument Project(string root)
         {
             string files = Path.Combine(root, "files");
             AKToolDocument doc = AKToolForm.Document;

@@ -16,25 +16,17 @@ namespace Tests.aktool
         public void TheThreadPlaysABuiltThemeInTheModeItIsGiven()
         {
             string root = Path.Combine(Path.GetTempPath(), "akthread");
-            string files = Path.Combine(root, "files");
-            Directory.CreateDirectory(files);
-            string theme = Path.Combine(root, "theme");
-            using (var form = new AKToolForm())
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+            string theme = Path.Combine(root, "output");
+            using (new AKToolForm())
             {
-                AKToolDocument doc = AKToolForm.Document;
-                doc.DocumentFilePath = Path.Combine(root, "p.akproj");
-                doc.Screens.Add(new AKScreen { PageNum = 0 });
-                doc.Screens.Add(new AKScreen { PageNum = 1 });
-                doc.MetaData = new AKMeta();
-                doc.Other = new AKOther();
-                File.WriteAllText(Path.Combine(files, "e.vui"), "e");
-                doc.Screens[0].EffectVui = new AcFilePathProperty(".vui", Path.Combine(files, "e.vui"), null);
+                AKToolDocument doc = AKPackageBuildTests.Project(root);
                 using (var bitmap = new Bitmap(480, 800))
                 {
                     Graphics.FromImage(bitmap).Clear(Color.Blue);
-                    bitmap.Save(Path.Combine(files, "lock.png"), ImageFormat.Png);
+                    bitmap.Save(Path.Combine(root, "files", "lock.png"), ImageFormat.Png);
                 }
-                doc.Other.LockScreenImage = new AcResourceImageProperty(files, "lock.png");
+                doc.Other.LockScreenImage = new AcResourceImageProperty(Path.Combine(root, "files"), "lock.png");
                 Assert.True(doc.PackageBuild(theme, true, true, null, false));
             }
 
