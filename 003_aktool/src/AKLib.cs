@@ -107,10 +107,10 @@ namespace aktool {
 						// non-positive input.
 						if (val <= 0) return 1;
 						double log2 = Math.Log(val, 2);
-						int eks = 0;
-						// eks is only chosen when log2 has a fractional part, that is, when the
-						// size is not already a power of two. The rounding rule comes from the
-						// form's WallpaperCorrectType.
+						int eks = (int)log2 + 1;
+						// A size that is already a power of two keeps eks = log2 + 1 and maps to
+						// itself. Otherwise the rounding rule comes from the form's
+						// WallpaperCorrectType.
 						if ((AKToolForm.Form != null) && !log2.Equals((int)log2)) {
 							switch (AKToolForm.Form.WallpaperCorrectType) {
 								case (AKToolForm.IMAGE_CORRECT_TYPE.quality): eks = (int)Math.Round(log2 + 0.5); break;

@@ -1026,9 +1026,9 @@ namespace aktool
         }
 
         /// <summary>
-        /// Follows the same pattern as ModifyPropertyParameter. The first Do skips the selector and
-        /// previewer refresh when the change came from the screen selector. Redo and undo always
-        /// refresh them.
+        /// Follows the same pattern as ModifyPropertyParameter. The first Do skips the selector
+        /// refresh when the change came from the screen selector. The previewer is always
+        /// refreshed, and redo and undo refresh both.
         /// </summary>
         public void ChangeDefaultScreen(AKScreen defaultScreen, bool isScreenSelectorModify)
         {
@@ -1041,11 +1041,12 @@ namespace aktool
 
                 if (isScreenSelectorModify)
                 {
-                    UpdateAllViews(null, AKToolDocument.UpdateViewParam.ScreenSelector | AKToolDocument.UpdateViewParam.Previewer, null);
+                    UpdateAllViews(null, AKToolDocument.UpdateViewParam.ScreenSelector, null);
                 }
                 isScreenSelectorModify = true;
 
                 SelectItem(savedSelectedObject, true);
+                UpdateAllViews(null, AKToolDocument.UpdateViewParam.Previewer, null);
             };
             command.UndoProcess = () =>
             {

@@ -1,8 +1,8 @@
 // Stand-in for the a3tcompile state compiler that lws2a3t runs, which cannot be had here.
-// Arguments: [options] out.a3s out.a3sf out.a3sa out.a3st in.a3t.txt. It reads the three scene
-// files lws2a3s wrote and the state file (sections states, transitions and start, as lws2a3t
-// writes it), checks that every state named in transitions and start is defined, and writes the
-// compiled state table to the .a3st path. It reports on stderr and exits non-zero on an input it
+// Arguments: [options] out.a3s out.a3sf out.a3sa out.a3st in.a3t.txt. It checks that the three
+// scene files lws2a3s wrote are there, reads the .a3sf frame ranges and the state file (sections
+// states, transitions and start, as lws2a3t writes it), checks that every state named in
+// transitions and start is defined, and writes the compiled state table to the .a3st path. It reports on stderr and exits non-zero on an input it
 // cannot read.
 using System;
 using System.Collections.Generic;

@@ -149,10 +149,13 @@ namespace Tests.aktool
             string files = Path.Combine(Path.GetTempPath(), "akcorrect");
             string wall = Image(files, "wall.png", 300, 500);
             string exact = Image(files, "exact.png", 256, 512);
+            string half = Image(files, "half.png", 512, 700);
             using (var form = new AKToolForm())
             {
                 form.WallpaperCorrectType = AKToolForm.IMAGE_CORRECT_TYPE.quality;
                 Assert.Equal(new Size(512, 512), new AKFileInfo(AKFileInfo.FileType.Wallpaper, wall, "w.png", true).TempImage.Size);
+                // A side that is a power of two already keeps its size; the other is rounded.
+                Assert.Equal(new Size(512, 1024), new AKFileInfo(AKFileInfo.FileType.Wallpaper, half, "h.png", true).TempImage.Size);
                 form.WallpaperCorrectType = AKToolForm.IMAGE_CORRECT_TYPE.economy;
                 Assert.Equal(new Size(256, 256), new AKFileInfo(AKFileInfo.FileType.Wallpaper, wall, "w.png", true).TempImage.Size);
                 form.WallpaperCorrectType = AKToolForm.IMAGE_CORRECT_TYPE.best;
@@ -187,8 +190,12 @@ namespace Tests.aktool
                 Assert.Equal(0, process.ExitCode);
             }
             string output = Path.Combine(Path.GetDirectoryName(project), "output");
-            Assert.True(File.Exists(Path.Combine(output, "meta.zip")));
             Assert.True(File.Exists(Path.Combine(output, "theme.akw.zip")));
+            using (ZipFile meta = ZipFile.Read(Path.Combine(output, "meta.zip")))
+            {
+                XElement contentId = XDocument.Load(meta["meta/meta.xml"].OpenReader()).Descendants("content_id").Single();
+                Assert.Equal("42", contentId.Attribute("id").Value);
+            }
         }
     }
 }

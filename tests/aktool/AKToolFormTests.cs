@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using aktool;
 using Xunit;
@@ -8,24 +9,22 @@ namespace Tests.aktool
     public class AKToolFormTests : ClearedProgramState
     {
         /// <summary>
-        /// Answers Yes to the next message box the form shows.
+        /// Clicks the named button of the next message box the form shows, the last form opened.
         /// </summary>
-        private static Timer AnswerYes()
+        private static Timer Answer(string text)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms)
+                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
+                foreach (Control c in f.Controls)
                 {
-                    foreach (Control c in f.Controls)
+                    var b = c as Button;
+                    if (b != null && b.Text.Replace("&", "") == text)
                     {
-                        var b = c as Button;
-                        if (b != null && (b.DialogResult == DialogResult.Yes || b.Text.Replace("&", "") == "Yes"))
-                        {
-                            timer.Stop();
-                            b.PerformClick();
-                            return;
-                        }
+                        timer.Stop();
+                        b.PerformClick();
+                        return;
                     }
                 }
             };
@@ -59,7 +58,7 @@ namespace Tests.aktool
             using (var form = new AKToolForm())
             {
                 AKToolDocument doc = NewProject(root);
-                using (AnswerYes())
+                using (Answer("Yes"))
                 {
                     form.LoadResourcePackage(pack);
                 }
@@ -74,6 +73,34 @@ namespace Tests.aktool
                 Assert.False(File.Exists(doc.Screens[2].WallPaper.GetFullPath()));
                 Assert.False(File.Exists(doc.MetaData.ThumbnailImage.GetFullPath()));
             }
+        }
+
+        [Fact]
+        public void TheNewProjectDialogRefusesAnExistingProjectAndANameThatIsNoFileName()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "akform-new");
+            Directory.CreateDirectory(Path.Combine(root, "p"));
+            File.WriteAllText(Path.Combine(root, "p", "p.akproj"), "kept");
+            using (var dialog = new AKNewDocumentForm())
+            {
+                Assert.Equal(new[] { "1", "3", "5", "7" }, dialog.screenNumComboBox.Items.Cast<string>());
+                dialog.documentFolderPathTextBox.Text = root;
+                dialog.Show();
+                var ok = (Button)dialog.Controls.Find("okButton", false)[0];
+                foreach (string name in new[] { "p", "x/y" })
+                {
+                    dialog.documentNameTextBox.Text = name;
+                    using (Answer("OK"))
+                    {
+                        ok.PerformClick();
+                    }
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                }
+                dialog.documentNameTextBox.Text = "q";
+                ok.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.Equal("kept", File.ReadAllText(Path.Combine(root, "p", "p.akproj")));
         }
 
         [Fact]

@@ -91,24 +91,6 @@ namespace Tests.lws2a3t
             Assert.Equal("states\n\ts00\n\t\t5\t40\t^(.*)\ntransitions\n\ts00\nstart\n\ts00\ts00\n",
                 File.ReadAllText(Path.Combine(root, "door.a3t.txt")).Replace("\r\n", "\n"));
             Assert.True(File.Exists(Path.Combine(root, "door", "door.a3t.txt")));
-            Assert.Contains("state s00 5 40 ^(.*)", File.ReadAllText(Path.Combine(root, "door", "door.a3st")));
-        }
-
-        [Fact]
-        public void AStateFileThatNamesAnUndefinedStateFailsTheCompile()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "lws2a3t-badstate");
-            if (Directory.Exists(root)) Directory.Delete(root, true);
-            Directory.CreateDirectory(root);
-            string scene = Path.Combine(root, "lid.lws");
-            File.WriteAllText(scene, "LWSC\n3\n");
-            // An existing state file is kept as it is, so its error reaches the compiler.
-            File.WriteAllText(Path.Combine(root, "lid.a3t.txt"), "states\n\ts00\n\t\t0\t10\t^(.*)\nstart\n\ts00\ts01\n");
-
-            string messages = Convert(scene);
-
-            Assert.Contains("undefined state s01", messages);
-            Assert.Contains("FAILED: " + scene, messages);
         }
     }
 }

@@ -575,6 +575,12 @@ namespace aktool.Properties {
             }
         }
 
+        internal static string InvalidProjectNameMessage {
+            get {
+                return ResourceManager.GetString("InvalidProjectNameMessage", resourceCulture);
+            }
+        }
+
         internal static string JapaneseString {
             get {
                 return ResourceManager.GetString("JapaneseString", resourceCulture);
@@ -644,6 +650,12 @@ namespace aktool.Properties {
         internal static string PageCtrlMenuTitle {
             get {
                 return ResourceManager.GetString("PageCtrlMenuTitle", resourceCulture);
+            }
+        }
+
+        internal static string ProjectExistsMessage {
+            get {
+                return ResourceManager.GetString("ProjectExistsMessage", resourceCulture);
             }
         }
 
