@@ -1,10 +1,11 @@
-// Example of the AcControls parts that aktool does not use: a property grid over one property of
-// each Ac*Property type, an AcGeneralCanvas with its draw tools, an AcSplineEditor, and
-// AcShellUtils on a file the user picks.
+// Example of AcControls: the property types that aktool's grid does not show (AcImageProperty,
+// and AcSplineProperty with its editor dialog) in an AcRuntimePropertyGrid, an AcGeneralCanvas
+// with its draw tools, an AcSplineEditor, and AcShellUtils on a file the user picks.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
 using Calrato.Japan.Windows.AcControls;
 using Calrato.Japan.Windows.AcControls.CustomControls;
@@ -12,32 +13,6 @@ using Calrato.Japan.Windows.AcControls.StructuredGraphics;
 
 namespace AcControlsExample
 {
-    public class Sample
-    {
-        public AcColorProperty Color { get; set; }
-        public AcEnumProperty Choice { get; set; }
-        public AcImageProperty Image { get; set; }
-        public AcResourceImageProperty ResourceImage { get; set; }
-        public AcFilePathProperty FilePath { get; set; }
-        public AcTextInputProperty Text { get; set; }
-        public AcSplineProperty Spline { get; set; }
-
-        public Sample()
-        {
-            Color = new AcColorProperty(System.Drawing.Color.SteelBlue);
-            Choice = new AcEnumProperty();
-            Choice.Enums.AddRange(new[] { "First", "Second", "Third" });
-            Choice.Select(0);
-            Image = new AcImageProperty("image", new Bitmap(16, 16));
-            ResourceImage = new AcResourceImageProperty();
-            FilePath = new AcFilePathProperty(".txt", string.Empty, null);
-            Text = new AcTextInputProperty("Hello");
-            Spline = new AcSplineProperty(false);
-            Spline.KeyData.Add(new AcSplineProperty.AcSplineKeyData(0, 0, 0, 0, true));
-            Spline.KeyData.Add(new AcSplineProperty.AcSplineKeyData(1000, 1, 0, 0, true));
-        }
-    }
-
     static class Program
     {
         [STAThread]
@@ -46,7 +21,12 @@ namespace AcControlsExample
             Application.EnableVisualStyles();
             var form = new Form { Text = "AcControls example", ClientSize = new Size(1100, 700) };
 
-            var grid = new PropertyGrid { Dock = DockStyle.Left, Width = 340, SelectedObject = new Sample() };
+            var grid = new AcRuntimePropertyGrid { Dock = DockStyle.Left, Width = 340 };
+            var spline = new AcSplineProperty(false);
+            spline.KeyData.Add(new AcSplineProperty.AcSplineKeyData(0, 0, 0, 0, true));
+            spline.KeyData.Add(new AcSplineProperty.AcSplineKeyData(1000, 1, 0, 0, true));
+            grid.AddValue(new AcImageProperty("image", new Bitmap(16, 16)), "Image", "An image; typing renames it.", "Example", false, true, false);
+            grid.AddValue(spline, "Spline", "A spline, edited in its dialog.", "Example", false, true, true);
 
             var canvas = new AcGeneralCanvas { Dock = DockStyle.Fill, BackColor = Color.White };
             var tools = new List<KeyValuePair<string, AcDrawTool>>
@@ -66,7 +46,16 @@ namespace AcControlsExample
             // The create tools add an empty element; the canvas' owner gives it its shape.
             canvas.CreateRectangleElement += (s, e) => Shape(e.Element, path => path.AddRectangle(e.Rectangle));
             canvas.CreateEllipseElement += (s, e) => Shape(e.Element, path => path.AddEllipse(e.Rectangle));
-            canvas.CreatePolygonElement += (s, e) => Shape(e.Element, path => path.AddPolygon(e.Vertices.ConvertAll(v => (PointF)v).ToArray()));
+            canvas.CreatePolygonElement += (s, e) => Shape(e.Element, path =>
+            {
+                // The vertices come upright; the drawn turn is applied around their centre, as
+                // the tool's preview does.
+                PointF[] vertices = e.Vertices.ConvertAll(v => (PointF)v).ToArray();
+                path.AddPolygon(vertices);
+                var turn = new Matrix();
+                turn.RotateAt(e.RotateDegree, new PointF(vertices.Average(v => v.X), vertices.Average(v => v.Y)));
+                path.Transform(turn);
+            });
 
             toolStrip.Items.Add(new ToolStripSeparator());
             toolStrip.Items.Add("Move a file to the trash...", null, (s, e) =>
