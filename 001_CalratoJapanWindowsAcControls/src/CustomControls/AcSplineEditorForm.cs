@@ -1,5 +1,5 @@
 using System;
-using System.Drawing;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Calrato.Japan.Windows.AcControls.CustomControls
@@ -9,6 +9,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
     /// </summary>
     public class AcSplineEditorForm : Form
     {
+        private IContainer components;
         public AcSplineEditor splineEditor;
         private Button okButton;
         private Button cancelButton;
@@ -18,8 +19,18 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             InitializeComponent();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(AcSplineEditorForm));
             this.splineEditor = new AcSplineEditor();
             this.okButton = new Button();
             this.cancelButton = new Button();
@@ -27,45 +38,35 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             // 
             // splineEditor
             // 
-            this.splineEditor.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.splineEditor.Location = new Point(0, 0);
+            resources.ApplyResources(this.splineEditor, "splineEditor");
             this.splineEditor.Name = "splineEditor";
-            this.splineEditor.Size = new Size(560, 400);
-            this.splineEditor.TabIndex = 0;
             // 
             // okButton
             // 
-            this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            resources.ApplyResources(this.okButton, "okButton");
             this.okButton.DialogResult = DialogResult.OK;
-            this.okButton.Location = new Point(392, 408);
             this.okButton.Name = "okButton";
-            this.okButton.Size = new Size(75, 25);
-            this.okButton.TabIndex = 1;
-            this.okButton.Text = "OK";
+            this.okButton.UseVisualStyleBackColor = true;
             // 
             // cancelButton
             // 
-            this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            resources.ApplyResources(this.cancelButton, "cancelButton");
             this.cancelButton.DialogResult = DialogResult.Cancel;
-            this.cancelButton.Location = new Point(473, 408);
             this.cancelButton.Name = "cancelButton";
-            this.cancelButton.Size = new Size(75, 25);
-            this.cancelButton.TabIndex = 2;
-            this.cancelButton.Text = "Cancel";
+            this.cancelButton.UseVisualStyleBackColor = true;
             // 
             // AcSplineEditorForm
             // 
             this.AcceptButton = this.okButton;
+            resources.ApplyResources(this, "$this");
             this.CancelButton = this.cancelButton;
-            this.ClientSize = new Size(560, 445);
             this.Controls.Add(this.splineEditor);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
-            this.MinimizeBox = false;
             this.MaximizeBox = false;
-            this.ShowInTaskbar = false;
+            this.MinimizeBox = false;
             this.Name = "AcSplineEditorForm";
-            this.Text = "Spline";
+            this.ShowInTaskbar = false;
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -1,5 +1,5 @@
 using System;
-using System.Drawing;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Calrato.Japan.Windows.AcControls.CustomControls
@@ -9,6 +9,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
     /// </summary>
     public class AcTextInputForm : Form
     {
+        private IContainer components;
         public TextBox inputTextBox;
         private Button okButton;
         private Button cancelButton;
@@ -18,8 +19,18 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             InitializeComponent();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(AcTextInputForm));
             this.inputTextBox = new TextBox();
             this.okButton = new Button();
             this.cancelButton = new Button();
@@ -27,48 +38,36 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             // 
             // inputTextBox
             // 
-            this.inputTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.inputTextBox.Location = new Point(12, 12);
-            this.inputTextBox.Multiline = true;
             this.inputTextBox.AcceptsReturn = true;
-            this.inputTextBox.ScrollBars = ScrollBars.Vertical;
+            resources.ApplyResources(this.inputTextBox, "inputTextBox");
             this.inputTextBox.Name = "inputTextBox";
-            this.inputTextBox.Size = new Size(360, 200);
-            this.inputTextBox.TabIndex = 0;
             // 
             // okButton
             // 
-            this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            resources.ApplyResources(this.okButton, "okButton");
             this.okButton.DialogResult = DialogResult.OK;
-            this.okButton.Location = new Point(216, 224);
             this.okButton.Name = "okButton";
-            this.okButton.Size = new Size(75, 25);
-            this.okButton.TabIndex = 1;
-            this.okButton.Text = "OK";
+            this.okButton.UseVisualStyleBackColor = true;
             // 
             // cancelButton
             // 
-            this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            resources.ApplyResources(this.cancelButton, "cancelButton");
             this.cancelButton.DialogResult = DialogResult.Cancel;
-            this.cancelButton.Location = new Point(297, 224);
             this.cancelButton.Name = "cancelButton";
-            this.cancelButton.Size = new Size(75, 25);
-            this.cancelButton.TabIndex = 2;
-            this.cancelButton.Text = "Cancel";
+            this.cancelButton.UseVisualStyleBackColor = true;
             // 
             // AcTextInputForm
             // 
             this.AcceptButton = this.okButton;
+            resources.ApplyResources(this, "$this");
             this.CancelButton = this.cancelButton;
-            this.ClientSize = new Size(384, 261);
             this.Controls.Add(this.inputTextBox);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
-            this.MinimizeBox = false;
             this.MaximizeBox = false;
-            this.ShowInTaskbar = false;
+            this.MinimizeBox = false;
             this.Name = "AcTextInputForm";
-            this.Text = "Text";
+            this.ShowInTaskbar = false;
             this.ResumeLayout(false);
             this.PerformLayout();
         }
