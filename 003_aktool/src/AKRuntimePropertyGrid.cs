@@ -84,9 +84,16 @@ namespace aktool {
 			if (propertyGridView == null) return;
 			FieldInfo fi = propertyGridView.GetType().GetField("allGridEntries", BindingFlags.Instance | BindingFlags.NonPublic);
 			if (fi == null) {
-				// Mono's view keeps no flat row list; its own hit test finds the row instead.
+				// Mono's view keeps no flat row list; its own hit test finds the row instead. A
+				// rebuilt Mono grid has selected its first property without raising the event, so
+				// the event is raised here when that row is the one asked for.
 				GridItem item = getMonoGridItemAt(index * getMonoRowHeight() + 1);
-				if (item != null) this.SelectedGridItem = item;
+				if (item == null) return;
+				if (item == this.SelectedGridItem) {
+					this.OnSelectedGridItemChanged(new SelectedGridItemChangedEventArgs(null, item));
+				} else {
+					this.SelectedGridItem = item;
+				}
 				return;
 			}
 			GridItemCollection gic = (GridItemCollection)fi.GetValue(propertyGridView);
@@ -139,6 +146,10 @@ namespace aktool {
 				doc.CommandProcessor.EndMultiCommands();
 			}
 			this.Refresh();
+			// Mono's refresh selects the first property again without raising an event, and its
+			// view then hides that row's editor; the first row is selected again, as the update
+			// observer left it, so that the next click on a row selects it for editing.
+			this.SelectGridItem(0);
 			base.OnPropertyValueChanged(e);
 		}
 

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using aktool;
 using Xunit;
@@ -101,6 +103,87 @@ namespace Tests.aktool
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
             Assert.Equal("kept", File.ReadAllText(Path.Combine(root, "p", "p.akproj")));
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void TheShortcutPanelActsOnTheHighlightedIcon()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "akform-shortcut");
+            string first = AKPackageBuildTests.Image(root, "first.png", 72, 72);
+            string second = AKPackageBuildTests.Image(root, "second.png", 72, 72);
+            using (var form = new AKToolForm())
+            {
+                form.Show();
+                AKToolDocument doc = NewProject(root);
+                doc.Shortcut = new AKShortcut();
+                doc.SelectItem(doc.Shortcut, true);
+                // As two images dropped on the grid add them.
+                doc.PushBackShortcut(first);
+                doc.PushBackShortcut(second);
+                var grid = Find<PropertyGrid>(form, "propertyGrid");
+                Assert.Equal("ShortcutIcon1", grid.SelectedGridItem.Label);
+                Assert.Equal(0, doc.Shortcut.CurrentIndex);
+                Assert.False(Find<Button>(form, "upShortcutButton").Enabled);
+
+                Find<Button>(form, "downShortcutButton").PerformClick();
+                Assert.Equal(second, doc.Shortcut.GetShortcutIconImage(0).GetFullPath());
+                Find<Button>(form, "deleteShortcutButton").PerformClick();
+                Assert.Equal(first, doc.Shortcut.GetShortcutIconImage(0).GetFullPath());
+                Assert.False(Find<Button>(form, "downShortcutButton").Enabled);
+                Find<Button>(form, "deleteShortcutButton").PerformClick();
+                Assert.Equal(0, doc.Shortcut.ShortcutInconImagesCount);
+                Assert.False(Find<Button>(form, "deleteShortcutButton").Enabled);
+                Assert.False(Find<Button>(form, "upShortcutButton").Enabled);
+            }
+        }
+
+        /// <summary>
+        /// Selects the row as a click on it does, types the text into Mono's row editor and
+        /// presses Return there.
+        /// </summary>
+        private static void TypeIntoRow(PropertyGrid grid, string label, string text)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            grid.SelectedGridItem = Flatten(root.GridItems).First(item => item.Label == label);
+            const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+            object view = typeof(PropertyGrid).GetField("property_grid_view", hidden).GetValue(grid);
+            object editor = view.GetType().GetField("grid_textbox", hidden).GetValue(view);
+            editor.GetType().GetProperty("Text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(editor, text, null);
+            view.GetType().GetMethod("ProcessDialogKey", hidden).Invoke(view, new object[] { Keys.Return });
+        }
+
+        private static IEnumerable<GridItem> Flatten(GridItemCollection items)
+        {
+            return items.Cast<GridItem>().SelectMany(item => new[] { item }.Concat(Flatten(item.GridItems)));
+        }
+
+        [Fact]
+        public void EachEditOfARowCommittedWithReturnIsShownAndIsOneStep()
+        {
+            using (var form = new AKToolForm())
+            {
+                form.Show();
+                AKToolDocument doc = NewProject(Path.Combine(Path.GetTempPath(), "akform-edit"));
+                doc.SelectItem(doc.MetaData, true);
+                var grid = Find<PropertyGrid>(form, "propertyGrid");
+                foreach (string id in new[] { "T1", "T2" })
+                {
+                    TypeIntoRow(grid, "ContentId", id);
+                    Assert.Equal(id, doc.MetaData.ContentId.String);
+                    GridItem row = Flatten(grid.SelectedGridItem.Parent.GridItems).First(item => item.Label == "ContentId");
+                    Assert.Equal(id, ((AKMeta.AcSimpleStringProperty)row.Value).String);
+                }
+                doc.CommandProcessor.Undo();
+                Assert.Equal("T1", doc.MetaData.ContentId.String);
+                doc.CommandProcessor.Undo();
+                Assert.Equal("123456", doc.MetaData.ContentId.String);
+            }
         }
 
         [Fact]
