@@ -148,14 +148,22 @@ namespace Tests.aktool
         /// </summary>
         private static void TypeIntoRow(PropertyGrid grid, string label, string text)
         {
-            GridItem root = grid.SelectedGridItem;
-            while (root.Parent != null) root = root.Parent;
-            grid.SelectedGridItem = Flatten(root.GridItems).First(item => item.Label == label);
+            grid.SelectedGridItem = Row(grid, label);
             const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
             object view = typeof(PropertyGrid).GetField("property_grid_view", hidden).GetValue(grid);
             object editor = view.GetType().GetField("grid_textbox", hidden).GetValue(view);
             editor.GetType().GetProperty("Text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(editor, text, null);
             view.GetType().GetMethod("ProcessDialogKey", hidden).Invoke(view, new object[] { Keys.Return });
+        }
+
+        /// <summary>
+        /// The grid's row with the label, looked for from the root under any category.
+        /// </summary>
+        private static GridItem Row(PropertyGrid grid, string label)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            return Flatten(root.GridItems).First(item => item.Label == label);
         }
 
         private static IEnumerable<GridItem> Flatten(GridItemCollection items)
@@ -176,8 +184,7 @@ namespace Tests.aktool
                 {
                     TypeIntoRow(grid, "ContentId", id);
                     Assert.Equal(id, doc.MetaData.ContentId.String);
-                    GridItem row = Flatten(grid.SelectedGridItem.Parent.GridItems).First(item => item.Label == "ContentId");
-                    Assert.Equal(id, ((AKMeta.AcSimpleStringProperty)row.Value).String);
+                    Assert.Equal(id, ((AKMeta.AcSimpleStringProperty)Row(grid, "ContentId").Value).String);
                 }
                 doc.CommandProcessor.Undo();
                 Assert.Equal("T1", doc.MetaData.ContentId.String);
