@@ -160,9 +160,9 @@ namespace Calrato.Japan.Windows.AcControls
 				info, 
 				delegate(ImageCodecInfo ci)
 				{
-					// This is a plain substring test on the codec's extension list, so an
-					// extension such as ".jp" also matches "*.JPG".
-					return ci.FilenameExtension.ToLower().Contains(fileExtension.ToLower());
+					// Each "*.ext" entry of the codec's extension list is compared whole, so an
+					// extension such as ".jp" does not match "*.JPG".
+					return Array.IndexOf(ci.FilenameExtension.ToLower().Split(';'), "*" + fileExtension.ToLower()) >= 0;
 				}
 			);
 
@@ -280,10 +280,19 @@ namespace Calrato.Japan.Windows.AcControls
 		/// <returns>２つのファイルを比較して、同じ内容ならtrueを、違ってればfalse</returns>
 		public static bool CompareFile(string filePath0, string filePath1)
 		{
-			// The constructors throw if a file is missing, and the second stream is not closed if
-			// only it fails to open.
+			// The constructors throw if a file is missing; the first stream is closed if only the
+			// second fails to open.
 			FileStream file0 = new FileStream(filePath0, FileMode.Open, FileAccess.Read);
-			FileStream file1 = new FileStream(filePath1, FileMode.Open, FileAccess.Read);
+			FileStream file1;
+			try
+			{
+				file1 = new FileStream(filePath1, FileMode.Open, FileAccess.Read);
+			}
+			catch
+			{
+				file0.Close();
+				throw;
+			}
 
 			if (file0.Length != file1.Length)
 			{
@@ -353,8 +362,8 @@ namespace Calrato.Japan.Windows.AcControls
                 return string.Empty;
             }
 
-            // A command key with no default value gives null, and Regex.Match then throws.
-            string valueText = (string)commandKey.GetValue("");
+            // A command key with no default value gives an empty string, which matches nothing.
+            string valueText = (string)commandKey.GetValue("", string.Empty);
             commandKey.Close();
 
 

@@ -29,5 +29,23 @@ namespace Tests.AcControls
                 Assert.Equal(new RectangleF(20, 40, 100, 60), created.Rectangle);
             }
         }
+
+        [Fact]
+        public void APolygonClickedWithoutADragIsMadeUnturned()
+        {
+            using (var canvas = new AcGeneralCanvas { Size = new Size(400, 300) })
+            {
+                var create = new AcDrawToolRegularPolygonCreate(false);
+                canvas.AddDrawTool(create);
+                canvas.SetCurrentDrawTool(create);
+
+                AcPolygonElementCreateEventArgs created = null;
+                canvas.CreatePolygonElement += (s, e) => created = e;
+                create.MouseDown(canvas, new MouseEventArgs(MouseButtons.Left, 1, 120, 40, 0));
+                create.MouseUp(canvas, new MouseEventArgs(MouseButtons.Left, 1, 120, 40, 0));
+
+                Assert.Equal(0f, created.RotateDegree);
+            }
+        }
     }
 }

@@ -433,7 +433,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             for(int y = 0; y < COLOR_TABLE_YNUM; ++y) {
                 for(int x = 0; x < COLOR_TABLE_XNUM; ++x) {
                     Rectangle rect = new Rectangle(x * sx, y * sy, sx, sy);
-                    g.FillRectangle(new SolidBrush(COLOR_TABLE[x + y * COLOR_TABLE_XNUM]), rect);
+                    using(SolidBrush cellBrush = new SolidBrush(COLOR_TABLE[x + y * COLOR_TABLE_XNUM])) {
+                        g.FillRectangle(cellBrush, rect);
+                    }
 
                     // The live pointer position decides which cell gets the hover frame, so the
                     // frame follows the mouse on every repaint.
@@ -441,8 +443,8 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                     if(rect.Contains(pos) == true) {
                         // DrawRectangle covers width + 1 pixels, hence the -1. The white frame is
                         // inset one pixel inside the black one.
-                        g.DrawRectangle(new Pen(Color.Black), new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1));
-                        g.DrawRectangle(new Pen(Color.White), new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3));
+                        g.DrawRectangle(Pens.Black, new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1));
+                        g.DrawRectangle(Pens.White, new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3));
                     }
                 }
             }
@@ -855,6 +857,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 HLStoRGBInternal(out g, hlsMax, hlsMin, hDelta);
 
                 hDelta = h - 120.0;
+                if(hDelta < 0.0) {
+                    hDelta = hDelta + 360.0;
+                }
                 HLStoRGBInternal(out b, hlsMax, hlsMin, hDelta);
             }
 

@@ -84,6 +84,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls {
 					g.DrawLine(p, left, top, right - 1, bottom - 1);
 					g.DrawLine(p, left, bottom - 1, right - 1, top);
 					g.SmoothingMode = sm;
+					p.Dispose();
+					gcDark.Dispose();
+					gcLight.Dispose();
         			return;
 				}
 				// The checkerboard is drawn only when the color is not fully opaque, so the swatch
@@ -105,7 +108,11 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls {
 						dark = !oldFirstColorAtThisRow;
 					}
 				}
-				g.FillRectangle(new SolidBrush(value.Color), e.Bounds);
+				using (SolidBrush swatch = new SolidBrush(value.Color)) {
+					g.FillRectangle(swatch, e.Bounds);
+				}
+				gcDark.Dispose();
+				gcLight.Dispose();
 			}
 
 			public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) {

@@ -105,7 +105,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 System.Globalization.CultureInfo culture, 
                 object value, Type destinationType)
             {
-                if (value is AcImageProperty)
+                if (value is AcImageProperty && destinationType == typeof(string))
                 {
                     AcImageProperty state = (AcImageProperty)value;
                     return state.Name;
@@ -130,9 +130,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 System.Globalization.CultureInfo culture, 
                 object value)
             {
-                // GetValue is called with a null component, and a null context or descriptor would
-                // throw here.
-                AcImageProperty state = context.PropertyDescriptor.GetValue(null) as AcImageProperty;
+                // The current value is read from the grid's instance; a null context or descriptor
+                // would throw here.
+                AcImageProperty state = context.PropertyDescriptor.GetValue(context.Instance) as AcImageProperty;
 
                 if (value is string && state != null)
                 {
@@ -155,10 +155,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             public override void PaintValue(PaintValueEventArgs e)
             {
                 AcImageProperty image = e.Value as AcImageProperty;
-                if (image != null)
+                if (image != null && image.Image != null)
                 {
-                    // The thumbnail draws the image scaled to the grid swatch bounds. A wrapper
-                    // holding a null Image is not caught here.
+                    // The thumbnail draws the image scaled to the grid swatch bounds.
                     e.Graphics.DrawImage(image.Image, e.Bounds);
                 }
                 else
@@ -195,10 +194,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                     o.Multiselect = false;
                     if (o.ShowDialog() == DialogResult.OK)
                     {
-                        // The stream is closed once the image has been read from it.
-                        Stream s = o.OpenFile();
-                        imageProp.Image = Image.FromStream(s);
-                        s.Close();
+                        // The image keeps a memory copy of the file as its stream, so the file is
+                        // not held open.
+                        imageProp.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(o.FileName)));
                         imageProp.Name = Path.GetFileName(o.FileName);
                     }
                     // A clone is returned on both OK and Cancel, so the grid always sees a new

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.IO;
+using System.Linq;
 using Calrato.Japan.Windows.AcControls.StructuredGraphics;
 using Calrato.Japan.Windows.AcControls.Properties;
 
@@ -70,7 +71,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 return base.Equals(obj);
             }
             // Both the key list and the polyline flag must match.
-            return this.keyData.Equals(other.keyData) && this.IsPolyline == other.IsPolyline;
+            return this.keyData.SequenceEqual(other.keyData) && this.IsPolyline == other.IsPolyline;
         }
 
         public override int GetHashCode()
@@ -491,9 +492,8 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
             /// </summary>
             public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
             {
-                // The current value is read with a null component. This relies on the descriptor
-                // being able to return a value without one.
-                var fsp = context.PropertyDescriptor.GetValue(null) as AcFilePathProperty;
+                // The current value is read from the grid's instance.
+                var fsp = context.PropertyDescriptor.GetValue(context.Instance) as AcFilePathProperty;
                 if (value is string && fsp != null)
                 {
                     var path = value as string;
@@ -623,8 +623,8 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                     // ファイルを開く
                     var dlg = new System.Windows.Forms.OpenFileDialog();
                     dlg.Filter = fsp.GetFileFilter();
-                    // The dialog's starting folder is set from the current file path.
-                    dlg.InitialDirectory = fsp.FilePath;
+                    // The dialog's starting folder is the folder of the current file path.
+                    dlg.InitialDirectory = string.IsNullOrEmpty(fsp.FilePath) ? string.Empty : Path.GetDirectoryName(fsp.FilePath);
                     dlg.CheckFileExists = true;
                     dlg.CheckPathExists = true;
                     dlg.Multiselect = false;

@@ -99,9 +99,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				// Every read of this and the following image properties loads the file again, and
-				// the Image that was read is not disposed.
-				Image targetImage = GetImage();
+				// Every read of this and the following image properties loads the file again and
+				// disposes the Image that was read.
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.PixelFormat;
 				else
@@ -117,7 +117,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				Image targetImage = GetImage();
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.RawFormat;
 				else
@@ -133,7 +133,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				Image targetImage = GetImage();
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.Size;
 				else
@@ -149,7 +149,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				Image targetImage = GetImage();
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.HorizontalResolution;
 				else
@@ -165,7 +165,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				Image targetImage = GetImage();
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.VerticalResolution;
 				else
@@ -182,7 +182,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			get
 			{
-				Image targetImage = GetImage();
+				using (Image targetImage = GetImage())
 				if (targetImage != null)
 					return targetImage.PhysicalDimension;
 				else
@@ -387,10 +387,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 			/// <returns>変換先の型に変換したオブジェクト</returns>
 			public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
 			{
-                if (value is AcResourceImageProperty)
+                if (value is AcResourceImageProperty && destinationType == typeof(string))
                 {
-                    // The result is a string whatever destinationType is asked for, and a missing
-                    // file shows as an empty string.
+                    // A missing file shows as an empty string.
                     AcResourceImageProperty property = (AcResourceImageProperty)value;
 					string filepath = property.GetFullPath();
 					
@@ -435,9 +434,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 				System.Globalization.CultureInfo culture,
 				object value)
 			{
-				// This reads the current property value with a null component, so context must not
-				// be null.
-				AcResourceImageProperty baseProperty = context.PropertyDescriptor.GetValue(null) as AcResourceImageProperty;
+				// This reads the current property value from the grid's instance, so context must
+				// not be null.
+				AcResourceImageProperty baseProperty = context.PropertyDescriptor.GetValue(context.Instance) as AcResourceImageProperty;
 
 				if (value is string && baseProperty != null)
 				{

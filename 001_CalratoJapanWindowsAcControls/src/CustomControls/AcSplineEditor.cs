@@ -367,8 +367,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 }
                 else
                 {
-                    inTanHeightNumericUpDown.Enabled = true;
-                    outTanHeightNumericUpDown.Enabled = true;
+                    // The first point has no in-tangent and the last no out-tangent.
+                    inTanHeightNumericUpDown.Enabled = !splineCanvas.CurrentSplineOperator.IsFirstSplinePoint(currentPoints[0]);
+                    outTanHeightNumericUpDown.Enabled = !splineCanvas.CurrentSplineOperator.IsLastSplinePoint(currentPoints[0]);
                     timeNumericUpDown.Enabled = true;
                 }
                 valueNumericUpDown.Enabled = true;
@@ -437,8 +438,8 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
                 valueNumericUpDown.UpButton();
                 valueNumericUpDown.Value = (decimal)p.Y;
 
-                // For the first point the in-tangent box is only disabled. Its old value is left
-                // in place, and UpdateControls enables it again for a single selection.
+                // For the first point the in-tangent box is only disabled, and UpdateControls keeps
+                // it so. Its old value is left in place.
                 if (splineCanvas.CurrentSplineOperator.IsFirstSplinePoint(firstSplinePoint))
                     inTanHeightNumericUpDown.Enabled = false; // 始点であれば、接線はあり得ない
                 else

@@ -55,9 +55,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls {
 			}
 			
 			public override bool GetPaintValueSupported(ITypeDescriptorContext context) {
-				// The grid asks this without a value, so the property is read with a null
-				// component; only an empty Text turns the paint box on.
-				AcTextInputProperty ti = context.PropertyDescriptor.GetValue(null) as AcTextInputProperty;
+				// The grid asks this without a value, so the property is read from the grid's
+				// instance; only an empty Text turns the paint box on.
+				AcTextInputProperty ti = context.PropertyDescriptor.GetValue(context.Instance) as AcTextInputProperty;
 				return ti != null && ti.Text.Equals(string.Empty);
 			}
 			

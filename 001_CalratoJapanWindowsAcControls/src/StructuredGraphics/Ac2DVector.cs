@@ -112,7 +112,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		}
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.x.GetHashCode() ^ this.y.GetHashCode();
 		}
 		#endregion
 		
@@ -233,8 +233,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			{
 				if (destinationType == typeof(string) && value is Ac2DVector) {
 					var vector = (Ac2DVector)value;
-					// Produces the "x,y" form that ConvertFrom splits back apart.
-					return vector.X + "," + vector.Y;
+					// Produces the "x,y" form that ConvertFrom splits back apart, with the invariant
+					// culture so a decimal comma never joins the separator.
+					return vector.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + vector.Y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				}
 				return base.ConvertTo(context, culture, value, destinationType);
 			}
@@ -254,8 +255,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 					// parsed as Y.
 					var arrString = value.ToString().Split(new char[] {','}, 2);
 					var vector = new Ac2DVector();
-					vector.X = double.Parse(arrString[0]);
-					vector.Y = double.Parse(arrString[1]);
+					vector.X = double.Parse(arrString[0], System.Globalization.CultureInfo.InvariantCulture);
+					vector.Y = double.Parse(arrString[1], System.Globalization.CultureInfo.InvariantCulture);
 					return vector;
 				}
 				return base.ConvertFrom(context, culture, value);

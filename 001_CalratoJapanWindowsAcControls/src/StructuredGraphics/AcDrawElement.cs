@@ -202,6 +202,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
             // 座標系を元に戻す。
             grfx.Transform = beforeMatrix;
+            beforeMatrix.Dispose();
         }
 
         // 移動中の描画プロセスを実行する。
@@ -223,6 +224,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
                 // 座標系を元に戻す。
                 grfx.Transform = beforeMatrix;
+                beforeMatrix.Dispose();
             }
         }
 
@@ -236,6 +238,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             if(GetRegionProcess != null)
             {
                 // Regionの取得プロセス実行。
+                tmp.Dispose();
                 tmp = GetRegionProcess();
 
                 // プロセスによってはMatrix成分の変換がまた必要となるので、Matrix成分を反映させておく。

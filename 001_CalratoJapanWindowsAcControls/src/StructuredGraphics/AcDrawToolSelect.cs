@@ -393,9 +393,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				} else if (this.SelectMode == SelectModeKind.Scale) {
 					if (!savedDragPoint.Equals(movePoint)) {
 						// The matrix from before the move is built while savedDragPoint still
-						// holds the previous point, and without Shift snapping. The matrix after
-						// the move is built from the new point.
-						Matrix beforeMatrix = getModeScaleMouseVolume(canvas, false);
+						// holds the previous point, with Shift snapping as it was painted. The
+						// matrix after the move is built from the new point.
+						Matrix beforeMatrix = getModeScaleMouseVolume(canvas, true);
 						savedDragPoint = movePoint;
 						Matrix afterMatrix = getModeScaleMouseVolume(canvas, true);
 						this.elementControllerProcess(canvas, updateElementControllerRegion);
@@ -709,9 +709,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 				// 対象ゾーンの枠
 				grfx.Transform = new Matrix();
-				grfx.DrawPolygon(new Pen(canvas.SelectedItemFrameColor), new PointF[] {
+				using (Pen selectedFramePen = new Pen(canvas.SelectedItemFrameColor)) {
+					grfx.DrawPolygon(selectedFramePen, new PointF[] {
 						(PointF)pt[0], (PointF)pt[2], (PointF)pt[8], (PointF)pt[6], 
 					});
+				}
 
 				// 回転コントローラーの描画
 				int index = (int)ControllerKind.Rotate;
@@ -749,6 +751,10 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 						new SizeF(1 * 5, 1 * 5)));
 				grfx.FillEllipse(frameBrush, new RectangleF(PointF.Add(corePointF, new Size(2, 2)),
 						new SizeF(1 * 3, 1 * 3)));
+				framePen.Dispose();
+				frameBrush.Dispose();
+				backgroundPen.Dispose();
+				backgroundBrush.Dispose();
 
 				// 拡大縮小コントローラーの描画
 				this.drawScalingController(grfx, ControllerKind.BottomRightScale, pt, frontColors, backColors);
@@ -965,7 +971,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			double y2 = AcMathUtils.Max(pt[0].Y, pt[2].Y, pt[6].Y, pt[8].Y);
 			// Invalidates the axis-aligned box around the four corners, which may be rotated,
 			// rounded to whole pixels.
-			canvas.UpdateRect(new Rectangle((int)Math.Round(x1), (int)Math.Round(y1), (int)Math.Round(x2 - x1), (int)Math.Round(y2 - y1)));
+			// One is added so the right and bottom edge pixels of the frame are included.
+			canvas.UpdateRect(new Rectangle((int)Math.Round(x1), (int)Math.Round(y1), (int)Math.Round(x2 - x1) + 1, (int)Math.Round(y2 - y1) + 1));
 		}
 
 		/// <summary>

@@ -248,12 +248,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                             AcSplineOperator splineOperator = canvas.CurrentSplineOperator;
                             if (splineOperator != null)
                             {
-                                // This is computed before savedDragPoint is set to pt, so it
-                                // measures from the previous move position.
+                                // savedDragPoint is set to pt first, so the offset reaches the
+                                // current pointer position.
+                                this.savedDragPoint = pt;
                                 Ac2DVector mouseMoveLocation = this.getModeMoveMouseVolume(canvas);
 
-
-                                this.savedDragPoint = pt;
                                 List<AcSplinePoint> splinePoints = new List<AcSplinePoint>();
 
                                 // The old areas are invalidated before the transform and the new
@@ -355,9 +354,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                         if (!this.savedDragPoint.Equals(pt))
                         {
 
+                            this.savedDragPoint = pt;
                             Ac2DVector mouseMoveLocation = this.getModeMoveMouseVolume(canvas);
 
-                            this.savedDragPoint = pt;
                             if (this.savedSplinePointAndMatrix.Count > 0)
                             {
                                 AcSplinePoint sp = this.savedSplinePointAndMatrix.First().Key;
@@ -586,6 +585,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 grfx.DrawRectangle(pen, rect);
                 grfx.FillRectangle(brush, rect);
                 grfx.Transform = save;
+                pen.Dispose();
+                brush.Dispose();
             }
 
 
@@ -705,6 +706,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
 
             }
+            pen.Dispose();
+            brush.Dispose();
             sp.DrawElement.Paint(grfx);
         }
 

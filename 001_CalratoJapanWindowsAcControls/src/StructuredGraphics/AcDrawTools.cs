@@ -107,9 +107,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
         {
             double length = Math.Sqrt(vector0.GetLength2() * vector1.GetLength2());
             double cos = (vector0 * vector1) / length;
-            // A zero-length vector makes length 0 and cos NaN; NaN fails both tests and then
-            // reaches Acos.
-            if(cos >= 1)
+            // A zero-length vector makes length 0 and cos NaN, which counts as no turn.
+            if(double.IsNaN(cos) || cos >= 1)
             {
                 return 0.0f;
             }
@@ -234,10 +233,13 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 Matrix tm = g.Transform;
                 // Identity transform: the rectangle is already in screen coordinates and must not
                 // be transformed a second time.
-                g.Transform = new Matrix();
+                g.ResetTransform();
                 g.DrawRectangle(backP, r2);
                 g.DrawRectangle(p, r1);
                 g.Transform = tm;
+                tm.Dispose();
+                p.Dispose();
+                backP.Dispose();
             }
         }
     }
@@ -291,10 +293,13 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 r2.Offset(1, 1);
 
                 Matrix tm = g.Transform;
-                g.Transform = new Matrix();
+                g.ResetTransform();
                 g.DrawEllipse(backP, r2);
                 g.DrawEllipse(p, r1);
                 g.Transform = tm;
+                tm.Dispose();
+                p.Dispose();
+                backP.Dispose();
             }
         }
     }
@@ -328,18 +333,18 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
                 Ac2DVector draggingPoint = new Ac2DVector(e.Location);
                 Ac2DVector c1 = c.GetWorldMatrix() * this.logicalDownPoint;
-                // These use the logical press point against screen drag points, while MouseUp and
-                // ToolDraw convert the press point with GetWorldMatrix first.
-                Ac2DVector diff1 = this.savedDragPoint - this.logicalDownPoint;
+                // The press point is converted with GetWorldMatrix, as in MouseUp and ToolDraw,
+                // so it is measured against the screen drag points.
+                Ac2DVector diff1 = this.savedDragPoint - c1;
                 double r1 = diff1.GetLength();
 
-                Ac2DVector diff2 = draggingPoint - this.logicalDownPoint;
+                Ac2DVector diff2 = draggingPoint - c1;
                 double r2 = diff2.GetLength();
 
-                RectangleF r11 = new RectangleF((float)(this.logicalDownPoint.X - r1), (float)(this.logicalDownPoint.Y - r1), (float)(r1 * 2), (float)(r1 * 2));
+                RectangleF r11 = new RectangleF((float)(c1.X - r1), (float)(c1.Y - r1), (float)(r1 * 2), (float)(r1 * 2));
                 c.UpdateRect(r11);
 
-                RectangleF r22 = new RectangleF((float)(this.logicalDownPoint.X - r2), (float)(this.logicalDownPoint.Y - r2), (float)(r2 * 2), (float)(r2 * 2));
+                RectangleF r22 = new RectangleF((float)(c1.X - r2), (float)(c1.Y - r2), (float)(r2 * 2), (float)(r2 * 2));
                 c.UpdateRect(r22);
 
                 this.savedDragPoint = draggingPoint;
@@ -486,7 +491,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 float rotationAngle = this.getAngleFrom(new Ac2DVector(0, -1), diff, false);
 
                 Matrix tm = g.Transform;
-                g.Transform = new Matrix();
+                g.ResetTransform();
                 // Rotates around the press point so the preview faces the cursor.
                 g.TranslateTransform((float)worldDownPoint.X, (float)worldDownPoint.Y);
                 g.RotateTransform(rotationAngle);
@@ -494,6 +499,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 g.DrawPolygon(p, Ac2DVector.DimensionConvert(vertex));
                 g.DrawPolygon(backP, Ac2DVector.DimensionConvert(innerVertex));
                 g.Transform = tm;
+                tm.Dispose();
+                p.Dispose();
+                backP.Dispose();
             }
         }
 

@@ -375,12 +375,16 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
 			// Maps the element's region through the world matrix so the dirty rect is in client
 			// pixels, the unit Invalidate expects.
-			region.Transform(GetWorldMatrix());
+			using (Matrix worldMatrix = GetWorldMatrix())
+			{
+				region.Transform(worldMatrix);
+			}
 			Graphics g = this.CreateGraphics();
-			// GetBounds needs a Graphics only for its unit. The temporary one is disposed right
-			// after.
+			// GetBounds needs a Graphics only for its unit. The temporary one and the region are
+			// disposed right after.
 			RectangleF rect = region.GetBounds(g);
 			g.Dispose();
+			region.Dispose();
 
 			UpdateRect(rect);
 		}
@@ -895,8 +899,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 					{
 						// WParam carries the wheel delta in its high word, and the arithmetic
 						// shift keeps its sign, so one notch toward the user arrives as -120.
-						// LParam carries x in its low word and y in its high word.
-						MouseEventArgs e = new MouseEventArgs(MouseButtons.None, 0, m.LParam.ToInt32() & 0xFFFF, m.LParam.ToInt32() >> 16, m.WParam.ToInt32() >> 16);
+						// LParam carries the screen x in its low word and y in its high word,
+						// which are mapped to client coordinates. Both are read through long, as a
+						// 64-bit process may hold values past the int range.
+						Point client = PointToClient(new Point((short)(long)m.LParam, (short)((long)m.LParam >> 16)));
+						MouseEventArgs e = new MouseEventArgs(MouseButtons.None, 0, client.X, client.Y, (int)(long)m.WParam >> 16);
 						currentDrawTool.MouseWheel(this, e);
 					}
 					else

@@ -1086,10 +1086,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 						}
 						else
 						{
-							grfx.DrawLine(minorPen, (PointF)start, (PointF)end);
+							grfx.DrawLine(minorPen, (PointF)lineStart, (PointF)lineEnd);
 						}
 					}
 				}
+				minorPen.Dispose();
+				majorPen.Dispose();
 			}
 			grfx.SmoothingMode = savedSmoothingMode;
 			grfx.Transform = savedTransform;

@@ -149,10 +149,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 					mtx.Multiply(drawElementKeeper.Matrix);
 				}
 				var myP = getPointRectangle(canvas, mtx * Point);
-				grfx.FillEllipse(
-					new SolidBrush(canvas.SplinePointColor),
-					myP);
-				grfx.DrawEllipse(new Pen(canvas.SplinePointFrameColor), myP.X, myP.Y, myP.Width, myP.Height);
+				using (var brush = new SolidBrush(canvas.SplinePointColor))
+				using (var pen = new Pen(canvas.SplinePointFrameColor)) {
+					grfx.FillEllipse(brush, myP);
+					grfx.DrawEllipse(pen, myP.X, myP.Y, myP.Width, myP.Height);
+				}
 				
 				grfx.Transform = stach;
 			};
@@ -167,10 +168,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 					mtx.Multiply(drawElementKeeper.Matrix);
 				}
 				var myP = getPointRectangle(canvas, mtx * Point);
-				grfx.FillEllipse(
-					new SolidBrush(canvas.SplinePointSelectedColor),
-					myP);
-				grfx.DrawEllipse(new Pen(canvas.SplinePointFrameColor), myP.X, myP.Y, myP.Width, myP.Height);
+				using (var brush = new SolidBrush(canvas.SplinePointSelectedColor))
+				using (var pen = new Pen(canvas.SplinePointFrameColor)) {
+					grfx.FillEllipse(brush, myP);
+					grfx.DrawEllipse(pen, myP.X, myP.Y, myP.Width, myP.Height);
+				}
 
 				grfx.Transform = stach;
 			};
@@ -205,7 +207,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		public virtual bool IsParallelDifferentDirect() {
 			Ac2DVector first, second;
 			first = (TangentFirst - Point);
-			second = (Point - TangentSecond);
+			second = (TangentSecond - Point);
 			double d;
 			d = first.GetLength2();
 			// A zero-length handle has no direction, so the pair is never counted as collinear.
@@ -215,18 +217,18 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 			// The vertical and horizontal cases are handled first so the ratio test below does not
 			// divide by zero.
-			if (first.X.Equals(TangentSecond.X) && first.X.Equals(0)) {
-				return !(Math.Sign(first.Y).Equals(Math.Sign(TangentSecond.Y)));
+			if (first.X.Equals(second.X) && first.X.Equals(0)) {
+				return !(Math.Sign(first.Y).Equals(Math.Sign(second.Y)));
 			}
-			if (first.Y.Equals(TangentSecond.Y) && first.Y.Equals(0)) {
-				return !(Math.Sign(first.X).Equals(Math.Sign(TangentSecond.X)));
+			if (first.Y.Equals(second.Y) && first.Y.Equals(0)) {
+				return !(Math.Sign(first.X).Equals(Math.Sign(second.X)));
 			}
 
 			// Exact floating-point equality is used here, so handles that are only nearly parallel
 			// compare as not parallel.
-			if ((first.X / TangentSecond.X).Equals(first.Y / second.Y)) {
-				if (Math.Sign(first.X).Equals(Math.Sign(TangentSecond.X))) {
-					return !Math.Sign(first.Y).Equals(Math.Sign(TangentSecond.Y));
+			if ((first.X / second.X).Equals(first.Y / second.Y)) {
+				if (Math.Sign(first.X).Equals(Math.Sign(second.X))) {
+					return !Math.Sign(first.Y).Equals(Math.Sign(second.Y));
 				}
 				return true;
 			}
@@ -291,8 +293,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				double len = t.GetLength();
 				Ac2DVector first = TangentFirst - Point;
 				// If the fixed handle has zero length, the moving handle keeps its own direction.
-				// Only its Y is written, so X keeps the moving handle's own position.
-				if (first.GetLength2() > 0) {
+				// Only its Y is written, so X keeps the moving handle's own position and Y puts it
+				// on the fixed handle's line; a vertical handle takes the rescaled direction.
+				if (!first.X.Equals(0) && !t.X.Equals(0)) {
+					t.Y = first.Y / first.X * t.X;
+				} else if (first.GetLength2() > 0) {
 					t = (-first).GetNormal() * len;
 				}
 				TangentSecond.Y = Point.Y + t.Y;
@@ -300,7 +305,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				Ac2DVector t = TangentFirst - Point;
 				double len = t.GetLength();
 				Ac2DVector second = TangentSecond - Point;
-				if (second.GetLength2() > 0) {
+				if (!second.X.Equals(0) && !t.X.Equals(0)) {
+					t.Y = second.Y / second.X * t.X;
+				} else if (second.GetLength2() > 0) {
 					t = (-second).GetNormal() * len;
 				}
 				TangentFirst.Y = Point.Y + t.Y;

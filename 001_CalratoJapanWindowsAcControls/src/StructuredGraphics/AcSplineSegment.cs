@@ -74,7 +74,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 Matrix tmpMatrix = grfx.Transform;
 
                 // 座標変換行列をリセットする。
-                grfx.Transform = new Matrix();
+                grfx.ResetTransform();
 
                 // キャンバスから得たワールド成分行列により、ノードをローカル座標化する。
                 Ac2DVector inSplinePt, inSplineTan0, inSplineTan1, outSplinePt, outSplineTan0, outSplineTan1;
@@ -104,6 +104,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
                 // 座標変換行列をもとに戻す。
                 grfx.Transform = tmpMatrix;
+                tmpMatrix.Dispose();
             };
 
             // 選択時描画プロセスの登録。
@@ -167,7 +168,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                 path.Transform(toGlobal);
 
                 // パスからRegionを生成する。
-                return new Region(path);
+                Region region = new Region(path);
+                path.Dispose();
+                toUp.Dispose();
+                toDown.Dispose();
+                toGlobal.Dispose();
+                return region;
             };
         }
 
