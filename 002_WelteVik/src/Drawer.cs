@@ -339,9 +339,13 @@ namespace WelteVik
                 float h = (float)(_screenH - 5) - y;
                 // The thumb length is the visible share of the strip, and it travels over the rest
                 // of the track. Example: a 1000 px strip with 100 px overflow and a track h of 890
-                // gives an 801 px thumb; at _bgOffset 50 it starts 44.5 px down the track.
+                // gives an 801 px thumb; at _bgOffset 50 it starts 44.5 px down the track. A strip
+                // that fits has no travel, and its thumb stays at the top.
                 float height = (h * (_bmpDrawerBG_icons.Height - _bgOffsetMax)) / _bmpDrawerBG_icons.Height;
-                y += ((h - height) *_bgOffset)/_bgOffsetMax;
+                if (_bgOffsetMax > 0)
+                {
+                    y += ((h - height) *_bgOffset)/_bgOffsetMax;
+                }
                 gr.DrawLine( new Pen( Brushes.White, 3 ), new PointF(x, y) , new PointF(x, y + height) );
             }
         }
@@ -381,7 +385,7 @@ namespace WelteVik
                 {
                     _yOffset -= _AUTO_CLOSE_SPEED;
                 }
-                if (_yOffset < 0)
+                if (_yOffset <= 0)
                 {
                     _yOffset = 0;
                     _drawerOpen = AutoTypes.NONE;
@@ -396,7 +400,7 @@ namespace WelteVik
                 {
                     _yOffset += _AUTO_CLOSE_SPEED;
                 }
-                if (_yOffset > _yOffsetMax)
+                if (_yOffset >= _yOffsetMax)
                 {
                     _yOffset = _yOffsetMax;
                     _drawerOpen = AutoTypes.NONE;
@@ -480,8 +484,8 @@ namespace WelteVik
 
             string basedir = Path.GetDirectoryName( resource );
             // Any parse or image error, including a non-numeric screen index, shows a message and
-            // returns false. The fields reset above stay reset, and the handle fallback and grid
-            // rendering below are skipped.
+            // returns false. The fields reset above stay reset, the pages added are dropped so
+            // Paint draws nothing, and the handle fallback and grid rendering below are skipped.
             try
             {
                 XDocument xdoc = XDocument.Load( resource );
@@ -664,10 +668,10 @@ namespace WelteVik
                                 pageInfo.Enable = false;
                             }
                         }
-                        else if( index != 0 )
+                        else if( index != 0 && _pageInfoList.Count > 0 )
                         {
                             // Inherits from the first screen added, which is not necessarily the
-                            // one with index 0.
+                            // one with index 0. The first screen itself has nothing to inherit.
                             pageInfo.Enable = _pageInfoList[ 0 ].Enable;
                         }
 
@@ -722,12 +726,14 @@ namespace WelteVik
                 catch( Exception e )
                 {
                     MessageBox.Show( e.Message, "Drawer Load Error" );
+                    _pageInfoList.Clear();
                     return false;
                 }
             }
             catch( Exception e )
             {
                 MessageBox.Show( e.Message, "Drawer Load Error" );
+                _pageInfoList.Clear();
                 return false;
             }
             //Add the folder icons to the shortcut icon list
@@ -846,6 +852,8 @@ namespace WelteVik
                     _isDrag = true;
                     return ret;
                 }
+                // A scroll measures from where the grid was left, so it goes on from there.
+                _dragStartY = y + _bgOffset;
                 _isScrollDrag = true;
                 return ret;
             }

@@ -357,9 +357,9 @@ namespace WelteVik
                     _pageInfoList.RemoveAt(_pageInfoList.Count - 1);
                 }
             }
-            // Height comes from the first entry's normal image or the built-in one. With no pages
-            // it stays 0.
-            if (0 < PageCount)
+            // Height comes from the first entry's normal image or the built-in one. With no pages,
+            // or no screen entries, it stays 0.
+            if (0 < PageCount && 0 < _pageInfoList.Count)
             {
                 PageInfo info = GetPageInfo(0, 0);
                 IndicatorHeight = info.BmpNormal.Height;
@@ -409,7 +409,8 @@ namespace WelteVik
             }
             else if (Mode == EnumMode.BOTTOM)
             {
-                if ((_screenH - _homeH < y) && (y < _screenH))
+                // The band sits _dip * 8 above the bottom edge, where Paint draws the markers.
+                if ((_screenH - _homeH - (int)(_dip * 8) < y) && (y < _screenH - (int)(_dip * 8)))
                 {
                     _mouseOverPage = -1;
                     int bx = _blx;

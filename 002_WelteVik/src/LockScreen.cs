@@ -43,6 +43,8 @@ namespace WelteVik
 
                 gr.DrawString(Resources.LockScreen_UnDefined,font,Brushes.White,
                         new RectangleF(0,0,_screenW,_screenH),sf);
+                font.Dispose();
+                sf.Dispose();
             }
             else
             {
@@ -61,6 +63,10 @@ namespace WelteVik
         /// </summary>
         public bool Load(string resource)
         {
+            if(_bmpLockScreen != null)
+            {
+                _bmpLockScreen.Dispose();
+            }
             _bmpLockScreen = null;
             string dir = Path.GetDirectoryName(resource);
             try
@@ -103,6 +109,10 @@ namespace WelteVik
                                                 // the loop.
                                                 if(bmp != null)
                                                 {
+                                                    if(_bmpLockScreen != null)
+                                                    {
+                                                        _bmpLockScreen.Dispose();
+                                                    }
                                                     _bmpLockScreen = bmp;
                                                 }
                                             }

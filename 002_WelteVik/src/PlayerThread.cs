@@ -75,6 +75,7 @@ namespace WelteVik
         private string _layoutXmlFile;
         private string _resourceXmlFile;
         private int _currentPage;
+        private int _requestedPage;
         private Point _mousePt;
         private int _desktopPage;
         private int _pageCount;
@@ -136,12 +137,15 @@ namespace WelteVik
             _thread = null;
         }
         /// <summary>
-        /// Copies the buffer the worker draws into during UPDATE. Before the first update it shows
-        /// the white fill from Load.
+        /// Copies the buffer the worker draws into during UPDATE, locked against that drawing.
+        /// Before the first update it shows the white fill from Load.
         /// </summary>
         public void Paint(Graphics gr)
         {
-            gr.DrawImageUnscaled(_2ndVram, 0, 0);
+            lock (_2ndVram)
+            {
+                gr.DrawImageUnscaled(_2ndVram, 0, 0);
+            }
         }
         public void SetSystemExecCB(Player.SystemExecMessage cb)
         {
@@ -205,6 +209,7 @@ namespace WelteVik
         public void SetCurrentPage(int page)
         {
             _currentPage = page;
+            _requestedPage = page;
             _hSetCurrentPage.Set();
             EventWait(_hSetCurrentPage_Finish);
         }
@@ -264,9 +269,12 @@ namespace WelteVik
         /// </summary>
         public bool Load(string metaXmlFile, string layoutXmlFile, string resourceXmlFile)
         {
-            using (Graphics gr = Graphics.FromImage(_2ndVram))
+            lock (_2ndVram)
             {
-                gr.FillRectangle(Brushes.White, 0, 0, _2ndVram.Width, _2ndVram.Height);
+                using (Graphics gr = Graphics.FromImage(_2ndVram))
+                {
+                    gr.FillRectangle(Brushes.White, 0, 0, _2ndVram.Width, _2ndVram.Height);
+                }
             }
             _metaXmlFile = metaXmlFile;
             _layoutXmlFile = layoutXmlFile;
@@ -351,9 +359,12 @@ namespace WelteVik
                             // finish delegate is called either way.
                             if (res)
                             {
-                                using (Graphics gr = Graphics.FromImage(_2ndVram))
+                                lock (_2ndVram)
                                 {
-                                    _player.Paint(gr);
+                                    using (Graphics gr = Graphics.FromImage(_2ndVram))
+                                    {
+                                        _player.Paint(gr);
+                                    }
                                 }
                             }
                             try
@@ -376,7 +387,9 @@ namespace WelteVik
                         break;
                     case HandleMode.SET_CURRENT_PAGE:
                         {
-                            _player.SetCurrentPage(_currentPage);
+                            // The requested page is kept apart, so an update tick that reads the
+                            // old page in the meantime cannot set it back.
+                            _player.SetCurrentPage(_requestedPage);
                             _hSetCurrentPage_Finish.Set();
                         }
                         break;

@@ -253,9 +253,11 @@ namespace WelteVik
                 }
                 _2ndVram = new Bitmap(_player.Width, _player.Height);
 
-                Graphics gr = Graphics.FromImage(_2ndVram);
-                // Shows white until the first timer tick paints a frame.
-                gr.FillRectangle(Brushes.White, 0, 0, _2ndVram.Width, _2ndVram.Height);
+                using (Graphics gr = Graphics.FromImage(_2ndVram))
+                {
+                    // Shows white until the first timer tick paints a frame.
+                    gr.FillRectangle(Brushes.White, 0, 0, _2ndVram.Width, _2ndVram.Height);
+                }
 
                 // Calls from UISuite are posted to the window's thread. Only the parameter is
                 // forwarded, and errors such as a missing window handle are swallowed.
@@ -323,6 +325,10 @@ namespace WelteVik
         /// </summary>
         private void update()
         {
+            // A player left disabled by a failed load has nothing to update or draw.
+            if ( _player != null &&
+                !_player.Enable )
+                return;
 
             bool ret = _player.Update();
 

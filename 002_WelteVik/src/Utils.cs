@@ -51,6 +51,7 @@ namespace WelteVik
                         ZipEntry zipEntry = zip[Path.GetFileNameWithoutExtension(zipFile) + "\\" + file];
                         MemoryStream memoryStream = new MemoryStream();
                         zipEntry.Extract(memoryStream);
+                        memoryStream.Position = 0;
                         // The stream is not disposed here because a Bitmap read from a stream
                         // needs that stream for its whole lifetime.
                         return new Bitmap(memoryStream);
@@ -80,7 +81,7 @@ namespace WelteVik
             }
 
             // Column count is the ceiling of dst.Width / image.Width, e.g. 100 / 30 gives 4
-            // columns, the last one narrowed to the remaining 10 pixels. Rows work the same way.
+            // columns, the last one cropped to the remaining 10 pixels. Rows work the same way.
             for(int i = 0;i < dst.Width / image.Width + ((dst.Width % image.Width) == 0 ? 0 : 1);++i)
             {
                 int x = dst.X + i * image.Width;
@@ -98,7 +99,7 @@ namespace WelteVik
                         height = dst.Height - (image.Height * j);
                     }
                     Rectangle drawDestRect = new Rectangle(x,y,width,height);
-                    Rectangle drawSourceRect = new Rectangle(new Point(0,0),image.Size);
+                    Rectangle drawSourceRect = new Rectangle(0,0,width,height);
                     gr.DrawImage(image,drawDestRect,drawSourceRect,GraphicsUnit.Pixel);
                 }
             }
@@ -134,20 +135,21 @@ namespace WelteVik
         }
 
         /// <summary>
-        /// Page 1 sits at the middle index, odd pages go to its right and even pages to its left.
-        /// With 5 pages, indexes 0..4 map to pages 4, 2, 1, 3, 5.
+        /// Page 1 sits at the middle index, odd pages go to its right and even pages to its left,
+        /// the inverse of PageNo2Index. With 5 pages, indexes 0..4 map to pages 4, 2, 1, 3, 5;
+        /// with 4 pages, indexes 0..3 map to pages 4, 2, 1, 3.
         /// </summary>
         public static int Index2pageNo(int index,int pageCount)
         {
-            if(index == ((pageCount - 1)/2))
+            if(index == (pageCount / 2))
             {
                 return 1;
             }
-            else if(index >= ((pageCount + 1)/2))
+            else if(index > (pageCount / 2))
             {
-                return ((index - ((pageCount - 1) / 2)) * 2) + 1;
+                return ((index - (pageCount / 2)) * 2) + 1;
             }
-            return pageCount - 1 - 2 * index;
+            return ((pageCount / 2) - index) * 2;
         }
 
         /// <summary>
@@ -185,6 +187,7 @@ namespace WelteVik
                             x,(y+(h-r)+biasR),x,(y+(h-r)));
             path.CloseFigure();
             g.FillPath(brush,path);
+            path.Dispose();
         }
     }
 }
