@@ -77,6 +77,7 @@ namespace aktool {
 		protected Image tempImage; //一時的に作った修正版画像
 		protected ImageFormat tempImageFormat; //一時的に作った修正版画像のフォーマット
 		public Image TempImage { get { return tempImage; } }
+		public ImageFormat TempImageFormat { get { return tempImageFormat; } }
 
 		/// <summary>
 		/// コンストラクタ
@@ -159,7 +160,7 @@ namespace aktool {
 					// The scaled image is written under the unique FileName in the temp folder. It
 					// goes into the zip from there, and the source file is left unchanged.
 					string imagepath = Path.Combine(tempFolderPath, FileName);
-					tempImage.Save(imagepath);
+					tempImage.Save(imagepath, tempImageFormat);
 					zip.AddFile(imagepath, archiveFolderPath);
 					imagecorrect = true;
 				}
@@ -317,7 +318,7 @@ namespace aktool {
 										if (isPreview && fi.Type == AKFileInfo.FileType.Wallpaper) {
 												if (fi.TempImage != null) {
 														//画像の横幅調整されてた場合		
-														fi.TempImage.Save(Path.Combine(outputFolderPath, fi.FileName));
+														fi.TempImage.Save(Path.Combine(outputFolderPath, fi.FileName), fi.TempImageFormat);
 														
 												}
 												else

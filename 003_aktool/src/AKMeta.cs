@@ -151,9 +151,15 @@ namespace aktool
                     // The picker returns a date whose time part is midnight here (the original
                     // value's time is not carried over), so adding 23:59:59 makes the expiry fall
                     // at the last second of the chosen day. Example: picking 2030-03-10 gives
-                    // 2030-03-10T23:59:59. A null or non-MyDateTime value skips this and goes to
-                    // the base editor unchanged.
-                    return new MyDateTime(((DateTime)base.EditValue(context, provider, originalMyDT.DT)).Add(new TimeSpan(23, 59, 59)));  // 時刻は23時59分59秒に
+                    // 2030-03-10T23:59:59. Closing without a pick gives the value back, which is
+                    // kept as it is. A null or non-MyDateTime value skips this and goes to the
+                    // base editor unchanged.
+                    DateTime picked = (DateTime)base.EditValue(context, provider, originalMyDT.DT);
+                    if (picked.Equals(originalMyDT.DT))
+                    {
+                        return originalMyDT;
+                    }
+                    return new MyDateTime(picked.Add(new TimeSpan(23, 59, 59)));  // 時刻は23時59分59秒に
                 }
                 else
                 {
@@ -583,10 +589,8 @@ namespace aktool
                             if (date == null)
                             {
                                 date = new XElement("expire");
+                                element.Add(date);
                             }
-                            // Adding an element already in the tree attaches a copy in LINQ to
-                            // XML, so when a time was set this can leave two expire elements.
-                            element.Add(date);
                             date.SetAttributeValue("days", days);
                         }
                     }
@@ -736,8 +740,8 @@ namespace aktool
                     if ((attribute = xmlProvider.Attribute("id")) != null)
                     {
                         // id is always empty at this point, so the provider's legacy id attribute
-                        // is used only when no provider_id element set a non-empty ProviderID.
-                        if (id.Equals(string.Empty) && ProviderID.String.Equals(string.Empty))
+                        // is used only when the file has no provider_id element.
+                        if (id.Equals(string.Empty) && xmlProviderId == null)
                         {
                             id = attribute.Value.ToString();
                             ProviderID.String = id;

@@ -12,6 +12,7 @@ namespace aktool
       private bool _buttonLock;
       private AKPreviewForm_Log _logForm;
       private AKPreviewForm_Time _timeForm;
+      private ContextMenu _pageMenu;
 
       // ファイル名
       private string _metaFilePath;
@@ -458,7 +459,11 @@ namespace aktool
       // デスクトップ数クリック時
       private void toolStripLabel_page_Click(object sender, EventArgs e)
       {
+         // Only the menu last shown is kept; the one before it is released here.
+         if (_pageMenu != null)
+            _pageMenu.Dispose();
          ContextMenu m = new ContextMenu();
+         _pageMenu = m;
 
          MenuItem mi = new MenuItem(Properties.Resources.PageCtrlMenuTitle);
          mi.Enabled = false;

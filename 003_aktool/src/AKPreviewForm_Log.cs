@@ -150,9 +150,10 @@ namespace aktool
         {
             if (checkBox_autoScroll.Checked) {
                 // Turning auto-scroll back on jumps to the newest row at once, without waiting for
-                // a tick.
+                // a tick, so the list first takes the rows added since the last tick.
                 if (_logItems.Count > 0)        // 複数の呼び出しでも問題ない
                 {
+                    listView1.VirtualListSize = _logItems.Count;
                     listView1.EnsureVisible(_logItems.Count - 1);
                 }
                 _autoScroll = true;
@@ -214,6 +215,10 @@ namespace aktool
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (_timer != null))
+            {
+                _timer.Dispose();
             }
             base.Dispose(disposing);
         }

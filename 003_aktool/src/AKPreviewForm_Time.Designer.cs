@@ -10,6 +10,10 @@ namespace aktool
             {
                 components.Dispose();
             }
+            if (disposing && (_timer != null))
+            {
+                _timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -56,6 +56,8 @@ namespace aktool
                     _setDatetimeNotify(DateTime.Now);
                 }
             });
+            // A user close stops the timer, and showing the form again starts it.
+            VisibleChanged += (o, arg) => { if (Visible) _timer.Start(); };
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
@@ -82,7 +84,9 @@ namespace aktool
             {
                 _closeNotify();
                 // A user close only hides the form so it can be shown again. Owner must be set or
-                // this throws. Any other close reason closes the form for real.
+                // this throws. Any other close reason closes the form for real. The timer stops,
+                // so the reset sent above is not overwritten while hidden.
+                _timer.Stop();
                 e.Cancel = true;
                 Owner.Activate();
                 this.Hide();

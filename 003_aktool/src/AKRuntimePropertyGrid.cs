@@ -318,10 +318,10 @@ namespace aktool {
 				return null;
 			}
 			Point p = ((Control)propertyGridView).PointToClient(pt);
-			// Converts the screen drop point to a row index; each row is cachedRowHeight plus one
-			// pixel of grid line. Example: with a row height of 16, a point 40 pixels below the
-			// view's top gives 40 / 17 = 2, the third visible row.
-			int hitIndex = (p.Y - ((Control)propertyGridView).Top) / (cachedRowHeight + 1);
+			// Converts the drop point, already relative to the view, to a row index; each row is
+			// cachedRowHeight plus one pixel of grid line. Example: with a row height of 16, a
+			// point 40 pixels below the view's top gives 40 / 17 = 2, the third visible row.
+			int hitIndex = p.Y / (cachedRowHeight + 1);
 			// Adds the scroll offset so the index counts from the first entry in allGridEntries
 			// rather than from the first visible row.
 			hitIndex += scrollBar.Value;

@@ -382,7 +382,7 @@ namespace aktool
             {
                 // The effect is saved only on page 0, matching the grid, which removes it on other
                 // pages.
-                addElement(addElemFunc, "effect", EffectVui.FilePath, AKFileInfo.FileType.Wallpaper);
+                addElement(addElemFunc, "effect", EffectVui.FilePath, AKFileInfo.FileType.Vui);
             }
 
             // 壁紙

@@ -174,10 +174,10 @@ namespace aktool
             return true;
         }
         /// <summary>
-        /// Any read or parse error is swallowed and the document keeps its previous state. A root
-        /// element other than project is ignored silently.
+        /// Any read or parse error returns false, and the document may then be partly replaced.
+        /// A root element other than project is ignored silently.
         /// </summary>
-        public void LoadFrom(Stream stream)
+        public bool LoadFrom(Stream stream)
         {
             try
             {
@@ -199,7 +199,11 @@ namespace aktool
 
                 }
             }
-            catch { }
+            catch
+            {
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

@@ -736,8 +736,18 @@ namespace aktool
                 return false;
             }
             doc.DocumentFilePath = documentFilePath;
-            doc.LoadFrom(fstream);
+            bool loaded = doc.LoadFrom(fstream);
             fstream.Close();
+            // A file that fails part way is not shown half read: a new empty document takes its
+            // place, as when the project is closed.
+            if (!loaded)
+            {
+                MessageBox.Show(Properties.Resources.FailureLoadFile, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                CreateNewDocument();
+                Document.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All, null);
+                Document.CommandProcessor.UpdateCommand();
+                return false;
+            }
 
             doc.UpdateAllViews(null, AKToolDocument.UpdateViewParam.All, null);
             // When screens are created as in AskForDocumentFilePath, index 0 is the common page,
@@ -1449,9 +1459,10 @@ namespace aktool
             {
                 saveRegistry();
             }
-            // The temp cleanup runs whether or not the close was cancelled.
+            // The temp cleanup runs only when the close goes ahead, so a cancelled close keeps the
+            // preview's files.
             string appTempFolder = GetAppTempFolderPath(string.Empty);
-            if (Directory.Exists(appTempFolder))
+            if (!e.Cancel && Directory.Exists(appTempFolder))
             {
 
                 string[] files = Directory.GetFiles(appTempFolder, "*.*", SearchOption.AllDirectories);

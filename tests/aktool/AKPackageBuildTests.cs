@@ -77,6 +77,12 @@ namespace Tests.aktool
                     foreach (XElement item in items)
                     {
                         string package = item.Attribute("package").Value;
+                        if ((string)item.Attribute("name") == "effect")
+                        {
+                            // The effect VUI is not archived: it is copied beside the zips.
+                            Assert.Equal(long.Parse(item.Attribute("size").Value), new FileInfo(Path.Combine(output, item.Attribute("file").Value)).Length);
+                            continue;
+                        }
                         Assert.Equal("theme.akw.zip", package);
                         using (ZipFile zip = ZipFile.Read(Path.Combine(output, package)))
                         {
@@ -99,8 +105,39 @@ namespace Tests.aktool
                 }
                 using (ZipFile bundle = ZipFile.Read(Path.Combine(form.OutputArchiveFolderPath, "theme.aktf")))
                 {
-                    Assert.Equal(new[] { "theme/meta.zip", "theme/theme.akw.zip" },
+                    Assert.Equal(new[] { "theme/meta.zip", "theme/screen_item.vui", "theme/theme.akw.zip" },
                         bundle.EntryFileNames.Select(n => n.Replace('\\', '/')).OrderBy(n => n).ToArray());
+                }
+            }
+        }
+
+        [Fact]
+        public void AScaledJpegWallpaperIsArchivedAsJpegWithItsRecordedSize()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "akjpeg");
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+            string files = Path.Combine(root, "files");
+            using (var form = new AKToolForm())
+            {
+                AKToolDocument doc = Project(root);
+                using (var bitmap = new Bitmap(300, 500))
+                {
+                    bitmap.Save(Path.Combine(files, "wall.jpg"), ImageFormat.Jpeg);
+                }
+                doc.Screens[1].WallPaper = new AcResourceImageProperty(files, "wall.jpg");
+                string output = form.OutputPackageFolderPath;
+                Assert.True(doc.PackageBuild(output, true, false, null, false));
+
+                XElement wallpaper = XDocument.Load(Path.Combine(output, "resource.xml")).Descendants().Single(e => (string)e.Attribute("name") == "wallpaper");
+                using (ZipFile zip = ZipFile.Read(Path.Combine(output, "theme.akw.zip")))
+                using (var stream = new MemoryStream())
+                {
+                    zip["theme.akw/" + wallpaper.Attribute("file").Value].Extract(stream);
+                    Assert.Equal(long.Parse(wallpaper.Attribute("size").Value), stream.Length);
+                    using (var image = System.Drawing.Image.FromStream(stream))
+                    {
+                        Assert.Equal(ImageFormat.Jpeg.Guid, image.RawFormat.Guid);
+                    }
                 }
             }
         }

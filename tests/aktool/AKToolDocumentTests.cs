@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using aktool;
 using Xunit;
 
@@ -88,6 +90,30 @@ namespace Tests.aktool
             Assert.False(doc.RequiredCheck(out message));
             Assert.Contains("ContentId", message);
             Assert.Contains("Effect", message);
+        }
+
+        [Fact]
+        public void LoadingReportsAProjectThatCannotBeReadWhole()
+        {
+            AKToolDocument doc = NewDocument(1);
+            doc.MetaData = new AKMeta();
+            using (var saved = new MemoryStream())
+            {
+                Assert.True(doc.SaveTo(saved));
+                Assert.True(NewDocument(0).LoadFrom(new MemoryStream(saved.ToArray())));
+            }
+            // No metadata: reading stops part way.
+            Assert.False(NewDocument(0).LoadFrom(new MemoryStream(Encoding.UTF8.GetBytes("<project><screen /></project>"))));
+        }
+
+        [Fact]
+        public void TheExpiryEditorClosedWithoutAPickKeepsTheValue()
+        {
+            var editor = new AKMeta.MyDateTimeEditor();
+            var date = new AKMeta.MyDateTime(new DateTime(2030, 3, 10, 23, 59, 59));
+            var none = new AKMeta.MyDateTime();
+            Assert.Same(date, editor.EditValue(null, null, date));
+            Assert.Same(none, editor.EditValue(null, null, none));
         }
     }
 }

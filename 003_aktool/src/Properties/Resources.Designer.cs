@@ -515,6 +515,12 @@ namespace aktool.Properties {
             }
         }
 
+        internal static string FailureLoadFile {
+            get {
+                return ResourceManager.GetString("FailureLoadFile", resourceCulture);
+            }
+        }
+
         internal static string FailureSaveFile {
             get {
                 return ResourceManager.GetString("FailureSaveFile", resourceCulture);
