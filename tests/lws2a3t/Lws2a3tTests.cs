@@ -84,7 +84,12 @@ namespace Tests.lws2a3t
             string broken = Path.Combine(root, "broken.lws");
             File.WriteAllText(broken, "not a scene\n");
 
-            string messages = Convert(scene, broken);
+            string messages;
+            // Another program holds the scene open for reading the whole time.
+            using (new FileStream(scene, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                messages = Convert(scene, broken);
+            }
 
             Assert.Contains("FINISHED: " + scene, messages);
             Assert.Contains("FAILED: " + broken, messages);

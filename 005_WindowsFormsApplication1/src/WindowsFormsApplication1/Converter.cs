@@ -92,7 +92,10 @@ namespace WindowsFormsApplication1
                         message(s + "\r\n");
                     }
                     p.WaitForExit();
-                    if (p.ExitCode != 0)
+                    // The exit code is read before the process handle is released.
+                    bool failed = p.ExitCode != 0;
+                    p.Dispose();
+                    if (failed)
                     {
                         if ( ! _is_running ) return;
                         message("FAILED: " + task + "\r\n\r\n");
@@ -107,7 +110,9 @@ namespace WindowsFormsApplication1
                         {
                             int first_frame = 0;
                             int last_frame = 0;
-                            using (FileStream fs = File.Open(task, FileMode.Open))
+                            // Opened for reading only, and shared, so a read-only scene or one
+                            // open in another program can still be read.
+                            using (FileStream fs = File.Open(task, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             using (StreamReader sr = new StreamReader(fs))
                             {
                                 // Stops after two matching lines, so a repeated key can use up a
@@ -176,7 +181,9 @@ namespace WindowsFormsApplication1
                                 message(s + "\r\n");
                             }
                             p.WaitForExit();
-                            if (p.ExitCode != 0)
+                            failed = p.ExitCode != 0;
+                            p.Dispose();
+                            if (failed)
                             {
                                 // Unlike the first converter's failure, this is reported even
                                 // while stopping, though message() drops it then.
