@@ -97,12 +97,9 @@ namespace aktool {
 			// is swallowed, which leaves tempImage null and the original file in use.
 			if (imageCorrectInvOfTwo && AcUtils.IsImageFile(FullPath)) { //画像ファイルで、かつサイズ調整が有効なら
 				try {
-					FileStream inpStream;
-					// The stream is closed right after decoding, so the source file is not left
-					// locked while the theme is built.
-					inpStream = new FileStream(FullPath, FileMode.Open, FileAccess.Read);
-					Image image = Image.FromStream(inpStream);
-					inpStream.Close();
+					// The image reads from a memory copy of the file, which it keeps as its stream,
+					// so the source file is not left locked while the theme is built.
+					Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(FullPath)));
 					Func<int, int> TwoFunc = (val) => {
 						// Zero or negative sizes map to 1, which keeps Math.Log away from
 						// non-positive input.

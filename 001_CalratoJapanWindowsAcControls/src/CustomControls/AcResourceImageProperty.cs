@@ -332,12 +332,9 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 		{
 			try
 			{
-				// The stream is closed only after FromStream succeeds; if decoding throws, the
-				// stream is left open until it is collected.
-				FileStream fs = new FileStream(GetFullPath(), FileMode.Open, FileAccess.Read);
-				Image img = Image.FromStream(fs);		// 画像取得できたらファイルは閉じる。
-				fs.Close();
-				return img;
+				// The image reads from a memory copy of the file, which it keeps as its stream, so
+				// the file itself is closed at once.
+				return Image.FromStream(new MemoryStream(File.ReadAllBytes(GetFullPath())));
 			}
 			catch
 			{
