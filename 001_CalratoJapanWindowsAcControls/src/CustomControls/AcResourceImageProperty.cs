@@ -490,8 +490,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 				if (prop != null)
 				{
 					Graphics graph = e.Graphics;
-					// The image is loaded here and again in the else branch, so the file is read
-					// twice for each paint.
+					// The image is loaded once for each paint and disposed once drawn.
 					Image img = prop.GetImage();
 
 					// ファイルが取得できなかったらノーイメージ
@@ -515,7 +514,8 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
 					else
 					{
 						// 画像を取得できたら、設定された画像を描く。
-						e.Graphics.DrawImage(prop.GetImage(), e.Bounds);
+						e.Graphics.DrawImage(img, e.Bounds);
+						img.Dispose();
 					}
 
 					// マーク状態だったらマーク色で塗りつぶす
