@@ -18,39 +18,25 @@ namespace CLI_UISuitePlayer
 
     private unsafe void DestroyInstance()
     {
-      void *h = m_uisuite;
-      if (h != null)
+      if (m_uisuite != null)
       {
-        Module1.FreeInstance((UISuite *)h);
+        Module1.FreeInstance(m_uisuite);
         m_uisuite = null;
       }
     }
 
-    [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool Create(int w, int h, int pitch)
     {
       // The field takes the result even when it is null, so a failed Create leaves no handle.
-      void *i = m_uisuite = Module1.CreateInstance(w, h, pitch);
-      int r;
-      
-      if (i != null)
-      {
-        r = 1;
-      }
-      else
-      {
-        r = 0;
-      }
-      
-      return r != 0;
+      m_uisuite = Module1.CreateInstance(w, h, pitch);
+      return m_uisuite != null;
     }
 
     public unsafe void Destroy()
     {
-      void *h = m_uisuite;
-      if (h != null)
+      if (m_uisuite != null)
       {
-        Module1.FreeInstance((UISuite *)h);
+        Module1.FreeInstance(m_uisuite);
         // Clearing the handle makes a later Destroy or Dispose skip the free instead of freeing
         // twice.
         m_uisuite = null;
@@ -60,34 +46,32 @@ namespace CLI_UISuitePlayer
     public unsafe void Paint(Graphics gr)
     {
       IntPtr h = gr.GetHdc();
-      Module1.PaintInstance ((UISuite *)m_uisuite, (void *)h);
+      Module1.PaintInstance (m_uisuite, (void *)h);
       // Every GetHdc needs this release; until it runs, the Graphics object cannot be used for
       // other drawing.
       gr.ReleaseHdc();
     }
 
-    [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool Update()
     {
-      return Module1.UpdateInstance((UISuite *)m_uisuite);
+      return Module1.UpdateInstance(m_uisuite);
     }
     
-    [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool Load(string layoutXmlFile, string resourceXmlFile, int pageCount, int homePage, int pageMax)
     {
       // This is a null-terminated UTF-16 copy of the path in unmanaged memory; a null path gives a
       // null pointer.
-      char *argp1 = (char *) Marshal.StringToHGlobalUni(layoutXmlFile).ToPointer();
-      bool r = Module1.LoadInstance((UISuite *)m_uisuite, argp1, pageCount, homePage, pageMax);
+      char *layoutPath = (char *) Marshal.StringToHGlobalUni(layoutXmlFile).ToPointer();
+      bool r = Module1.LoadInstance(m_uisuite, layoutPath, pageCount, homePage, pageMax);
       // The copy must outlive the native call, so it is freed only after LoadInstance returns.
-      Marshal.FreeHGlobal((IntPtr) argp1);
+      Marshal.FreeHGlobal((IntPtr) layoutPath);
       return r;
     }
     
     public unsafe void LButtonDown(int x, int y)
     {
       m_isDrag = true;
-      Module1.LButtonDownInstance ((UISuite *)m_uisuite, x, y);
+      Module1.LButtonDownInstance (m_uisuite, x, y);
     }
 
     public unsafe void LButtonUp(int x, int y)
@@ -95,80 +79,79 @@ namespace CLI_UISuitePlayer
       // A release is forwarded only after a press seen by LButtonDown, and only once per press.
       if (m_isDrag) {
         m_isDrag = false;
-        Module1.LButtonUpInstance ((UISuite *)m_uisuite, x, y);
+        Module1.LButtonUpInstance (m_uisuite, x, y);
       }
     }
     
     public unsafe void MouseMove(int x, int y)
     {
-      Module1.MouseMoveInstance ((UISuite *)m_uisuite, x, y);
+      Module1.MouseMoveInstance (m_uisuite, x, y);
     }
     
     public unsafe int GetDesktopPageIndex ()
     {
-      return Module1.GetDesktopPageIndexInstance ((UISuite *)m_uisuite);
+      return Module1.GetDesktopPageIndexInstance (m_uisuite);
     }
 
     public unsafe int GetCurrentPageIndex ()
     {
-      return Module1.GetCurrentPageIndexInstance ((UISuite *)m_uisuite);
+      return Module1.GetCurrentPageIndexInstance (m_uisuite);
     }
 
     public unsafe int GetCurrentPage ()
     {
-      return Module1.GetCurrentPageInstance ((UISuite *)m_uisuite);
+      return Module1.GetCurrentPageInstance (m_uisuite);
     }
 
     public unsafe void SetCurrentPage (int page)
     {
-      Module1.SetCurrentPageInstance ((UISuite *)m_uisuite, page);
+      Module1.SetCurrentPageInstance (m_uisuite, page);
     }
 
     public unsafe int GetPageCount ()
     {
-      return Module1.GetPageCountInstance ((UISuite *)m_uisuite);
+      return Module1.GetPageCountInstance (m_uisuite);
     }
     
     public unsafe void SetDateTime (DateTime dateTime)
     {
-      Module1.SetDateTimeInstance ((UISuite *)m_uisuite, dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second);
+      Module1.SetDateTimeInstance (m_uisuite, dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second);
     }
 
     public unsafe void SetSystemExecCB (IntPtr cb)
     {
       m_cbPtr = cb;
-      Module1.SetSystemExecCBInstance ((UISuite *)m_uisuite, (void *)cb);
+      Module1.SetSystemExecCBInstance (m_uisuite, (void *)cb);
     }
 
     public unsafe void SetScriptLogCB (IntPtr cb)
     {
-      Module1.SetScriptLogCBInstance ((UISuite *)m_uisuite, (void *)cb);
+      Module1.SetScriptLogCBInstance (m_uisuite, (void *)cb);
     }
 
     public unsafe void SetTexture (string[] textures, int count)
     {
       // Each path is a null-terminated UTF-16 copy in unmanaged memory, freed after the native call.
-      char **argp1 = (char **) Marshal.AllocHGlobal(sizeof(char *) * count).ToPointer();
+      char **texturePaths = (char **) Marshal.AllocHGlobal(sizeof(char *) * count).ToPointer();
       for (int i = 0; i < count; i++)
       {
-        argp1[i] = (char *) Marshal.StringToHGlobalUni(textures[i]).ToPointer();
+        texturePaths[i] = (char *) Marshal.StringToHGlobalUni(textures[i]).ToPointer();
       }
-      Module1.SetTextureInstance ((UISuite *)m_uisuite, argp1, count);
+      Module1.SetTextureInstance (m_uisuite, texturePaths, count);
       for (int i = 0; i < count; i++)
       {
-        Marshal.FreeHGlobal((IntPtr) argp1[i]);
+        Marshal.FreeHGlobal((IntPtr) texturePaths[i]);
       }
-      Marshal.FreeHGlobal((IntPtr) argp1);
+      Marshal.FreeHGlobal((IntPtr) texturePaths);
     }
 
-    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool h)
+    protected virtual unsafe void Dispose(bool disposing)
     {
-      if (h)
+      if (disposing)
       {
-        void *t = m_uisuite;
-        if (t != null)
+        if (m_uisuite != null)
         {
-          Module1.FreeInstance((UISuite *)t);
+          Module1.FreeInstance(m_uisuite);
           m_uisuite = null;
         }
       }
@@ -181,7 +164,7 @@ namespace CLI_UISuitePlayer
     }  
   
     
-    private void *m_uisuite;
+    private UISuite *m_uisuite;
     private SystemExecDelg m_cbDelg;
     private IntPtr m_cbPtr;
     private bool m_isDrag;
