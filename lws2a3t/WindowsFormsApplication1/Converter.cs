@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
@@ -58,9 +57,9 @@ namespace WindowsFormsApplication1
                 object[] options = null;
                 lock (_lock)
                 {
-                    if (_queue.Count() > 0)
+                    if (_queue.Count > 0)
                         task = _queue.Dequeue();
-                    if (_queue_options.Count() > 0)
+                    if (_queue_options.Count > 0)
                         options = _queue_options.Dequeue();
                 }
                 // Non-.lws or missing files are dequeued and dropped with no message.
@@ -117,14 +116,13 @@ namespace WindowsFormsApplication1
                             {
                                 // Stops after two matching lines, so a repeated key can use up a
                                 // slot; a missing key leaves its frame at 0.
-                                for ( int j=0, loop=0; loop<2 && (s = sr.ReadLine()) != null; ++j )
+                                for ( int loop=0; loop<2 && (s = sr.ReadLine()) != null; )
                                 {
                                     // Only non-negative integer frames at the line start match.
                                     Regex reg = new Regex("^(PreviewFirstFrame|PreviewLastFrame) ([0-9]+)");
                                     Match m = reg.Match (s);
-                                    // A failed match also reports 3 groups, but Groups[1] is then
-                                    // empty and falls to the else branch, setting last_frame from
-                                    // an empty value.
+                                    // A failed match holds only group 0, so only matching lines
+                                    // count.
                                     if ( m.Groups.Count == 3 ) {
                                         if (m.Groups[1].Value == "PreviewFirstFrame")
                                             first_frame = int.Parse (m.Groups[2].Value);
