@@ -105,7 +105,7 @@ namespace WelteVik
             }
         }
 
-        public static void DrawImageStrech(Graphics gr,Image image,float x,float y,float w,float h)
+        public static void DrawImageStretch(Graphics gr,Image image,float x,float y,float w,float h)
         {
             if(image == null)
             {

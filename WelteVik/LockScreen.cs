@@ -35,7 +35,7 @@ namespace WelteVik
                 // Face, size and style come from resource strings. Size and style must parse as
                 // integers, or painting throws here.
                 Font font = new Font(Resources.LockScreen_FontFace,
-                                    (float)Int32.Parse(Resources.LockScreen_FontSize),
+                                    Int32.Parse(Resources.LockScreen_FontSize),
                                     (FontStyle)Int32.Parse(Resources.LockScreen_FontStyle));
                 StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Center;

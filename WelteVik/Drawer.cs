@@ -298,15 +298,15 @@ namespace WelteVik
             }
             if( _isDrag )
             {
-                Utils.DrawImage( gr, _bmpDrawerRun, (float)( 0 ), (float)( _yOffset ), Utils.DrawStyle.HCenter );
+                Utils.DrawImage( gr, _bmpDrawerRun, 0, _yOffset, Utils.DrawStyle.HCenter );
             }
             else if (_isOnMouse)
             {
-                Utils.DrawImage(gr, _bmpDrawerSelect, (float)(0), (float)(_yOffset), Utils.DrawStyle.HCenter);
+                Utils.DrawImage(gr, _bmpDrawerSelect, 0, _yOffset, Utils.DrawStyle.HCenter);
             }
             else
             {
-                Utils.DrawImage( gr, _bmpDrawerNormal, (float)( 0 ), (float)( _yOffset ), Utils.DrawStyle.HCenter );
+                Utils.DrawImage( gr, _bmpDrawerNormal, 0, _yOffset, Utils.DrawStyle.HCenter );
             }
             
 
@@ -316,14 +316,14 @@ namespace WelteVik
             {
                 if (_bmpDrawerExtend != null)
                 {
-                    Utils.DrawImage(gr, _bmpDrawerExtend, (float)(_screenW / 2 - _bmpDrawerExtend.Width / 2), (float)(_yOffset), Utils.DrawStyle.HCenter);
+                    Utils.DrawImage(gr, _bmpDrawerExtend, _screenW / 2 - _bmpDrawerExtend.Width / 2, _yOffset, Utils.DrawStyle.HCenter);
                 }
             }
             else
             {
                 if (_bmpDrawerFurl != null)
                 {
-                    Utils.DrawImage(gr, _bmpDrawerFurl, (float)(_screenW / 2 - _bmpDrawerFurl.Width / 2), (float)(_yOffset), Utils.DrawStyle.HCenter);
+                    Utils.DrawImage(gr, _bmpDrawerFurl, _screenW / 2 - _bmpDrawerFurl.Width / 2, _yOffset, Utils.DrawStyle.HCenter);
                 }
             }
             // The strip is drawn right under the handle, starting _bgOffset pixels into it, so it
@@ -334,9 +334,9 @@ namespace WelteVik
             // The scroll bar appears only while the drawer is open or opening.
             if(_yOffsetStart == 0)
             {
-                float x = (float)_bmpDrawerBG_icons.Width - 5;
-                float y = (float)_bmpDrawerNormal.Height + 5;
-                float h = (float)(_screenH - 5) - y;
+                float x = _bmpDrawerBG_icons.Width - 5;
+                float y = _bmpDrawerNormal.Height + 5;
+                float h = _screenH - 5 - y;
                 // The thumb length is the visible share of the strip, and it travels over the rest
                 // of the track. Example: a 1000 px strip with 100 px overflow and a track h of 890
                 // gives an 801 px thumb; at _bgOffset 50 it starts 44.5 px down the track. A strip
@@ -414,7 +414,7 @@ namespace WelteVik
                 // at _DOCK_CLOSE_SPEED per call. Below half of _yOffsetMax it opens, otherwise it
                 // closes. Example: with _yOffsetMax 900, a release at 400 steps 300, 200, 100, 0,
                 // and a release at 500 steps 600 up to 900.
-                if (_yOffset != 0 && (int)(_yOffsetMax / 2) > _yOffset)
+                if (_yOffset != 0 && _yOffsetMax / 2 > _yOffset)
                 {
                     _yOffsetStart = 0;
                     if (_yOffset > 0)
@@ -518,7 +518,7 @@ namespace WelteVik
                             {
                                 try
                                 {
-                                    _shortcutIconTextColor = ColorTranslator.FromHtml((string)xAtb.Value);
+                                    _shortcutIconTextColor = ColorTranslator.FromHtml(xAtb.Value);
                                 }
                                 catch
                                 {
@@ -529,7 +529,7 @@ namespace WelteVik
                             {
                                 try
                                 {
-                                    _shortcutIconSelectColor = ColorTranslator.FromHtml((string)xAtb.Value);
+                                    _shortcutIconSelectColor = ColorTranslator.FromHtml(xAtb.Value);
                                 }
                                 catch
                                 {
@@ -540,7 +540,7 @@ namespace WelteVik
                             {
                                 try
                                 {
-                                    _shortcutIconBackColor = ColorTranslator.FromHtml((string)xAtb.Value);
+                                    _shortcutIconBackColor = ColorTranslator.FromHtml(xAtb.Value);
                                 }
                                 catch
                                 {
@@ -550,7 +550,7 @@ namespace WelteVik
                         }
                     }
                     //shortcut node
-                    int _shortcutIconCnt = 0;
+                    int shortcutIconCount = 0;
                     // A shortcut needs package, file and an image that loads. Titles are numbered
                     // from 1 over loaded shortcuts, so skipped entries leave no gap.
                     IEnumerable<XElement> elDrawerList = el.Elements("shortcut");
@@ -571,9 +571,9 @@ namespace WelteVik
                                     Bitmap icon = Utils.LoadBmpFromZip(package, file, basedir);
                                     if (null != icon)
                                     {
-                                        string title = String.Format(Resources.ShortCutIcon_StringFormat, _shortcutIconCnt + 1);
+                                        string title = String.Format(Resources.ShortCutIcon_StringFormat, shortcutIconCount + 1);
                                         _shortCutIcons.Add(new IconInfo("", title, icon));
-                                        _shortcutIconCnt++;
+                                        shortcutIconCount++;
                                     }
                                 }
                             }

@@ -14,8 +14,8 @@ namespace WelteVik
     {
         AutoResetEvent _hUpdateTimer = new AutoResetEvent(false);
 
-        public delegate void LoadFinishDelegate(bool sucess);
-        public delegate void UpdateFinishDelegate(bool sucess);
+        public delegate void LoadFinishDelegate(bool success);
+        public delegate void UpdateFinishDelegate(bool success);
         public delegate void SystemExecDelegate(String message);
         public delegate void ScriptLogDelegate(String message);
 

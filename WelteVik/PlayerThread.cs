@@ -25,8 +25,8 @@ namespace WelteVik
             UPDATE,
             MAX
         };
-        public delegate void LoadFinishDelegate(bool sucess);
-        public delegate void UpdateFinishDelegate(bool sucess);
+        public delegate void LoadFinishDelegate(bool success);
+        public delegate void UpdateFinishDelegate(bool success);
         public delegate void GetDesktopPageDelegate(int page);
         public delegate void GetCurrentPageDelegate(int page);
         public delegate void GetPageCountDelegate(int count);
@@ -289,7 +289,6 @@ namespace WelteVik
         public void Start()
         {
             Stop();
-            AutoResetEvent autoEvent = new AutoResetEvent(false);
             // Fires at once and then every 60 ms. Ticks that arrive while the worker is busy merge
             // into a single UPDATE on the auto-reset event. Stop runs first so only one timer
             // exists.
@@ -297,7 +296,7 @@ namespace WelteVik
                 (stateInfo) =>
                 {
                     _hUpdate.Set();
-                }, autoEvent, 0, 60);
+                }, null, 0, 60);
         }
         public void Stop()
         {

@@ -348,12 +348,12 @@ namespace WelteVik
                     // covers them all only when at most one screen has index "0".
                     textures = new String[pageCount+1];
 
-                    int ii = 0;
+                    int screenIndex = 0;
 
                     foreach (XElement page  in screenElements)
                     {
                         // A screen without a wallpaper item keeps an empty path.
-                        textures[ii] = "";
+                        textures[screenIndex] = "";
 
                         IEnumerable<XElement> screen_itemElements = page.Elements("screen_item");
                         foreach (XElement screen_item in screen_itemElements)
@@ -378,14 +378,14 @@ namespace WelteVik
 
                                         // The path is relative to the folder of layout.xml, not
                                         // resource.xml. The first wallpaper item on a screen wins.
-                                        textures[ii] = System.IO.Path.GetDirectoryName(layoutXmlFile) + "\\" + wallpaperData;
+                                        textures[screenIndex] = System.IO.Path.GetDirectoryName(layoutXmlFile) + "\\" + wallpaperData;
 
                                         break;
                                     }
                                 }
                             }
                         }
-                        ii++;
+                        screenIndex++;
                     }
                 }
                 catch (Exception exception)
