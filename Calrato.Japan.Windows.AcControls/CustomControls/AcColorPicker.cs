@@ -739,18 +739,18 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls
         {
             SolidBrush brush0 = new SolidBrush(col0);
             SolidBrush brush1 = new SolidBrush(col1);
-            bool bFlag = true;
-            bool bFlag2;
+            bool useColor0 = true;
+            bool rowStartsWithColor0;
             for(int y = rect.Top; y < rect.Bottom; y += checkSpan) {
                 // Each row starts with the opposite colour of the previous row's start, whatever
                 // the cell count per row, so squares alternate in both directions.
-                bFlag2 = bFlag;
+                rowStartsWithColor0 = useColor0;
                 for(int x = rect.Left; x < rect.Right; x += checkSpan) {
                     // The last square in a row or column can extend past rect.
-                    grfx.FillRectangle(bFlag == true ? brush0 : brush1, new Rectangle(x, y, checkSpan, checkSpan));
-                    bFlag = !bFlag;
+                    grfx.FillRectangle(useColor0 ? brush0 : brush1, new Rectangle(x, y, checkSpan, checkSpan));
+                    useColor0 = !useColor0;
                 }
-                bFlag = !bFlag2;
+                useColor0 = !rowStartsWithColor0;
             }
         }
         #endregion // #region Methods

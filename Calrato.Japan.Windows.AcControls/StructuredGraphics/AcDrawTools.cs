@@ -467,11 +467,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                         _dentRatio = 1;
                     }
 
-                    double _r = r * _dentRatio;
-                    double _innerR = _r < 1 ? 1 : _r - 1;
+                    double dentRadius = r * _dentRatio;
+                    double innerDentRadius = dentRadius < 1 ? 1 : dentRadius - 1;
 
-                    this.getVertices(dentVertex, worldDownPoint, _r, true);
-                    this.getVertices(innerDentVertex, worldDownPoint, _innerR, true);
+                    this.getVertices(dentVertex, worldDownPoint, dentRadius, true);
+                    this.getVertices(innerDentVertex, worldDownPoint, innerDentRadius, true);
 
                     Ac2DVector[] starVertex = new Ac2DVector[this.VertexCount * 2];
                     Ac2DVector[] innerStarVertex = new Ac2DVector[this.VertexCount * 2];
@@ -514,12 +514,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             int divN = vertices.Length;
             for (int i = 0; i < divN; ++i)
             {
-                double _i = i;
+                double step = i;
                 if (isOffsetMiddle)
                 {
-                    _i += 0.5;
+                    step += 0.5;
                 }
-                double r = _i * Math.PI * 2 / divN;
+                double r = step * Math.PI * 2 / divN;
                 vertices[i] = new Ac2DVector(center.X + radius * Math.Sin(r), center.Y - radius * Math.Cos(r));                
             }
         }

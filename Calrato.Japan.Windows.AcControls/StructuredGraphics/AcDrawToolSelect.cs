@@ -826,21 +826,21 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			PointF[] floatR = new PointF[]{(PointF)(baseV + new Ac2DVector(1 * 2, -1 * 4)),
 					(PointF)(baseV + new Ac2DVector(1 * 7, -1 * 4)),
 					(PointF)(baseV + new Ac2DVector(1 * 2, -1 * 1))};
-			bool checkSheepLeft = false;
+			bool checkShearLeft = false;
 			// An angle over 180° between the corner vectors means the frame is mirrored. The shear
 			// arrows are then flipped.
 			if (this.getAngleFrom(pt[4] - pt[0], pt[4] - pt[2], false) > 180) {
-				checkSheepLeft = true;
+				checkShearLeft = true;
 			}
 			float rotateDegree = 0; // ShearX一種類のコントローラーに対して、
 			// （左から右へのシープは左向き矢印を当てる、右から左へのシープは右向き矢印を当てるようにする）
 			switch ((ControllerKind)index) {
 				case ControllerKind.HorizontalShear:
-					rotateDegree = this.getAngleFrom(new Ac2DVector(checkSheepLeft
+					rotateDegree = this.getAngleFrom(new Ac2DVector(checkShearLeft
 							? 1 : -1, 0), pt[0] - pt[index], false);
 					break;
 				case ControllerKind.VerticalShear:
-					rotateDegree = this.getAngleFrom(new Ac2DVector(checkSheepLeft
+					rotateDegree = this.getAngleFrom(new Ac2DVector(checkShearLeft
 							? -1 : 1, 0), pt[0] - pt[index], false);
 					break;
 				default:
@@ -1013,12 +1013,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 						// Remainder of the rounded angle modulo 45. For example, 100° gives 10,
 						// which is at most 22 (45 / 2 in integer math), so it rounds down to 90°;
 						// 113° gives 23, so it rounds up to 135°.
-						int majarOfRotateDegree = ((int)Math.Round((double)rotateDegree)) % 45;
-						if (majarOfRotateDegree > 45 / 2) {
+						int remainderOfRotateDegree = ((int)Math.Round((double)rotateDegree)) % 45;
+						if (remainderOfRotateDegree > 45 / 2) {
 							// 加算して超過した回転量は削ることで回転角度が増減する
-							rotateDegree = (int)Math.Round((double)rotateDegree) - majarOfRotateDegree + 45;
+							rotateDegree = (int)Math.Round((double)rotateDegree) - remainderOfRotateDegree + 45;
 						} else {
-							rotateDegree = (int)Math.Round((double)rotateDegree) - majarOfRotateDegree;
+							rotateDegree = (int)Math.Round((double)rotateDegree) - remainderOfRotateDegree;
 						}
 					}
 				}
@@ -1048,24 +1048,24 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				// The anchor is the handle opposite the one that was dragged, so that point stays
 				// still while the shape is scaled. Handles with no opposite entry fall back to the
 				// center.
-				switch ((int)clickedControllerKind) {
-					case (int)ControllerKind.BottomRightScale:
+				switch (clickedControllerKind) {
+					case ControllerKind.BottomRightScale:
 						center = pt[0];
 						break;
-					case (int)ControllerKind.BottomLeftScale:
+					case ControllerKind.BottomLeftScale:
 						center = pt[2];
 						break;
-					case (int)ControllerKind.TopRightScale:
+					case ControllerKind.TopRightScale:
 						center = pt[6];
 						break;
-					case (int)ControllerKind.HorizontalScale:
+					case ControllerKind.HorizontalScale:
 						center = pt[3];
 						isHeightNotScale = true;
 						// Edge handles scale one axis only, so the uniform Shift rule is turned
 						// off for them.
 						isShiftKey = false;
 						break;
-					case (int)ControllerKind.VerticalScale:
+					case ControllerKind.VerticalScale:
 						center = pt[1];
 						isWidthNotScale = true;
 						isShiftKey = false;
@@ -1085,13 +1085,13 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 				// 元のマトリックス値を保持したうえで情報を獲得
 				Matrix oldMatrix = element == null ? new Matrix() : element.Matrix;
-				Matrix inverMatrix = oldMatrix.Clone();
-				inverMatrix.Invert();
-				Ac2DVector beforeRingLocation = inverMatrix * this.logicalDownPoint;
-				Ac2DVector afterRingLocationFrom = inverMatrix * locationFlom;
+				Matrix inverseMatrix = oldMatrix.Clone();
+				inverseMatrix.Invert();
+				Ac2DVector beforeRingLocation = inverseMatrix * this.logicalDownPoint;
+				Ac2DVector afterRingLocationFrom = inverseMatrix * locationFlom;
 
 				// もし拡大縮小のままマウスだけが動いたのであれば、拡大縮小
-				Ac2DVector afterRingLocationTo = inverMatrix * locationToPointF;
+				Ac2DVector afterRingLocationTo = inverseMatrix * locationToPointF;
 
 				Ac2DVector v1 = beforeRingLocation - afterRingLocationTo;
 				Ac2DVector v2 = afterRingLocationFrom - afterRingLocationTo;
@@ -1135,7 +1135,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				returnMatrix.Translate(centerRegion.X, centerRegion.Y);
 				returnMatrix.Scale((float)unit.X, (float)unit.Y);
 				returnMatrix.Translate(-centerRegion.X, -centerRegion.Y);
-				returnMatrix.Multiply(inverMatrix);
+				returnMatrix.Multiply(inverseMatrix);
 				returnMatrix.Translate((float)(globalCenter.X - locationToPointF.X), (float)(globalCenter.Y - locationToPointF.Y));
 			});
 			return returnMatrix;
@@ -1154,15 +1154,15 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 				// 記録用の初期位置を算出
 				Ac2DVector center;
-				bool sheepHorizontal = true;
-				switch ((int)clickedControllerKind) {
-					case (int)ControllerKind.VerticalShear:
+				bool shearHorizontal = true;
+				switch (clickedControllerKind) {
+					case ControllerKind.VerticalShear:
 						center = pt[5];
-						sheepHorizontal = true;
+						shearHorizontal = true;
 						break;
-					case (int)ControllerKind.HorizontalShear:
+					case ControllerKind.HorizontalShear:
 						center = pt[7];
-						sheepHorizontal = false;
+						shearHorizontal = false;
 						break;
 					default:
 						center = pt[(int)ControllerKind.Center];
@@ -1177,47 +1177,47 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 				// 元のマトリックス値を保持したうえで情報を獲得
 				Matrix oldMatrix = element == null ? new Matrix() : element.Matrix;
-				Matrix inverMatrix = oldMatrix.Clone();
-				inverMatrix.Invert();
-				Ac2DVector beforeRingLocation = inverMatrix * this.logicalDownPoint;
-				Ac2DVector afterRingLocationFrom = inverMatrix * locationFrom;
-				Ac2DVector afterRingLocationTo = inverMatrix * locationToPointF;
+				Matrix inverseMatrix = oldMatrix.Clone();
+				inverseMatrix.Invert();
+				Ac2DVector beforeRingLocation = inverseMatrix * this.logicalDownPoint;
+				Ac2DVector afterRingLocationFrom = inverseMatrix * locationFrom;
+				Ac2DVector afterRingLocationTo = inverseMatrix * locationToPointF;
 				Ac2DVector v1 = beforeRingLocation - afterRingLocationTo;
 				// Only one axis of the mouse motion is kept: the Y movement for the vertical shear
 				// handle, the X movement for the horizontal one. The other axis keeps the press
 				// position.
-				Ac2DVector v2 = new Ac2DVector((sheepHorizontal
+				Ac2DVector v2 = new Ac2DVector((shearHorizontal
 						? beforeRingLocation.X : afterRingLocationFrom.X) - afterRingLocationTo.X,
-						(sheepHorizontal ? afterRingLocationFrom.Y : beforeRingLocation.Y) - afterRingLocationTo.Y);
+						(shearHorizontal ? afterRingLocationFrom.Y : beforeRingLocation.Y) - afterRingLocationTo.Y);
 
 				// もし剪断のままマウスだけが動いたのであれば、図形の剪断率が変わる
-				float sheepRadian = this.getAngleFrom(v1, v2, true);
+				float shearRadian = this.getAngleFrom(v1, v2, true);
 
 				if (isShiftKey) {
 					// Shift押下時は、剪断角度を15°の倍数に丸める
 					if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift) {
-						double nowDegree = sheepRadian * (180 / Math.PI);
+						double nowDegree = shearRadian * (180 / Math.PI);
 						// Same snapping as rotation but in 15° steps on the rounded degree value.
 						// For example, 22° has a remainder of 7 (not above 7), so it snaps to 15°,
 						// while 23° snaps to 30°.
-						int majarOfShearDegree = ((int)Math.Round(nowDegree)) % 15;
-						if (majarOfShearDegree > 15 / 2) {
+						int remainderOfShearDegree = ((int)Math.Round(nowDegree)) % 15;
+						if (remainderOfShearDegree > 15 / 2) {
 							// 加算で超過した回転量は削ることで回転角度が増減する
-							nowDegree = ((int)Math.Round(nowDegree) - majarOfShearDegree + 15);
+							nowDegree = ((int)Math.Round(nowDegree) - remainderOfShearDegree + 15);
 						} else {
-							nowDegree = ((int)Math.Round(nowDegree) - majarOfShearDegree);
+							nowDegree = ((int)Math.Round(nowDegree) - remainderOfShearDegree);
 						}
-						sheepRadian = (float)(nowDegree * (Math.PI / 180));
+						shearRadian = (float)(nowDegree * (Math.PI / 180));
 					}
 				}
 				// When the shear angle is within 0.001 of ±90°, its tangent would blow up, so it
 				// is clamped to ±75° on the side given by the sine of the angle.
-				if (Math.Abs(Math.Cos(sheepRadian)) < 0.001f) {
+				if (Math.Abs(Math.Cos(shearRadian)) < 0.001f) {
 					// Math.Sign of the sine picks the side, so a raw angle near 90° becomes 75°
 					// and one near -90° becomes -75°.
-					sheepRadian = (float)(Math.Sign(Math.Sin(sheepRadian)) * 75 * (Math.PI / 180));
+					shearRadian = (float)(Math.Sign(Math.Sin(shearRadian)) * 75 * (Math.PI / 180));
 				}
-				float m = (float)Math.Tan(sheepRadian);
+				float m = (float)Math.Tan(shearRadian);
 
 				// 中心座標を計算して、変形原点として指定できるようにする。
 				PointF centerRegion = new PointF();
@@ -1234,9 +1234,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				returnMatrix.Translate(centerRegion.X, centerRegion.Y);
 				// Horizontal handles shear along X, and vertical handles shear along Y. The X
 				// factor is negated, so the drag direction matches the screen direction.
-				returnMatrix.Shear(sheepHorizontal ? 0 : -m, sheepHorizontal ? m : 0);
+				returnMatrix.Shear(shearHorizontal ? 0 : -m, shearHorizontal ? m : 0);
 				returnMatrix.Translate(-centerRegion.X, -centerRegion.Y);
-				returnMatrix.Multiply(inverMatrix);
+				returnMatrix.Multiply(inverseMatrix);
 				returnMatrix.Translate((float)(globalCenter.X - locationToPointF.X), (float)(globalCenter.Y - locationToPointF.Y));
 			});
 			return returnMatrix;

@@ -301,8 +301,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			{
 				return;
 			}
-			object obj = drawTools[2];
-			AcDrawToolSplinePan acDrawToolSplinePan = (obj as AcDrawToolSplinePan);
+			AcDrawToolSplinePan acDrawToolSplinePan = drawTools[2] as AcDrawToolSplinePan;
 			if (acDrawToolSplinePan != null)
 			{
 				// Handing over the mouse-down lets the pan start from the press that triggered it.
@@ -340,24 +339,24 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		public virtual AcSplineOperator CreateSpline(string name, Pen drawLinePen, AcSplineSegment.CurveKind curveKind, List<AcSplinePoint> splinePoints, bool current, bool updateDraw)
 		{
 			AcSplineOperator result;
-			AcSplineOperator acSplineOperator = splineOperators.Find(so => so.Name == name);
-			if (acSplineOperator != null)
+			AcSplineOperator existing = splineOperators.Find(so => so.Name == name);
+			if (existing != null)
 			{
-				result = acSplineOperator;
+				result = existing;
 			}
 			else
 			{
-				AcSplineOperator acSplineOperator2 = new AcSplineOperator(this, name, drawLinePen, curveKind, splinePoints);
-				splineOperators.Add(acSplineOperator2);
+				AcSplineOperator splineOperator = new AcSplineOperator(this, name, drawLinePen, curveKind, splinePoints);
+				splineOperators.Add(splineOperator);
 				if (current)
 				{
-					currentSplineOperator = acSplineOperator2;
+					currentSplineOperator = splineOperator;
 				}
 				if (updateDraw)
 				{
 					UpdateDrawElements();
 				}
-				result = acSplineOperator2;
+				result = splineOperator;
 			}
 			return result;
 		}
@@ -422,20 +421,20 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			};
 			// A blankRatio above 1 leaves a margin. Example: client 800 px, rect width 100, ratio
 			// 1.25 gives zoom 6.4. A rect with zero width or height divides by zero here.
-			double num = ClientRectangle.Width / (rect.Width * blankRatio);
-			ZoomFactor = new Ac2DVector(num, ClientRectangle.Height / (rect.Height * blankRatio));
+			double zoomX = ClientRectangle.Width / (rect.Width * blankRatio);
+			ZoomFactor = new Ac2DVector(zoomX, ClientRectangle.Height / (rect.Height * blankRatio));
 			adjustAutoScrollMinSize(rect);
 			// The position is reset to 0 before transforming, so the transformed corners are
 			// offsets inside the scroll area. The scroll then centres the rect in the client area.
 			base.AutoScrollPosition = new Point(0, 0);
 			Ac2DVector.TransformVectors(GetWorldMatrix(), vecs);
-			double num2 = AcMathUtils.Min(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
-			double num3 = AcMathUtils.Max(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
-			double num4 = AcMathUtils.Min(vecs[0].Y, vecs[1].Y, vecs[2].Y, vecs[3].Y);
-			double num5 = AcMathUtils.Max(vecs[0].Y, vecs[1].Y, vecs[2].Y, vecs[3].Y);
-			RectangleF rect2 = new RectangleF((float)num2, (float)num4, (float)(num3 - num2), (float)(num5 - num4));
-			int x = (int)Math.Round(rect2.Left + ((double)rect2.Width - (double)ClientRectangle.Width) / 2.0);
-			int y = (int)Math.Round(rect2.Top + ((double)rect2.Height - (double)ClientRectangle.Height) / 2.0);
+			double minX = AcMathUtils.Min(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
+			double maxX = AcMathUtils.Max(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
+			double minY = AcMathUtils.Min(vecs[0].Y, vecs[1].Y, vecs[2].Y, vecs[3].Y);
+			double maxY = AcMathUtils.Max(vecs[0].Y, vecs[1].Y, vecs[2].Y, vecs[3].Y);
+			RectangleF screenRect = new RectangleF((float)minX, (float)minY, (float)(maxX - minX), (float)(maxY - minY));
+			int x = (int)Math.Round(screenRect.Left + ((double)screenRect.Width - (double)ClientRectangle.Width) / 2.0);
+			int y = (int)Math.Round(screenRect.Top + ((double)screenRect.Height - (double)ClientRectangle.Height) / 2.0);
 			base.AutoScrollPosition = new Point(x, y);
 			recalcGridParam();
 		}
@@ -496,34 +495,32 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 				for (int j = 0; j < splinePoints.Count; j++)
 				{
 					AcSplinePoint acSplinePoint = splinePoints[j];
-					Ac2DVector[] array = new Ac2DVector[3];
-					acSplinePoint.GetBezierParameter(out array[0], out array[1], out array[2]);
+					Ac2DVector[] bezier = new Ac2DVector[3];
+					acSplinePoint.GetBezierParameter(out bezier[0], out bezier[1], out bezier[2]);
 					if (j == 0)
 					{
-						action(array[0]);
-						action(array[2]);
+						action(bezier[0]);
+						action(bezier[2]);
 					}
 					else if (j == splinePoints.Count - 1)
 					{
-						action(array[0]);
-						action(array[1]);
+						action(bezier[0]);
+						action(bezier[1]);
 					}
 					else
 					{
-						int num = array.Length;
-						for (int k = 0; k < num; k++)
+						foreach (Ac2DVector vector in bezier)
 						{
-							Ac2DVector obj = array[k];
-							action(obj);
+							action(vector);
 						}
 					}
 				}
 			}
-			double num2 = maxX - minX;
-			double num3 = maxY - minY;
+			double width = maxX - minX;
+			double height = maxY - minY;
 			// Width and height are clamped to at least 1, so a single point or a flat curve still
 			// gives a usable zoom.
-			return new RectangleF((float)minX, (float)minY, (float)((num2 >= 1.0) ? num2 : 1.0), (float)((num3 >= 1.0) ? num3 : 1.0));
+			return new RectangleF((float)minX, (float)minY, (float)((width >= 1.0) ? width : 1.0), (float)((height >= 1.0) ? height : 1.0));
 		}
 
 		/// <summary>
@@ -534,24 +531,24 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		/// </summary>
 		protected virtual void adjustAutoScrollMinSize(RectangleF rect)
 		{
-			double[] array = new double[3]
+			double[] extentsX = new double[3]
 			{
 				Math.Abs(rect.X),
 				Math.Abs(rect.X + rect.Width),
 				Size.Width / ZoomFactor.X
 			};
-			int val = (int)(AcMathUtils.Max(array) * 4.0 * ZoomFactor.X);
-			int val2 = (int)(AcMathUtils.Max(Math.Abs(rect.Y), Math.Abs(rect.Y + rect.Height), Size.Height / ZoomFactor.Y) * 4.0 * ZoomFactor.Y);
+			int width = (int)(AcMathUtils.Max(extentsX) * 4.0 * ZoomFactor.X);
+			int height = (int)(AcMathUtils.Max(Math.Abs(rect.Y), Math.Abs(rect.Y + rect.Height), Size.Height / ZoomFactor.Y) * 4.0 * ZoomFactor.Y);
 			// Sizes are forced even so that halving with >> 1 puts the origin on an exact pixel.
-			if (val % 2 == 1)
+			if (width % 2 == 1)
 			{
-				val++;
+				width++;
 			}
-			if (val2 % 2 == 1)
+			if (height % 2 == 1)
 			{
-				val2++;
+				height++;
 			}
-			AutoScrollMinSize = new Size(val, val2);
+			AutoScrollMinSize = new Size(width, height);
 		}
 
 		public virtual AcSplinePoint FindSplinePoint(AcDrawElement drawElement, out bool isFirst, out bool isLast)
@@ -641,7 +638,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			{
 				currentSplineOperator = null;
 			}
-			bool num = splineOperators.Remove(splineOperator);
+			bool removed = splineOperators.Remove(splineOperator);
 			if (currentSplineOperator == null && splineOperators.Count > 0)
 			{
 				currentSplineOperator = splineOperators[0];
@@ -650,7 +647,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			{
 				UpdateDrawElements();
 			}
-			return num;
+			return removed;
 		}
 
 		public virtual bool RemoveSplineOperator(int index, bool updateDraw)
@@ -780,8 +777,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
 		public virtual void AdjustWidthAlignLeft(AcSplineOperator splineOperator, double length, bool updateDraw)
 		{
-			double num = double.MaxValue;
-			double num2 = double.MinValue;
+			double minX = double.MaxValue;
+			double maxX = double.MinValue;
 			List<AcSplinePoint> splinePoints = splineOperator.GetSplinePoints();
 			// Fewer than two points, or all points at one X, leave the curve unchanged.
 			if (splinePoints.Count < 2)
@@ -793,35 +790,35 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 				Ac2DVector pt;
 				Ac2DVector vec;
 				item.GetBezierParameter(out pt, out vec, out vec);
-				if (pt.X < num)
+				if (pt.X < minX)
 				{
-					num = pt.X;
+					minX = pt.X;
 				}
-				if (pt.X > num2)
+				if (pt.X > maxX)
 				{
-					num2 = pt.X;
+					maxX = pt.X;
 				}
 			}
-			double num3 = num2 - num;
-			if (num3 <= 0.0)
+			double span = maxX - minX;
+			if (span <= 0.0)
 			{
 				return;
 			}
-			// Matrix operations are prepended, so points are moved by -num, scaled, then moved
+			// Matrix operations are prepended, so points are moved by -minX, scaled, then moved
 			// back. This stretches X about the leftmost point so that the span becomes length.
 			// Example: X from 10 to 30 and length 40 give a factor of 2, and a point at 20 moves
 			// by +10.
 			Matrix matrix = new Matrix();
-			matrix.Translate((float)num, 0f);
-			matrix.Scale((float)(length / num3), 1f);
-			matrix.Translate(-(float)num, 0f);
+			matrix.Translate((float)minX, 0f);
+			matrix.Scale((float)(length / span), 1f);
+			matrix.Translate(-(float)minX, 0f);
 			foreach (AcSplinePoint item2 in splinePoints)
 			{
 				Ac2DVector pt2;
 				Ac2DVector vec2;
 				item2.GetBezierParameter(out pt2, out vec2, out vec2);
-				Ac2DVector ac2DVector = matrix * pt2;
-				item2.DrawElement.Matrix.Translate((float)(ac2DVector.X - pt2.X), 0f);
+				Ac2DVector moved = matrix * pt2;
+				item2.DrawElement.Matrix.Translate((float)(moved.X - pt2.X), 0f);
 			}
 			if (splineOperator.IsLinearConstrained)
 			{
@@ -886,38 +883,36 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		public void Zoom(double ratio, bool isMousePosCenter)
 		{
 			Point p = PointToClient(Cursor.Position);
-			Ac2DVector ac2DVector;
+			Ac2DVector offset;
 			if (!isMousePosCenter)
 			{
-				Rectangle clientRectangle = ClientRectangle;
-				ac2DVector = new Ac2DVector(clientRectangle.Width >> 1, clientRectangle.Height >> 1);
+				offset = new Ac2DVector(ClientRectangle.Width >> 1, ClientRectangle.Height >> 1);
 			}
 			else
 			{
-				ac2DVector = new Ac2DVector(p.X, p.Y);
+				offset = new Ac2DVector(p.X, p.Y);
 			}
-			Ac2DVector offset = ac2DVector;
-			Ac2DVector[] array = new Ac2DVector[2]
+			Ac2DVector[] corners = new Ac2DVector[2]
 			{
 				new Ac2DVector(0.0, 0.0),
 				new Ac2DVector(ClientRectangle.Width, ClientRectangle.Height)
 			};
 			Matrix matrix = new Matrix();
-			matrix.Translate((float)(0.0 - offset.X), (float)(0.0 - offset.Y));
-			Ac2DVector.TransformVectors(matrix, array);
+			matrix.Translate((float)-offset.X, (float)-offset.Y);
+			Ac2DVector.TransformVectors(matrix, corners);
 			Matrix matrix2 = new Matrix();
 			matrix2.Scale((float)ratio, (float)ratio);
-			Ac2DVector.TransformVectors(matrix2, array);
+			Ac2DVector.TransformVectors(matrix2, corners);
 			Matrix matrix3 = new Matrix();
 			matrix3.Translate((float)offset.X, (float)offset.Y);
-			Ac2DVector.TransformVectors(matrix3, array);
-			Ac2DVector.TransformVectors(GetInversedWorldMatrix(), array);
+			Ac2DVector.TransformVectors(matrix3, corners);
+			Ac2DVector.TransformVectors(GetInversedWorldMatrix(), corners);
 			// After the inverse of the flipped matrix, the screen top maps to the larger logical
 			// Y. The swap makes the height positive.
-			double y = array[0].Y;
-			array[0].Y = array[1].Y;
-			array[1].Y = y;
-			AdjustDisplayPosition(new RectangleF((float)array[0].X, (float)array[0].Y, (float)(array[1].X - array[0].X), (float)(array[1].Y - array[0].Y)), 1.0);
+			double y = corners[0].Y;
+			corners[0].Y = corners[1].Y;
+			corners[1].Y = y;
+			AdjustDisplayPosition(new RectangleF((float)corners[0].X, (float)corners[0].Y, (float)(corners[1].X - corners[0].X), (float)(corners[1].Y - corners[0].Y)), 1.0);
 		}
 
 		/// <summary>
@@ -942,19 +937,19 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			{
 				return;
 			}
-			double num = AutoScrollMinSize.Width / 2.0;
-			double num2 = AutoScrollMinSize.Height / 2.0;
-			double num3 = Math.Sqrt(num * num + num2 * num2);
+			double halfWidth = AutoScrollMinSize.Width / 2.0;
+			double halfHeight = AutoScrollMinSize.Height / 2.0;
+			double halfDiagonal = Math.Sqrt(halfWidth * halfWidth + halfHeight * halfHeight);
 			for (int i = 1; i < axisPoints.Length; i++)
 			{
-				axisPoints[i] = axisPoints[0] + (axisPoints[i] - axisPoints[0]).GetAdjustedLengthVector(num3);
+				axisPoints[i] = axisPoints[0] + (axisPoints[i] - axisPoints[0]).GetAdjustedLengthVector(halfDiagonal);
 			}
 			// Pixels per logical unit on each axis. Abs removes the negative Y caused by the flip.
-			Ac2DVector ac2DVector = GetWorldMatrix() * new Ac2DVector(1.0, 1.0) - GetWorldMatrix() * new Ac2DVector(0.0, 0.0);
-			double graphicsGridX = Math.Abs(ac2DVector.X);
+			Ac2DVector pixelsPerUnit = GetWorldMatrix() * new Ac2DVector(1.0, 1.0) - GetWorldMatrix() * new Ac2DVector(0.0, 0.0);
+			double graphicsGridX = Math.Abs(pixelsPerUnit.X);
 			double scaleFactorX = 1.0;
 			recalcGridParamInternal(ref graphicsGridX, ref scaleFactorX);
-			double graphicsGridY = Math.Abs(ac2DVector.Y);
+			double graphicsGridY = Math.Abs(pixelsPerUnit.Y);
 			double scaleFactorY = 1.0;
 			recalcGridParamInternal(ref graphicsGridY, ref scaleFactorY);
 			graphicsGrid = new Ac2DVector(graphicsGridX, graphicsGridY);
@@ -970,43 +965,43 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		/// </summary>
 		protected virtual void recalcGridParamInternal(ref double graphicsGrid, ref double scaleFactor)
 		{
-			double num = graphicsGrid;
-			double num2 = Math.Log(MinGridSpan * 10.0 / graphicsGrid, 10.0);
-			double num3 = Math.Pow(10.0, Math.Round(num2) - 1.0);
-			double num4 = Math.Log(MinGridSpan * 10.0 / graphicsGrid, 5.0);
-			double num5 = Math.Pow(5.0, Math.Round(num4) - 1.0);
-			double num6 = Math.Round(num3 * graphicsGrid);
-			double num7 = Math.Round(num5 * graphicsGrid);
+			double pixelsPerUnit = graphicsGrid;
+			double log10 = Math.Log(MinGridSpan * 10.0 / graphicsGrid, 10.0);
+			double power10 = Math.Pow(10.0, Math.Round(log10) - 1.0);
+			double log5 = Math.Log(MinGridSpan * 10.0 / graphicsGrid, 5.0);
+			double power5 = Math.Pow(5.0, Math.Round(log5) - 1.0);
+			double power10Span = Math.Round(power10 * graphicsGrid);
+			double power5Span = Math.Round(power5 * graphicsGrid);
 			// Exact equality is possible only because both candidates were rounded to whole
 			// pixels.
-			if (num6.Equals((double)MinGridSpan))
+			if (power10Span.Equals(MinGridSpan))
 			{
-				scaleFactor = num3;
+				scaleFactor = power10;
 			}
-			else if (num7.Equals((double)MinGridSpan))
+			else if (power5Span.Equals(MinGridSpan))
 			{
-				scaleFactor = num5;
+				scaleFactor = power5;
 			}
-			else if (num6 > (double)MinGridSpan)
+			else if (power10Span > MinGridSpan)
 			{
-				if (num7 > (double)MinGridSpan)
+				if (power5Span > MinGridSpan)
 				{
-					scaleFactor = ((num6 < num7) ? num3 : num5);
+					scaleFactor = ((power10Span < power5Span) ? power10 : power5);
 				}
 				else
 				{
-					scaleFactor = num3;
+					scaleFactor = power10;
 				}
 			}
-			else if (num7 > (double)MinGridSpan)
+			else if (power5Span > MinGridSpan)
 			{
-				scaleFactor = num5;
+				scaleFactor = power5;
 			}
 			else
 			{
-				scaleFactor = ((num6 > num7) ? num3 : num5);
+				scaleFactor = ((power10Span > power5Span) ? power10 : power5);
 			}
-			graphicsGrid = scaleFactor * num;
+			graphicsGrid = scaleFactor * pixelsPerUnit;
 		}
 
 		private void AcSplineCanvas_Load(object sender, EventArgs e)

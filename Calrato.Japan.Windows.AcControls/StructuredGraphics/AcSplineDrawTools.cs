@@ -20,7 +20,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
         }
         public SplineSelectModeKind SelectMode { get; set; }
         protected Dictionary<AcSplinePoint, Matrix> savedSplinePointAndMatrix = new Dictionary<AcSplinePoint, Matrix>();
-        private const float CONTROL_EDGH_SIZE = 7f;
+        private const float CONTROL_EDGE_SIZE = 7f;
         private const int CAN_MOVE_QUALITY = 2;
 
         protected Ac2DVector savedDragPoint;
@@ -713,7 +713,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
         /// <summary>
         /// Maps the tangent points and the point through the world matrix combined with the
-        /// element's own matrix, and builds squares of CONTROL_EDGH_SIZE (7) centred on each
+        /// element's own matrix, and builds squares of CONTROL_EDGE_SIZE (7) centred on each
         /// handle, for example 3.5 px on each side of the handle.
         /// </summary>
         protected virtual void getControllerPointAndRect(AcSplineCanvas canvas, AcSplinePoint sp, out Ac2DVector splinePoint, out Ac2DVector tangentFirstPoint, out Ac2DVector tangentSecondPoint, out RectangleF rectTangentFirst, out RectangleF rectTangentSecond)
@@ -727,8 +727,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             splinePoint = trgpts[1];
             tangentFirstPoint = trgpts[0];
             tangentSecondPoint = trgpts[2];
-            rectTangentFirst = new RectangleF(((float)tangentFirstPoint.X - CONTROL_EDGH_SIZE / 2), ((float)tangentFirstPoint.Y - CONTROL_EDGH_SIZE / 2), CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
-            rectTangentSecond = new RectangleF(((float)tangentSecondPoint.X - CONTROL_EDGH_SIZE / 2), ((float)tangentSecondPoint.Y - CONTROL_EDGH_SIZE / 2), CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+            rectTangentFirst = new RectangleF(((float)tangentFirstPoint.X - CONTROL_EDGE_SIZE / 2), ((float)tangentFirstPoint.Y - CONTROL_EDGE_SIZE / 2), CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
+            rectTangentSecond = new RectangleF(((float)tangentSecondPoint.X - CONTROL_EDGE_SIZE / 2), ((float)tangentSecondPoint.Y - CONTROL_EDGE_SIZE / 2), CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
 
         }
         protected virtual void getFirstControllerPointAndRect(AcSplineCanvas canvas, AcSplinePoint sp, out Ac2DVector splinePoint, out Ac2DVector tangentFirstPoint, out RectangleF rectTangentFirst)
@@ -739,7 +739,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             Ac2DVector.TransformVectors(mtx, trgpts);
             splinePoint = trgpts[1];
             tangentFirstPoint = trgpts[0];
-            rectTangentFirst = new RectangleF(((float)tangentFirstPoint.X - CONTROL_EDGH_SIZE / 2), ((float)tangentFirstPoint.Y - CONTROL_EDGH_SIZE / 2), CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+            rectTangentFirst = new RectangleF(((float)tangentFirstPoint.X - CONTROL_EDGE_SIZE / 2), ((float)tangentFirstPoint.Y - CONTROL_EDGE_SIZE / 2), CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
 
 
         }
@@ -753,7 +753,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
             splinePoint = trgpts[0];
             tangentSecondPoint = trgpts[1];
-            rectTangentSecond = new RectangleF(((float)tangentSecondPoint.X - CONTROL_EDGH_SIZE / 2), ((float)tangentSecondPoint.Y - CONTROL_EDGH_SIZE / 2), CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+            rectTangentSecond = new RectangleF(((float)tangentSecondPoint.X - CONTROL_EDGE_SIZE / 2), ((float)tangentSecondPoint.Y - CONTROL_EDGE_SIZE / 2), CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
         }
 
         protected virtual void updateControllerRect(AcSplineCanvas canvas, AcSplinePoint sp)
