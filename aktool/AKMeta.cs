@@ -470,10 +470,10 @@ namespace aktool
             this.propertyInfos.Add(new AKPropertyInfo("ProviderURL",           aktool.Properties.Resources.DescMetaContentURL,             aktool.Properties.Resources.PropCategLanguageDependency, () => { return getCurrentProvider().URL; },        o => { getCurrentProvider().URL = (AcSimpleStringProperty)o; }, null));
             this.PropertyInfos.Add(new AKPropertyInfo(PROP_NAME_CONTENT_ID,     aktool.Properties.Resources.DescMetaContentId,              aktool.Properties.Resources.PropCategGeneral,            () => { return ContentId; },                    o => { ContentId = (AcSimpleStringProperty)o; }, null));
             this.PropertyInfos.Add(new AKPropertyInfo("ProviderID",            aktool.Properties.Resources.DataMetaContentProviderID,      aktool.Properties.Resources.PropCategGeneral,            () => { return ProviderID; },                   o => { ProviderID = (AcSimpleStringProperty)o; }, null));
-            this.propertyInfos.Add(new AKPropertyInfo("Rotation",              aktool.Properties.Resources.DataMetaContentRotation,        aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.Rotation; }, o => { this.Rotation = (ROTATION_TYPE)o; }, null));
-            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionWidth",       aktool.Properties.Resources.DataMetaContentResolutionWidth, aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionWidth; }, o => { this.CapabilityResolutionWidth = (int)o; }, null));
-            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionHeight",      aktool.Properties.Resources.DataMetaContentResolutionHeight,aktool.Properties.Resources.PropCategSpec, () => { return (object)this.CapabilityResolutionHeight; }, o => { this.CapabilityResolutionHeight = (int)o; }, null));
-            this.propertyInfos.Add(new AKPropertyInfo("ResolutionFit",         aktool.Properties.Resources.DataMetaContentResolutionFit,   aktool.Properties.Resources.PropCategSpec,               () => { return (object)this.CapabilityResolutionFit; }, o => { this.CapabilityResolutionFit = (FIT_TYPE)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("Rotation",              aktool.Properties.Resources.DataMetaContentRotation,        aktool.Properties.Resources.PropCategSpec,               () => { return this.Rotation; }, o => { this.Rotation = (ROTATION_TYPE)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionWidth",       aktool.Properties.Resources.DataMetaContentResolutionWidth, aktool.Properties.Resources.PropCategSpec, () => { return this.CapabilityResolutionWidth; }, o => { this.CapabilityResolutionWidth = (int)o; }, null));
+            this.PropertyInfos.Add(new AKPropertyInfo("ResolutionHeight",      aktool.Properties.Resources.DataMetaContentResolutionHeight,aktool.Properties.Resources.PropCategSpec, () => { return this.CapabilityResolutionHeight; }, o => { this.CapabilityResolutionHeight = (int)o; }, null));
+            this.propertyInfos.Add(new AKPropertyInfo("ResolutionFit",         aktool.Properties.Resources.DataMetaContentResolutionFit,   aktool.Properties.Resources.PropCategSpec,               () => { return this.CapabilityResolutionFit; }, o => { this.CapabilityResolutionFit = (FIT_TYPE)o; }, null));
         }
 
         // XML への書き出し
@@ -661,7 +661,7 @@ namespace aktool
             {
                 if ((attribute = xmlInfo.Attribute("lang")) != null) 
                 {
-                    string language = attribute.Value.ToString();
+                    string language = attribute.Value;
                     if (!System.Enum.GetNames(typeof(AKToolForm.XML_LANGUAGE_TYPE)).Contains(language))
                         continue;
 
@@ -669,11 +669,11 @@ namespace aktool
                     string text = string.Empty;
                     if ((attribute = xmlInfo.Attribute("title")) != null) 
                     {
-                        title = attribute.Value.ToString();
+                        title = attribute.Value;
                     }
                     if ((attribute = xmlInfo.Attribute("text")) != null) 
                     {
-                        text = attribute.Value.ToString();
+                        text = attribute.Value;
                     }
                     // An info element replaces the whole entry, so a missing title or text becomes
                     // an empty string rather than the default.
@@ -689,7 +689,7 @@ namespace aktool
                 {
                     // Relative paths are resolved against the directory of the document file,
                     // matching the relative form written for project XML.
-                    string filePath = AKUtils.ToAbsolutePath(baseDirectory, attribute.Value.ToString());
+                    string filePath = AKUtils.ToAbsolutePath(baseDirectory, attribute.Value);
                     ThumbnailImage = new AcResourceImageProperty(System.IO.Path.GetDirectoryName(filePath), System.IO.Path.GetFileName(filePath));
                 }
             }
@@ -700,7 +700,7 @@ namespace aktool
             {
                 if ((attribute = xmlProviderId.Attribute("id")) != null) 
                 {
-                    ProviderID = (AcSimpleStringProperty)attribute.Value.ToString();
+                    ProviderID = (AcSimpleStringProperty)attribute.Value;
                 }
             }
 
@@ -708,12 +708,12 @@ namespace aktool
             XElement xmlContentId = element.Element("content_id");
             if (xmlContentId != null && (attribute = xmlContentId.Attribute("id")) != null)
             {
-                ContentId = (AcSimpleStringProperty)attribute.Value.ToString();
+                ContentId = (AcSimpleStringProperty)attribute.Value;
             }
             XElement xmlContentVersion = element.Element("content_version");
             if (xmlContentVersion != null && (attribute = xmlContentVersion.Attribute("version")) != null)
             {
-                ContentVersion = (AcSimpleStringProperty)attribute.Value.ToString();
+                ContentVersion = (AcSimpleStringProperty)attribute.Value;
             }
 
             // provider
@@ -722,7 +722,7 @@ namespace aktool
             {
                 if ((attribute = xmlProvider.Attribute("lang")) != null) 
                 {
-                    string language = attribute.Value.ToString();
+                    string language = attribute.Value;
                     if (!System.Enum.GetNames(typeof(AKToolForm.XML_LANGUAGE_TYPE)).Contains(language))
                         continue;
 
@@ -731,11 +731,11 @@ namespace aktool
                     string id = string.Empty; 
                     if ((attribute = xmlProvider.Attribute("name")) != null) 
                     {
-                        name = attribute.Value.ToString();
+                        name = attribute.Value;
                     }
                     if ((attribute = xmlProvider.Attribute("url")) != null) 
                     {
-                        url = attribute.Value.ToString();
+                        url = attribute.Value;
                     }
                     if ((attribute = xmlProvider.Attribute("id")) != null)
                     {
@@ -743,7 +743,7 @@ namespace aktool
                         // is used only when the file has no provider_id element.
                         if (id.Equals(string.Empty) && xmlProviderId == null)
                         {
-                            id = attribute.Value.ToString();
+                            id = attribute.Value;
                             ProviderID.String = id;
                         }
                     }
@@ -762,7 +762,7 @@ namespace aktool
                 if ((attribute = xmlExpireDate.Attribute("time")) != null || (attribute = xmlExpireDate.Attribute("date")) != null) 
                 {
                     DateTime exDate;
-                    if (DateTime.TryParse(attribute.Value.ToString(), out exDate ))
+                    if (DateTime.TryParse(attribute.Value, out exDate ))
                     {
                         ExpireDateTime = new MyDateTime(exDate);
                     }
@@ -770,7 +770,7 @@ namespace aktool
                 if ((attribute = xmlExpireDate.Attribute("days")) != null) 
                 {
                     int exDays;
-                    if (int.TryParse(attribute.Value.ToString(), out exDays))
+                    if (int.TryParse(attribute.Value, out exDays))
                     {
                         // Re-formats the parsed number, so text like " 07" is stored as "7".
                         ExpireDays = string.Format("{0}", exDays);
@@ -787,7 +787,7 @@ namespace aktool
                 {
 	                if ((attribute = xmlRotation.Attribute("rotation")) != null) 
 	                {
-                        string input = attribute.Value.ToString();
+                        string input = attribute.Value;
                         // Matching is exact and case-sensitive; any other text keeps the default
                         // Landscape.
                         if ( input.Equals("landscape") )
@@ -803,7 +803,7 @@ namespace aktool
 	                if ((attribute = xmlResolution.Attribute("width")) != null) 
 	                {
 	                    int width;
-	                    if (int.TryParse(attribute.Value.ToString(), out width))
+	                    if (int.TryParse(attribute.Value, out width))
 	                    {
 	                        CapabilityResolutionWidth = width;
 	                    }
@@ -811,14 +811,14 @@ namespace aktool
 	                if ((attribute = xmlResolution.Attribute("height")) != null) 
 	                {
 	                    int height;
-	                    if (int.TryParse(attribute.Value.ToString(), out height))
+	                    if (int.TryParse(attribute.Value, out height))
 	                    {
 	                        CapabilityResolutionHeight = height;
 	                    }
 	                }
 	                if ((attribute = xmlResolution.Attribute("fit")) != null) 
 	                {
-                        string input = attribute.Value.ToString();
+                        string input = attribute.Value;
                         // Exact lowercase matching as written by XMLSerialize; any other value
                         // keeps Auto.
                         if ( input.Equals("auto") )

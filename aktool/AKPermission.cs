@@ -99,7 +99,7 @@ namespace aktool {
                             outValue = true;
                             // An unparsable value leaves the flag at its default instead of
                             // failing the load.
-                            if (Boolean.TryParse(permissionIndicatorAttrib.Value.ToString(), out outValue)) {
+                            if (Boolean.TryParse(permissionIndicatorAttrib.Value, out outValue)) {
                                 pi.Setter(outValue);
                             }
                         }

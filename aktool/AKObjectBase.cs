@@ -21,18 +21,18 @@ namespace aktool
 			public Action<Object> SetPropertyGridAction { get;set; }
 			public String Tag { get;set;				}
 			
-			public AKPropertyInfo(String name, String description, String category, Func<Object> getter, Action<Object> setter, Action<Object> setPRopGridAction)
+			public AKPropertyInfo(String name, String description, String category, Func<Object> getter, Action<Object> setter, Action<Object> setPropGridAction)
 			{
 				Name = name;
 				Description = description;
 				Category = category;
 				Getter = getter;
 				Setter = setter;
-				SetPropertyGridAction = setPRopGridAction;
+				SetPropertyGridAction = setPropGridAction;
 			}
 			
-			public AKPropertyInfo(String name, String description, String category, Func<Object> getter, Action<Object> setter, Action<Object> setPRopGridAction, String tag):
-				this(name, description, category, getter, setter, setPRopGridAction)
+			public AKPropertyInfo(String name, String description, String category, Func<Object> getter, Action<Object> setter, Action<Object> setPropGridAction, String tag):
+				this(name, description, category, getter, setter, setPropGridAction)
 			{
 				Tag = tag;
 			}

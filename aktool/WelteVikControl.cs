@@ -46,7 +46,7 @@ namespace aktool
         public delegate void SetPageInfoDelegate(int count, int current, int home, int max, int min);
         /// <summary>
         /// The default is an empty delegate, so callbacks can call it before
-        /// Set_SetPageInfoDegegate has been used.
+        /// Set_SetPageInfoDelegate has been used.
         /// </summary>
         private SetPageInfoDelegate _setPageInfoDegegate = delegate (int co, int cu, int te, int max, int min) { };
         // マウスキャプチャのためのWindowsAPI
@@ -114,7 +114,7 @@ namespace aktool
         //-------------------------------------------------------
         // コントロールの初期化時に通知するデリゲートを指定
         //-------------------------------------------------------
-        public void Set_SetPageInfoDegegate(SetPageInfoDelegate dl)
+        public void Set_SetPageInfoDelegate(SetPageInfoDelegate dl)
         {
             _setPageInfoDegegate = dl;
         }

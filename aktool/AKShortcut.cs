@@ -26,7 +26,7 @@ namespace aktool
 			}
 		}
 		
-		public List<AcResourceImageProperty> ShotcutIconImages
+		public List<AcResourceImageProperty> ShortcutIconImages
 		{
 			get
 			{

@@ -205,7 +205,7 @@ namespace aktool {
 					drgevent.Effect = DragDropEffects.All;
 				} else if (this.editObjects.Count > 0 && this.editObjects[0] is AKShortcut
 					 	&& AcUtils.IsImageFile(filePath)
-					 	&& (this.editObjects[0] as AKShortcut).ShotcutIconImages.Count < 30) {
+					 	&& (this.editObjects[0] as AKShortcut).ShortcutIconImages.Count < AKToolForm.SHORTCUT_MAX) {
 					drgevent.Effect = DragDropEffects.All;
 				} else {
 					drgevent.Effect = DragDropEffects.None;
@@ -236,7 +236,7 @@ namespace aktool {
 					drgevent.Effect = DragDropEffects.All;
 				} else if (this.editObjects.Count > 0 && this.editObjects[0] is AKShortcut			// ショートカットアイコンを追加する
 					 && AcUtils.IsImageFile(filePath)
-					 && (this.editObjects[0] as AKShortcut).ShotcutIconImages.Count < 30) {
+					 && (this.editObjects[0] as AKShortcut).ShortcutIconImages.Count < AKToolForm.SHORTCUT_MAX) {
 					drgevent.Effect = DragDropEffects.All;
 				} else {
 					drgevent.Effect = DragDropEffects.None;
@@ -265,7 +265,7 @@ namespace aktool {
 					if (AKToolForm.Form != null) AKToolForm.Form.LoadResourcePackage(filePath);
 				} else if (this.editObjects.Count > 0 && this.editObjects[0] is AKShortcut			// ショートカットアイコンを追加する
 					 && AcUtils.IsImageFile(filePath)
-					 && (this.editObjects[0] as AKShortcut).ShotcutIconImages.Count < 30) {
+					 && (this.editObjects[0] as AKShortcut).ShortcutIconImages.Count < AKToolForm.SHORTCUT_MAX) {
 					if (AKToolForm.Document != null) AKToolForm.Document.PushBackShortcut(filePath);
 				}
 			});

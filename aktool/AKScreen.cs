@@ -159,7 +159,7 @@ namespace aktool
         /// <summary>
         /// ゴミ箱背景押下中
         /// </summary>
-        public AcResourceImageProperty TrasbboxBackgroundSelectImage { get; set; }
+        public AcResourceImageProperty TrashboxBackgroundSelectImage { get; set; }
 
         /// <summary>
         /// ページインジケータ通常
@@ -226,7 +226,7 @@ namespace aktool
             TrashNormalImage = new AcResourceImageProperty();
             TrashSelectImage = new AcResourceImageProperty();
             TrashboxBackgroundNormalImage = new AcResourceImageProperty();
-            TrasbboxBackgroundSelectImage = new AcResourceImageProperty();
+            TrashboxBackgroundSelectImage = new AcResourceImageProperty();
             ScreenIndicatorNormalImage = new AcResourceImageProperty();
             ScreenIndicatorSelectImage = new AcResourceImageProperty();
 
@@ -305,7 +305,7 @@ namespace aktool
                 () => { return TrashboxBackgroundNormalImage; }, (o) => { TrashboxBackgroundNormalImage = (AcResourceImageProperty)o; }, null));
             // ゴミ箱背景:押下中
             propertyInfos.Add(new AKObjectBase.AKPropertyInfo(PROP_NAME_TRASH_BG_SELECT, Properties.Resources.DescHomeTrashboxBGSelect, Properties.Resources.PropCategTrash,
-                () => { return TrasbboxBackgroundSelectImage; }, (o) => { TrasbboxBackgroundSelectImage = (AcResourceImageProperty)o; }, null));
+                () => { return TrashboxBackgroundSelectImage; }, (o) => { TrashboxBackgroundSelectImage = (AcResourceImageProperty)o; }, null));
 
             // インジケータ：通常
             propertyInfos.Add(new AKObjectBase.AKPropertyInfo(PROP_NAME_INDICATOR_NORMAL, Properties.Resources.DescHomeScreenIndicatorNormal, Properties.Resources.PropCategIndicator,
@@ -450,7 +450,7 @@ namespace aktool
                     addElement(addTrashElemFunc, "trash_normal", TrashNormalImage.GetFullPath(), AKFileInfo.FileType.Picture);
                     addElement(addTrashElemFunc, "trash_select", TrashSelectImage.GetFullPath(), AKFileInfo.FileType.Picture);
                     addElement(addTrashElemFunc, "trashbox_bg_normal", TrashboxBackgroundNormalImage.GetFullPath(), AKFileInfo.FileType.Picture);
-                    addElement(addTrashElemFunc, "trashbox_bg_select", TrasbboxBackgroundSelectImage.GetFullPath(), AKFileInfo.FileType.Picture);
+                    addElement(addTrashElemFunc, "trashbox_bg_select", TrashboxBackgroundSelectImage.GetFullPath(), AKFileInfo.FileType.Picture);
                 }
             }
 
@@ -500,7 +500,7 @@ namespace aktool
                 int index = 0;
                 // A missing or non-numeric index leaves PageNum at 0. For example, index="2" gives
                 // page 2, and the drawer and trash blocks below are skipped.
-                if (int.TryParse(attrib.Value.ToString(), out index))
+                if (int.TryParse(attrib.Value, out index))
                 {
                     PageNum = index;
                 }
@@ -511,7 +511,7 @@ namespace aktool
             {
                 bool flag = true;
                 // A missing or unparsable value keeps IsDrawer at its default of true.
-                if (bool.TryParse(attrib.Value.ToString(), out flag))
+                if (bool.TryParse(attrib.Value, out flag))
                 {
                     IsDrawer = flag;
                 }
@@ -521,7 +521,7 @@ namespace aktool
             if ((attrib = element.Attribute("default")) != null)
             {
                 bool isDef = false;
-                if (bool.TryParse(attrib.Value.ToString(), out isDef))
+                if (bool.TryParse(attrib.Value, out isDef))
                 {
                     // A false or unparsable value never clears doc.DefaultScreen. If several pages
                     // carry true, the last one loaded stays the default.
@@ -542,11 +542,11 @@ namespace aktool
 
                     if ((attrib = item.Attribute("name")) != null)
                     {
-                        String itemName = attrib.Value.ToString();
+                        String itemName = attrib.Value;
 
                         if ((attrib = item.Attribute("file")) != null)
                         {
-                            String itemFile = attrib.Value.ToString();
+                            String itemFile = attrib.Value;
 
                             nameAndPropName.ForEach(np =>
                             {

@@ -528,7 +528,7 @@ namespace aktool
                     screenSelector.Visible = Document.SelectedObject is AKScreen;
                     // Adding stays enabled while fewer than SHORTCUT_MAX (30) icons exist.
                     addShortcutButton.Enabled = Document.Shortcut != null ?
-                        Document.Shortcut.ShotcutIconImages.Count < SHORTCUT_MAX : false;
+                        Document.Shortcut.ShortcutIconImages.Count < SHORTCUT_MAX : false;
                     shortcutPanel.Visible = Document.SelectedObject is AKShortcut;
                     // Delete needs a selection (index 0 or more), up needs an index above 0, and
                     // down needs an index below count - 1. With 3 icons and index 2 selected, only
@@ -942,7 +942,7 @@ namespace aktool
                            }
                            else if (rp.ItemName.Equals(String.Format(RPS_HOME_TRASHBOX_BG_SELECT, i)))
                            {
-                               doc.ModifyPropertyParameter(o => screen.TrasbboxBackgroundSelectImage.FilePath = (string)o, () => screen.TrasbboxBackgroundSelectImage.FilePath, itemPath, true);
+                               doc.ModifyPropertyParameter(o => screen.TrashboxBackgroundSelectImage.FilePath = (string)o, () => screen.TrashboxBackgroundSelectImage.FilePath, itemPath, true);
                            }
                            else if (rp.ItemName.Equals(String.Format(RPS_HOME_SCREEN_INDICATOR_NORMAL, i)))
                            {
@@ -1052,9 +1052,9 @@ namespace aktool
                                // entries pad it first. Example: with 2 icons present and
                                // "ShortcutIcon-05" imported, two empty entries fill slots 2 and 3,
                                // and the file goes into slot 4.
-                               if (doc.Shortcut.ShotcutIconImages.Count < i)
+                               if (doc.Shortcut.ShortcutIconImages.Count < i)
                                {
-                                   while (doc.Shortcut.ShotcutIconImages.Count < i - 1)
+                                   while (doc.Shortcut.ShortcutIconImages.Count < i - 1)
                                    {
                                        doc.PushBackShortcut(string.Empty);
                                    }
@@ -1062,7 +1062,7 @@ namespace aktool
                                }
                                else
                                {
-                                   doc.ModifyPropertyParameter(o => doc.Shortcut.ShotcutIconImages[i-1].FilePath = (string)o, () => doc.Shortcut.ShotcutIconImages[i - 1].FilePath, itemPath, true);
+                                   doc.ModifyPropertyParameter(o => doc.Shortcut.ShortcutIconImages[i-1].FilePath = (string)o, () => doc.Shortcut.ShortcutIconImages[i - 1].FilePath, itemPath, true);
                                }
                                // Leaving the loop here keeps i at the matched number, and the
                                // setter and getter lambdas above capture that same i. Letting the

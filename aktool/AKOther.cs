@@ -102,10 +102,10 @@ namespace aktool {
                 XAttribute attrib = null;
                 foreach (XElement itemElement in itemElements) {
                     if ((attrib = itemElement.Attribute("name")) != null) {
-                        string elementName = attrib.Value.ToString();
+                        string elementName = attrib.Value;
                         // Entries lacking either a name or a file attribute are skipped.
                         if ((attrib = itemElement.Attribute("file")) != null) {
-                            string elementPath = attrib.Value.ToString();
+                            string elementPath = attrib.Value;
                             // ロック画面設定
                             if (elementName.Equals("lock_screen_image")) {
                                 // The stored path goes with the project file's directory to

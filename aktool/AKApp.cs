@@ -306,12 +306,12 @@ namespace aktool
             {
                 if ((attr = parentElement.Attribute("name")) != null)
                 {
-                    string itemName = attr.Value.ToString();
+                    string itemName = attr.Value;
 
                     // Elements lacking either the name or the file attribute are ignored.
                     if ((attr = parentElement.Attribute("file")) != null)
                     {
-                        string value = attr.Value.ToString();
+                        string value = attr.Value;
                         // Tags are matched ignoring case, so name="Camera" still finds the
                         // "camera" entry. Unknown names are ignored, and if a name appears twice
                         // the later element wins.

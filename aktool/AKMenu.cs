@@ -105,10 +105,10 @@ namespace aktool
                 // An entry needs both a name and a file attribute; otherwise it is skipped.
                 if ((xa = xml.Attribute("name")) != null)
                 {
-                    string itemName = xa.Value.ToString();
+                    string itemName = xa.Value;
                     if ((xa = xml.Attribute("file")) != null)
                     {
-                        string fileName = xa.Value.ToString();
+                        string fileName = xa.Value;
                         // Names match tags case-insensitively, and unknown names are ignored. If a
                         // name repeats, the last entry wins.
                         AKPropertyInfo pi = propertyInfos.Find(delegate(AKPropertyInfo p) { return itemName.Equals(p.Tag, StringComparison.OrdinalIgnoreCase); });

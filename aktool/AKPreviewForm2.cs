@@ -144,7 +144,7 @@ namespace aktool
       void OnLoad(object sender, EventArgs e)
       {
 			// ページ情報取得処理
-			playerControl1.Set_SetPageInfoDegegate((int count, int current, int home, int max, int min) =>
+			playerControl1.Set_SetPageInfoDelegate((int count, int current, int home, int max, int min) =>
 			{
 				// GUI情報更新
 				toolStripLabel_page.Init(count, current, home, max, min);
