@@ -82,7 +82,7 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls{
                 }
                 
                 IWindowsFormsEditorService es  = (IWindowsFormsEditorService) provider.GetService( typeof( IWindowsFormsEditorService ) );
-                int mesureHeight = 0;
+                int measuredHeight = 0;
                 // Closing the drop-down from the list's click handler makes DropDownControl
                 // return, so one click both picks and closes.
                 var lb = new AcEnumListBox(() => es.CloseDropDown());
@@ -91,11 +91,11 @@ namespace Calrato.Japan.Windows.AcControls.CustomControls{
                     lb.Items.Add(s);
                     // Each row's height is the measured text height plus 6 pixels of padding, e.g.
                     // three entries measuring 15 each give a list 63 pixels tall.
-                    mesureHeight += (int)tempGrfx.MeasureString(s, lb.Font).Height + 6;
+                    measuredHeight += (int)tempGrfx.MeasureString(s, lb.Font).Height + 6;
                 });
                 tempGrfx.Dispose();
                 
-                lb.Height = mesureHeight;
+                lb.Height = measuredHeight;
                 lb.SelectedIndex = enumValue.SelectedIndex;
                 es.DropDownControl(lb);
                 // A negative index means nothing was picked, so the value passed in is returned

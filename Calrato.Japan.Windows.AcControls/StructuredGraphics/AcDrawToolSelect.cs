@@ -1076,7 +1076,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				}
 
 				// 変形コントローラーに当たっているマウスを取得
-				Ac2DVector locationFlom = canvas.GetInversedWorldMatrix() * savedDragPoint;
+				Ac2DVector locationFrom = canvas.GetInversedWorldMatrix() * savedDragPoint;
 				Ac2DVector locationToPointF = canvas.GetInversedWorldMatrix() * center;
 				// With several shapes selected, element is null. The origin is then used as the
 				// global center, and the identity is used as the old matrix.
@@ -1088,7 +1088,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				Matrix inverseMatrix = oldMatrix.Clone();
 				inverseMatrix.Invert();
 				Ac2DVector beforeRingLocation = inverseMatrix * this.logicalDownPoint;
-				Ac2DVector afterRingLocationFrom = inverseMatrix * locationFlom;
+				Ac2DVector afterRingLocationFrom = inverseMatrix * locationFrom;
 
 				// もし拡大縮小のままマウスだけが動いたのであれば、拡大縮小
 				Ac2DVector afterRingLocationTo = inverseMatrix * locationToPointF;
@@ -1112,9 +1112,9 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 						// Shift uses the smaller magnitude for both axes and keeps each axis's
 						// sign, so a mirrored axis stays mirrored. For example, (2, -0.5) becomes
 						// (0.5, -0.5).
-						float avarageScale = (float)Math.Min(Math.Abs(unit.X), Math.Abs(unit.Y));
-						unit.X = Math.Sign(unit.X) * avarageScale;
-						unit.Y = Math.Sign(unit.Y) * avarageScale;
+						float uniformScale = (float)Math.Min(Math.Abs(unit.X), Math.Abs(unit.Y));
+						unit.X = Math.Sign(unit.X) * uniformScale;
+						unit.Y = Math.Sign(unit.Y) * uniformScale;
 					}
 				}
 

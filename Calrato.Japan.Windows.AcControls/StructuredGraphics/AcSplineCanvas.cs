@@ -370,7 +370,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		{
 			Matrix matrix = new Matrix();
 			matrix.Translate(-HorizontalScroll.Value + (AutoScrollMinSize.Width >> 1) + (float)GetScreenOffset().X, -VerticalScroll.Value + (AutoScrollMinSize.Height >> 1) + (float)GetScreenOffset().Y);
-			matrix.Scale((float)ZoomFactor.X, (float)(0.0 - ZoomFactor.Y));
+			matrix.Scale((float)ZoomFactor.X, (float)-ZoomFactor.Y);
 			return matrix;
 		}
 
@@ -397,11 +397,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 				return;
 			}
 			RectangleF boundingRectangle = getBoundingRectangle();
-			Size autoScrollMinSize = base.AutoScrollMinSize;
+			Size oldMinSize = AutoScrollMinSize;
 			adjustAutoScrollMinSize(boundingRectangle);
-			Point autoScrollPosition = base.AutoScrollPosition;
-			base.AutoScrollPosition = new Point(0, 0);
-			base.AutoScrollPosition = new Point(-autoScrollPosition.X + (AutoScrollMinSize.Width - autoScrollMinSize.Width >> 1), -autoScrollPosition.Y + (AutoScrollMinSize.Height - autoScrollMinSize.Height >> 1));
+			Point oldPosition = AutoScrollPosition;
+			AutoScrollPosition = new Point(0, 0);
+			AutoScrollPosition = new Point(-oldPosition.X + (AutoScrollMinSize.Width - oldMinSize.Width >> 1), -oldPosition.Y + (AutoScrollMinSize.Height - oldMinSize.Height >> 1));
 			recalcGridParam();
 		}
 
@@ -426,7 +426,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			adjustAutoScrollMinSize(rect);
 			// The position is reset to 0 before transforming, so the transformed corners are
 			// offsets inside the scroll area. The scroll then centres the rect in the client area.
-			base.AutoScrollPosition = new Point(0, 0);
+			AutoScrollPosition = new Point(0, 0);
 			Ac2DVector.TransformVectors(GetWorldMatrix(), vecs);
 			double minX = AcMathUtils.Min(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
 			double maxX = AcMathUtils.Max(vecs[0].X, vecs[1].X, vecs[2].X, vecs[3].X);
@@ -435,7 +435,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			RectangleF screenRect = new RectangleF((float)minX, (float)minY, (float)(maxX - minX), (float)(maxY - minY));
 			int x = (int)Math.Round(screenRect.Left + ((double)screenRect.Width - (double)ClientRectangle.Width) / 2.0);
 			int y = (int)Math.Round(screenRect.Top + ((double)screenRect.Height - (double)ClientRectangle.Height) / 2.0);
-			base.AutoScrollPosition = new Point(x, y);
+			AutoScrollPosition = new Point(x, y);
 			recalcGridParam();
 		}
 
@@ -669,13 +669,13 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			return RemoveSplineOperator(splineOperator, updateDraw);
 		}
 
-		public virtual bool IsSelectedSplintPoint()
+		public virtual bool IsSelectedSplinePoint()
 		{
 			if (currentSplineOperator == null)
 			{
 				return false;
 			}
-			return currentSplineOperator.IsSelectedSplintPoint();
+			return currentSplineOperator.IsSelectedSplinePoint();
 		}
 
 		/// <summary>
@@ -715,8 +715,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
 		public virtual AcSplineOperator GetSplineOperator(string name)
 		{
-			AcSplineOperator result = splineOperators.Find(so => so.Name == name);
-			return result;
+			return splineOperators.Find(so => so.Name == name);
 		}
 
 		/// <summary>
@@ -812,13 +811,13 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 			matrix.Translate((float)minX, 0f);
 			matrix.Scale((float)(length / span), 1f);
 			matrix.Translate(-(float)minX, 0f);
-			foreach (AcSplinePoint item2 in splinePoints)
+			foreach (AcSplinePoint item in splinePoints)
 			{
-				Ac2DVector pt2;
-				Ac2DVector vec2;
-				item2.GetBezierParameter(out pt2, out vec2, out vec2);
-				Ac2DVector moved = matrix * pt2;
-				item2.DrawElement.Matrix.Translate((float)(moved.X - pt2.X), 0f);
+				Ac2DVector pt;
+				Ac2DVector vec;
+				item.GetBezierParameter(out pt, out vec, out vec);
+				Ac2DVector moved = matrix * pt;
+				item.DrawElement.Matrix.Translate((float)(moved.X - pt.X), 0f);
 			}
 			if (splineOperator.IsLinearConstrained)
 			{
@@ -897,15 +896,15 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 				new Ac2DVector(0.0, 0.0),
 				new Ac2DVector(ClientRectangle.Width, ClientRectangle.Height)
 			};
-			Matrix matrix = new Matrix();
-			matrix.Translate((float)-offset.X, (float)-offset.Y);
-			Ac2DVector.TransformVectors(matrix, corners);
-			Matrix matrix2 = new Matrix();
-			matrix2.Scale((float)ratio, (float)ratio);
-			Ac2DVector.TransformVectors(matrix2, corners);
-			Matrix matrix3 = new Matrix();
-			matrix3.Translate((float)offset.X, (float)offset.Y);
-			Ac2DVector.TransformVectors(matrix3, corners);
+			Matrix toPivot = new Matrix();
+			toPivot.Translate((float)-offset.X, (float)-offset.Y);
+			Ac2DVector.TransformVectors(toPivot, corners);
+			Matrix scale = new Matrix();
+			scale.Scale((float)ratio, (float)ratio);
+			Ac2DVector.TransformVectors(scale, corners);
+			Matrix fromPivot = new Matrix();
+			fromPivot.Translate((float)offset.X, (float)offset.Y);
+			Ac2DVector.TransformVectors(fromPivot, corners);
 			Ac2DVector.TransformVectors(GetInversedWorldMatrix(), corners);
 			// After the inverse of the flipped matrix, the screen top maps to the larger logical
 			// Y. The swap makes the height positive.
@@ -1127,13 +1126,17 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
 		protected override void WndProc(ref Message m)
 		{
+			const int WM_HSCROLL = 0x0114;
+			const int WM_VSCROLL = 0x0115;
+			const int WM_MOUSEWHEEL = 0x020A;
+
 			// These messages can change the view without passing through OnScroll, so the grid is
 			// recomputed and repainted before default handling.
 			switch (m.Msg)
 			{
-			case 276:
-			case 277:
-			case 522:
+			case WM_HSCROLL:
+			case WM_VSCROLL:
+			case WM_MOUSEWHEEL:
 				recalcGridParam();
 				Invalidate();
 				break;
@@ -1153,11 +1156,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 		private void InitializeComponent()
 		{
 			SuspendLayout();
-			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
-			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			base.Name = "AcSplineCanvas";
-			base.Load += new EventHandler(AcSplineCanvas_Load);
-			base.Resize += new EventHandler(AcSplineCanvas_Resize);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Name = "AcSplineCanvas";
+			this.Load += new EventHandler(AcSplineCanvas_Load);
+			this.Resize += new EventHandler(AcSplineCanvas_Resize);
 			ResumeLayout(false);
 		}
 	}

@@ -622,8 +622,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
         protected virtual Ac2DVector getModeMoveMouseVolume(AcSplineCanvas canvas)
         {
 
-            Ac2DVector mouseTemp = canvas.GetInversedWorldMatrix() * savedDragPoint;
-            Ac2DVector mouseMoveLocation = mouseTemp - logicalDownPoint;
+            Ac2DVector logicalDragPoint = canvas.GetInversedWorldMatrix() * savedDragPoint;
+            Ac2DVector mouseMoveLocation = logicalDragPoint - logicalDownPoint;
             return mouseMoveLocation;
         }
         protected virtual Ac2DVector convertSnappedPoint(AcSplineCanvas canvas, Ac2DVector pt)

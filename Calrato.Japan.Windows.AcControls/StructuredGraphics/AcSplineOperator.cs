@@ -369,7 +369,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             return selectedSplinePoints;
         }
 
-        public virtual bool IsSelectedSplintPoint()
+        public virtual bool IsSelectedSplinePoint()
         {
             for(int i = 0; i < this.segments.Count; ++i)
             {
