@@ -105,23 +105,23 @@ namespace aktool {
 						// non-positive input.
 						if (val <= 0) return 1;
 						double log2 = Math.Log(val, 2);
-						int eks = (int)log2 + 1;
-						// A size that is already a power of two keeps eks = log2 + 1 and maps to
+						int exponent = (int)log2 + 1;
+						// A size that is already a power of two keeps exponent = log2 + 1 and maps to
 						// itself. Otherwise the rounding rule comes from the form's
 						// WallpaperCorrectType.
 						if ((AKToolForm.Form != null) && !log2.Equals((int)log2)) {
 							switch (AKToolForm.Form.WallpaperCorrectType) {
-								case (AKToolForm.IMAGE_CORRECT_TYPE.quality): eks = (int)Math.Round(log2 + 0.5); break;
-								case (AKToolForm.IMAGE_CORRECT_TYPE.economy): eks = (int)log2; break;
-								case (AKToolForm.IMAGE_CORRECT_TYPE.best): eks = (int)Math.Round(log2); break;
+								case (AKToolForm.IMAGE_CORRECT_TYPE.quality): exponent = (int)Math.Round(log2 + 0.5); break;
+								case (AKToolForm.IMAGE_CORRECT_TYPE.economy): exponent = (int)log2; break;
+								case (AKToolForm.IMAGE_CORRECT_TYPE.best): exponent = (int)Math.Round(log2); break;
 							}
 						}
-						// The shift binds after the subtraction, so this is 1 << (eks - 1). For a
-						// width of 300, log2 is about 8.23. quality gives eks 9, tempVal 256 and a
-						// result of 512. economy gives eks 8, tempVal 128 and a result of 256.
-						// best gives eks 8 and a result of 256.
-						int tempVal = 1 << eks-1;
-						return (val > tempVal) ? tempVal << 1 : tempVal;
+						// The shift binds after the subtraction, so this is 1 << (exponent - 1). For a
+						// width of 300, log2 is about 8.23. quality gives exponent 9, power 256 and a
+						// result of 512. economy gives exponent 8, power 128 and a result of 256.
+						// best gives exponent 8 and a result of 256.
+						int power = 1 << exponent-1;
+						return (val > power) ? power << 1 : power;
 					};
 
 					int nextWidth = TwoFunc(image.Width);

@@ -34,7 +34,7 @@ namespace aktool
 			}
 		}
 		
-		public int ShortcutInconImagesCount
+		public int ShortcutIconImagesCount
 		{
 			get
 			{
@@ -99,7 +99,7 @@ namespace aktool
 			{
 				if( (attr = shortcutEle.Attribute("file")) != null)
 				{
-					String relPath = attr.Value.ToString();
+					String relPath = attr.Value;
 					String fullPath = AKUtils.ToAbsolutePath(directoryName, relPath);
 					
 					shotcutIconImages.Add(new AcResourceImageProperty(Path.GetDirectoryName(fullPath), Path.GetFileName(fullPath)));

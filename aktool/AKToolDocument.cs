@@ -190,7 +190,7 @@ namespace aktool
                     if( attr != null){
                         bool value = false;
                         // An unparsable screennumfix value leaves the current flag unchanged.
-                        if(bool.TryParse(attr.Value.ToString(), out value)){
+                        if(bool.TryParse(attr.Value, out value)){
                             IsFixedScreenNum = value;
                         }
                     }
@@ -1083,7 +1083,7 @@ namespace aktool
             };
             command.UndoProcess = () =>
             {
-                Shortcut.RemoveShortcutIconImage(Shortcut.ShortcutInconImagesCount - 1);
+                Shortcut.RemoveShortcutIconImage(Shortcut.ShortcutIconImagesCount - 1);
 
                 UpdateAllViews(null, AKToolDocument.UpdateViewParam.PropertyGrid, Shortcut);
                 UpdateAllViews(null, AKToolDocument.UpdateViewParam.Previewer, null);
@@ -1106,7 +1106,7 @@ namespace aktool
             command.DoProcess = () =>
             {
                 Shortcut.RemoveShortcutIconImage(index);
-                if (Shortcut.ShortcutInconImagesCount <= 0)
+                if (Shortcut.ShortcutIconImagesCount <= 0)
                 {
                     ChangeShortcutCurrentIndex(-1);
                 }

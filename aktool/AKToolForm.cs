@@ -55,7 +55,7 @@ namespace aktool
         /// <summary>リソースパッケージ：メニューレイアウト</summary>
         public const string RPS_HOME_MENU                       = "{0}-Menu";
         /// <summary>リソースパッケージ：ドロワーの背景画像</summary>
-        public const string RPS_HOME_DRAWER_BACKTROUND          = "{0}-DrawerBackground";
+        public const string RPS_HOME_DRAWER_BACKGROUND          = "{0}-DrawerBackground";
         /// <summary>リソースパッケージ：ドロワーの通常画像</summary>
         public const string RPS_HOME_DRAWER_NORMAL              = "{0}-DrawerNormal";
         /// <summary>リソースパッケージ：ドロワーの選択画像</summary>
@@ -254,7 +254,7 @@ namespace aktool
                 rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_NORMAL, i), @"./s" + i.ToString() + "-IndicatorNormal.png", Properties.Resources.DescHomeScreenIndicatorNormal, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
                 rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_SELECT, i), @"./s" + i.ToString() + "-IndicatorSelect.png", Properties.Resources.DescHomeScreenIndicatorSelect, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
             }
-            rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_BACKTROUND, 0), @"./s0-DrawerBackground.png", Properties.Resources.DescHomeDrawerBackground, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
+            rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_BACKGROUND, 0), @"./s0-DrawerBackground.png", Properties.Resources.DescHomeDrawerBackground, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
             rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_NORMAL, 0), @"./s0-DrawerNormal.png", Properties.Resources.DescHomeDrawerNormal, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
             rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_SELECT, 0), @"./s0-DrawerSelect.png", Properties.Resources.DescHomeDrawerSelect, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
             rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_RUN, 0), @"./s0-DrawerRun.png", Properties.Resources.DescHomeDrawerRun, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
@@ -461,7 +461,7 @@ namespace aktool
 
             // Handlers are attached after InitializeComponent because they subscribe to controls
             // it creates.
-            setDupulicateMenuButtonHandlers();
+            setDuplicateMenuButtonHandlers();
 
             // These are the built-in provider presets, keyed by the XML language strings.
             // loadRegistry replaces each preset whose language subkey exists.
@@ -538,7 +538,7 @@ namespace aktool
                     upShortcutButton.Enabled = Document.Shortcut != null ?
                         Document.Shortcut.CurrentIndex > 0 : false;
                     downShortcutButton.Enabled = Document.Shortcut != null ?
-                        Document.Shortcut.CurrentIndex >= 0 && Document.Shortcut.CurrentIndex < Document.Shortcut.ShortcutInconImagesCount - 1 : false;
+                        Document.Shortcut.CurrentIndex >= 0 && Document.Shortcut.CurrentIndex < Document.Shortcut.ShortcutIconImagesCount - 1 : false;
                 });
             }
         }
@@ -904,7 +904,7 @@ namespace aktool
                            {
                                doc.ModifyPropertyParameter(o => screen.MenuVui.FilePath = (string)o, () => screen.MenuVui.FilePath, itemPath, true);
                            }
-                           else if (rp.ItemName.Equals(String.Format(RPS_HOME_DRAWER_BACKTROUND, i)))
+                           else if (rp.ItemName.Equals(String.Format(RPS_HOME_DRAWER_BACKGROUND, i)))
                            {
                                doc.ModifyPropertyParameter(o => screen.DrawerBackgroundImage.FilePath = (string)o, () => screen.DrawerBackgroundImage.FilePath, itemPath, true);
                            }
@@ -1094,7 +1094,7 @@ namespace aktool
         /// <summary>
         /// 複製メニューのボタンを設定します
         /// </summary>
-        protected void setDupulicateMenuButtonHandlers()
+        protected void setDuplicateMenuButtonHandlers()
         {
             // Each handler is shared by the menu item and the tool button, so both behave the
             // same.
@@ -1180,10 +1180,9 @@ namespace aktool
                     ShowAction = (textBox) =>
                     {
                         textBox.AppendText(String.Format(Properties.Resources.OutputPackageMessage, Path.GetDirectoryName(doc.DocumentFilePath)) + "\r\n\r\n");
-                        bool result = true;
                         // The build writes progress into the dialog's text box. The last line
                         // reports either success with the folder or the abort message.
-                        result = doc.PackageBuild(outputFolderPath, false, false, textBox, true);
+                        bool result = doc.PackageBuild(outputFolderPath, false, false, textBox, true);
                         textBox.AppendText("\r\n" + (result ? String.Format(Properties.Resources.PackageOutputSuccessMessage, outputFolderPath) : Properties.Resources.AbortPackageOutputMessage));
                     }
                 }.ShowDialog();
@@ -1220,7 +1219,7 @@ namespace aktool
         }
         #endregion //[Methods-Private]
 
-        #region [Registory]
+        #region [Registry]
         /// <summary>
         /// レジストリから設定を読み込みます
         /// </summary>
@@ -1383,7 +1382,7 @@ namespace aktool
             systemRegKey.SetValue("CultureName", cultureName, RegistryValueKind.String);
             systemRegKey.Close();
         }
-        #endregion //[Registory]
+        #endregion //[Registry]
 
         #region [EventHandlers]
         /// <summary>

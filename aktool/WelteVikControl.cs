@@ -48,7 +48,7 @@ namespace aktool
         /// The default is an empty delegate, so callbacks can call it before
         /// Set_SetPageInfoDelegate has been used.
         /// </summary>
-        private SetPageInfoDelegate _setPageInfoDegegate = delegate (int co, int cu, int te, int max, int min) { };
+        private SetPageInfoDelegate _setPageInfoDelegate = delegate (int count, int current, int home, int max, int min) { };
         // マウスキャプチャのためのWindowsAPI
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         static extern IntPtr SetCapture(
@@ -116,7 +116,7 @@ namespace aktool
         //-------------------------------------------------------
         public void Set_SetPageInfoDelegate(SetPageInfoDelegate dl)
         {
-            _setPageInfoDegegate = dl;
+            _setPageInfoDelegate = dl;
         }
         //-------------------------------------------------------
         // 日時指定
@@ -208,7 +208,7 @@ namespace aktool
                 if (_currentPage != p)
                 {
                     _currentPage = p;
-                    _setPageInfoDegegate(_pageCount, _currentPage, _desktopPage, _pageMax, _pageMin);
+                    _setPageInfoDelegate(_pageCount, _currentPage, _desktopPage, _pageMax, _pageMin);
                 }
                 // Refresh repaints at once, so every finished update is drawn before the next one.
                 Refresh();
@@ -240,7 +240,7 @@ namespace aktool
                 }
                 _pageMin = _welteVik.GetPageMin();
                 // ページ数や現在のページ数（初期表示では最小ページ番号）を通知するデリゲートをコールする
-                _setPageInfoDegegate(_pageCount, _currentPage, _desktopPage, _pageMax, _pageMin);
+                _setPageInfoDelegate(_pageCount, _currentPage, _desktopPage, _pageMax, _pageMin);
                 // 実行（スクリプトに従ってレイアウト更新を開始する）
                 _welteVik.Start();
                 Invalidate();

@@ -57,7 +57,7 @@ namespace Tests.aktool
             string Order()
             {
                 string order = "";
-                for (int i = 0; i < doc.Shortcut.ShortcutInconImagesCount; ++i)
+                for (int i = 0; i < doc.Shortcut.ShortcutIconImagesCount; ++i)
                 {
                     order += doc.Shortcut.GetShortcutIconImage(i).FileName.Substring(0, 1);
                 }
@@ -74,7 +74,7 @@ namespace Tests.aktool
 
             doc.Shortcut.CurrentIndex = 1;
             doc.DeleteShortcut(1);
-            Assert.Equal(2, doc.Shortcut.ShortcutInconImagesCount);
+            Assert.Equal(2, doc.Shortcut.ShortcutIconImagesCount);
             doc.CommandProcessor.Undo();
             Assert.Equal("bac", Order());
             Assert.Equal(1, doc.Shortcut.CurrentIndex);

@@ -136,7 +136,7 @@ namespace Tests.aktool
                 Assert.Equal(first, doc.Shortcut.GetShortcutIconImage(0).GetFullPath());
                 Assert.False(Find<Button>(form, "downShortcutButton").Enabled);
                 Find<Button>(form, "deleteShortcutButton").PerformClick();
-                Assert.Equal(0, doc.Shortcut.ShortcutInconImagesCount);
+                Assert.Equal(0, doc.Shortcut.ShortcutIconImagesCount);
                 Assert.False(Find<Button>(form, "deleteShortcutButton").Enabled);
                 Assert.False(Find<Button>(form, "upShortcutButton").Enabled);
             }
