@@ -329,8 +329,8 @@ namespace WelteVik
             // The strip is drawn right under the handle, starting _bgOffset pixels into it, so it
             // moves with the drawer and scrolls. Whatever falls below the screen is cut by the
             // clip set above.
-            var clip = new System.Drawing.Rectangle(0, _bgOffset, _bmpDrawerBG_icons.Width, _bmpDrawerBG_icons.Height - _bgOffset);
-            gr.DrawImage(_bmpDrawerBG_icons, 0, _yOffset + _bmpDrawerNormal.Height, clip, System.Drawing.GraphicsUnit.Pixel);
+            var clip = new Rectangle(0, _bgOffset, _bmpDrawerBG_icons.Width, _bmpDrawerBG_icons.Height - _bgOffset);
+            gr.DrawImage(_bmpDrawerBG_icons, 0, _yOffset + _bmpDrawerNormal.Height, clip, GraphicsUnit.Pixel);
             // The scroll bar appears only while the drawer is open or opening.
             if(_yOffsetStart == 0)
             {

@@ -101,13 +101,13 @@ namespace WelteVik
                         foreach(XElement screen in screens)
                         {
                             IEnumerable<XElement> items = screen.Elements();
-                            foreach(XElement ele2 in items)
+                            foreach(XElement item in items)
                             {
                                 // Matches on the local name only, so any XML namespace on the
                                 // element is ignored.
-                                if(ele2.Name.LocalName.CompareTo("trash") == 0)
+                                if(item.Name.LocalName.CompareTo("trash") == 0)
                                 {
-                                    IEnumerable<XElement> trashitems = ele2.Elements("trash_item");
+                                    IEnumerable<XElement> trashitems = item.Elements("trash_item");
                                     foreach(XElement trash in trashitems)
                                     {
                                         att = trash.Attribute("name");
