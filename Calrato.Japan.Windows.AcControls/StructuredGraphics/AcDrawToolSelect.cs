@@ -24,7 +24,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		/// <summary>
 		/// 変形コントローラーの当たり判定サイズ
 		/// </summary>
-		private const int CONTROL_EDGH_SIZE = 20;
+		private const int CONTROL_EDGE_SIZE = 20;
 
 		/// <summary>
 		/// マウスドラッグで作成される範囲選択フレームの図形。
@@ -271,12 +271,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			this.elementControllerProcess(canvas, (canvasLocal, pt, element) => {
 				// The nine handle points are indexed in the order of ControllerKind, from top-left
 				// to bottom-right with the center at 4. Shorter arrays are ignored.
-				if (pt.Length < 9) return;
-				for (int i = 0; i < 9; ++i) {
+				if (pt.Length < (int)ControllerKind.AllCount) return;
+				for (int i = 0; i < (int)ControllerKind.AllCount; ++i) {
 					// The center handle cannot be grabbed.
 					if (i != (int)ControllerKind.Center) {
-						RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGH_SIZE / 2,
-								(float)pt[i].Y - CONTROL_EDGH_SIZE / 2, CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+						RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGE_SIZE / 2,
+								(float)pt[i].Y - CONTROL_EDGE_SIZE / 2, CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
 						// The current cursor position is read instead of the event's point. An
 						// integer Point is used because drag amounts are worked out from it.
 						Point mp = canvas.PointToClient(Control.MousePosition);
@@ -372,7 +372,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 						elementControllerProcess(canvas, updateElementControllerRegion);
 						this.elementControllerProcess(canvas, (canvasLocal, pt, element)
 								=> {
-							if (pt.Length < 9) return;
+							if (pt.Length < (int)ControllerKind.AllCount) return;
 							Ac2DVector center = pt[(int)ControllerKind.Center];
 							double a = pt[8].X - pt[0].X;
 							double b = pt[8].Y - pt[0].Y;
@@ -625,7 +625,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 				drawnRect.Width -= 1;
 				drawnRect.Height -= 1;
 				// まず現スクリーン上の座標を、倍率を無視した座標に変更する。Matrixをいったん初期化し、矩形描画しまた元の状態に戻す。
-				System.Drawing.Drawing2D.Matrix tmp = grfx.Transform;
+				Matrix tmp = grfx.Transform;
 				// The selection rectangle is in screen coordinates, so the world transform is
 				// cleared while it is drawn.
 				grfx.Transform = new Matrix();
@@ -675,7 +675,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		/// <param name="grfx">描画を行うための図形描画オブジェクトを指定します。</param>
 		protected virtual void drawController(AcGeneralCanvas canvas, Graphics grfx) {
 			this.elementControllerProcess(canvas, (canvasLocal, pt, element) => {
-				if (pt.Length < 9) return;
+				if (pt.Length < (int)ControllerKind.AllCount) return;
 
 				// バックアップの作成：変形コントローラーは、図形に設定された描画方式に引きずられないのが特徴です。
 				Matrix tmp = grfx.Transform; // save latest.
@@ -694,8 +694,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 
 				// frontColors配列長さ分のイテレータに渡す。
 				for (int i = 0; i < frontColors.Length; i++) {
-					RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGH_SIZE / 2,
-							(float)pt[i].Y - CONTROL_EDGH_SIZE / 2, CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+					RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGE_SIZE / 2,
+							(float)pt[i].Y - CONTROL_EDGE_SIZE / 2, CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
 					Point mp = canvas.PointToClient(Control.MousePosition);
 					/* ElementControllerの作用点とマウスの座標の足し引きでドラッグ量が決まるため、
 					 * mousePositionは、PointFではなくPointを用いること。 */
@@ -793,7 +793,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 					(PointF)(baseV + new Ac2DVector(1 * 5, -1 * 1)),
 					(PointF)(baseV + new Ac2DVector(-1 * 1, 1 * 5)) };
 
-			float rotateDegree = this.getAngleFrom(new Ac2DVector(-1, -1), pt[4] - pt[index], false);
+			float rotateDegree = this.getAngleFrom(new Ac2DVector(-1, -1), pt[(int)ControllerKind.Center] - pt[index], false);
 			grfx.TranslateTransform((float)pt[index].X, (float)pt[index].Y);
 			grfx.RotateTransform(rotateDegree);
 			grfx.TranslateTransform((float)-pt[index].X, (float)-pt[index].Y);
@@ -829,7 +829,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			bool checkShearLeft = false;
 			// An angle over 180° between the corner vectors means the frame is mirrored. The shear
 			// arrows are then flipped.
-			if (this.getAngleFrom(pt[4] - pt[0], pt[4] - pt[2], false) > 180) {
+			if (this.getAngleFrom(pt[(int)ControllerKind.Center] - pt[0], pt[(int)ControllerKind.Center] - pt[2], false) > 180) {
 				checkShearLeft = true;
 			}
 			float rotateDegree = 0; // ShearX一種類のコントローラーに対して、
@@ -946,11 +946,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		/// <param name="element">現在変形しようとしている図形のデータを指定します。</param>
 		protected virtual void updateElementControllerRegion(AcGeneralCanvas canvas, Ac2DVector[] pt, AcDrawElement element) {
 			if (!canvas.HasTransformController) return;
-			if (pt.Length < 9) return;
-			for (int i = 0; i < 9; ++i) {
+			if (pt.Length < (int)ControllerKind.AllCount) return;
+			for (int i = 0; i < (int)ControllerKind.AllCount; ++i) {
 				if (i != (int)ControllerKind.Center) {
-					RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGH_SIZE / 2,
-							(float)pt[i].Y - CONTROL_EDGH_SIZE / 2, CONTROL_EDGH_SIZE, CONTROL_EDGH_SIZE);
+					RectangleF r = new RectangleF((float)pt[i].X - CONTROL_EDGE_SIZE / 2,
+							(float)pt[i].Y - CONTROL_EDGE_SIZE / 2, CONTROL_EDGE_SIZE, CONTROL_EDGE_SIZE);
 					canvas.UpdateRect(r);
 				}
 			}
@@ -964,7 +964,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		/// <param name="element">現在変形しようとしている図形のデータを指定します。</param>
 		protected virtual void updateElementControllerFrameRegion(AcGeneralCanvas canvas, Ac2DVector[] pt, AcDrawElement element) {
 			if (!canvas.HasTransformController) return;
-			if (pt.Length < 9) return;
+			if (pt.Length < (int)ControllerKind.AllCount) return;
 			double x1 = AcMathUtils.Min(pt[0].X, pt[2].X, pt[6].X, pt[8].X);
 			double y1 = AcMathUtils.Min(pt[0].Y, pt[2].Y, pt[6].Y, pt[8].Y);
 			double x2 = AcMathUtils.Max(pt[0].X, pt[2].X, pt[6].X, pt[8].X);
@@ -984,9 +984,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			// The logical offset from the press point to the latest drag point, rounded to whole
 			// units. The preview and the applied move use the same value.
 			Ac2DVector sendMovePoint = canvas.GetInversedWorldMatrix() * savedDragPoint;
-			Point mouseMoveVolume = new Point((int)Math.Round(sendMovePoint.X - logicalDownPoint.X),
+			return new Point((int)Math.Round(sendMovePoint.X - logicalDownPoint.X),
 				(int)Math.Round(sendMovePoint.Y - logicalDownPoint.Y));
-			return mouseMoveVolume;
 		}
 
 		/// <summary>
@@ -999,7 +998,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 			Matrix returnMatrix = new Matrix();
 			float rotateDegree = 0;
 			elementControllerProcess(canvas, (canvasLocal, pt, element) => {
-				if (pt.Length < 9) return;
+				if (pt.Length < (int)ControllerKind.AllCount) return;
 				// The angle is measured around the frame center, from the press vector to the
 				// current vector.
 				Ac2DVector afterLocation = canvas.GetInversedWorldMatrix() * savedDragPoint;
@@ -1013,12 +1012,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 						// Remainder of the rounded angle modulo 45. For example, 100° gives 10,
 						// which is at most 22 (45 / 2 in integer math), so it rounds down to 90°;
 						// 113° gives 23, so it rounds up to 135°.
-						int remainderOfRotateDegree = ((int)Math.Round((double)rotateDegree)) % 45;
+						int remainderOfRotateDegree = ((int)Math.Round(rotateDegree)) % 45;
 						if (remainderOfRotateDegree > 45 / 2) {
 							// 加算して超過した回転量は削ることで回転角度が増減する
-							rotateDegree = (int)Math.Round((double)rotateDegree) - remainderOfRotateDegree + 45;
+							rotateDegree = (int)Math.Round(rotateDegree) - remainderOfRotateDegree + 45;
 						} else {
-							rotateDegree = (int)Math.Round((double)rotateDegree) - remainderOfRotateDegree;
+							rotateDegree = (int)Math.Round(rotateDegree) - remainderOfRotateDegree;
 						}
 					}
 				}
@@ -1040,7 +1039,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		protected virtual Matrix getModeScaleMouseVolume(AcGeneralCanvas canvas, bool isShiftKey) {
 			Matrix returnMatrix = new Matrix();
 			elementControllerProcess(canvas, (canvasLocal, pt, element) => {
-				if (pt.Length < 9) return;
+				if (pt.Length < (int)ControllerKind.AllCount) return;
 				// 記録用の初期位置を算出
 				Ac2DVector center;
 				bool isWidthNotScale = false;
@@ -1150,7 +1149,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		protected virtual Matrix getModeShearMouseVolume(AcGeneralCanvas canvas, bool isShiftKey) {
 			Matrix returnMatrix = new Matrix();
 			elementControllerProcess(canvas, (canvasLocal, pt, element) => {
-				if (pt.Length < 9) return;
+				if (pt.Length < (int)ControllerKind.AllCount) return;
 
 				// 記録用の初期位置を算出
 				Ac2DVector center;

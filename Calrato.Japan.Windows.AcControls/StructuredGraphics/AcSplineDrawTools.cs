@@ -25,7 +25,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
         protected Ac2DVector savedDragPoint;
         protected Ac2DVector savedDragControllerPoint;
-        protected System.Drawing.Rectangle dragRect;
+        protected Rectangle dragRect;
 
         protected bool isMoveModeStart = false;
 
@@ -116,23 +116,23 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                                 bool controllerPickUp = false;
                                 AcSplinePoint sp1 = segment.InSplinePoint;
                                 AcSplinePoint sp2 = segment.OutSplinePoint;
-                                Ac2DVector intemp;
-                                Ac2DVector finaltemp;
-                                RectangleF inctemprect;
-                                getSecondControllerPointAndRect(canvas, sp1, out intemp, out finaltemp, out inctemprect);
-                                Ac2DVector outemp;
-                                Ac2DVector fintemp;
-                                RectangleF outctemprect;
-                                getFirstControllerPointAndRect(canvas, sp2, out outemp, out fintemp, out outctemprect);
+                                Ac2DVector inPoint;
+                                Ac2DVector inTangentSecond;
+                                RectangleF inTangentSecondRect;
+                                getSecondControllerPointAndRect(canvas, sp1, out inPoint, out inTangentSecond, out inTangentSecondRect);
+                                Ac2DVector outPoint;
+                                Ac2DVector outTangentFirst;
+                                RectangleF outTangentFirstRect;
+                                getFirstControllerPointAndRect(canvas, sp2, out outPoint, out outTangentFirst, out outTangentFirstRect);
                                 AcSplinePoint selectControllerPoint = null;
-                                if (!outctemprect.Size.IsEmpty && outctemprect.Contains(e.Location))
+                                if (!outTangentFirstRect.Size.IsEmpty && outTangentFirstRect.Contains(e.Location))
                                 {
                                     SelectMode = SplineSelectModeKind.TangentFirstControllerMove;
                                     controllerPickUp = true;
                                     savedDragControllerPoint = sp2.TangentFirst;
                                     selectControllerPoint = sp2;
                                 }
-                                else if (!inctemprect.Size.IsEmpty && inctemprect.Contains(e.Location))
+                                else if (!inTangentSecondRect.Size.IsEmpty && inTangentSecondRect.Contains(e.Location))
                                 {
                                     SelectMode = SplineSelectModeKind.TangentSecondControllerMove;
                                     controllerPickUp = true;
@@ -521,8 +521,8 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
         {
             Rectangle old = this.dragRect;
             this.dragRect = getDraggingRectangle(canvas, mouseLocation);
-            Rectangle temp = old.Size.IsEmpty ? this.dragRect : Rectangle.Union(old, this.dragRect);
-            canvas.UpdateRect(temp);
+            Rectangle targetRect = old.Size.IsEmpty ? this.dragRect : Rectangle.Union(old, this.dragRect);
+            canvas.UpdateRect(targetRect);
 
             Matrix matrix = canvas.GetWorldMatrix();
             foreach (AcSplineOperator splineOperator in canvas.SplineOperators)
@@ -551,7 +551,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                         if (splinePoint.DrawElement.IsSelected)
                         {
                             splinePoint.DrawElement.Select(false);
-                            savedSplinePointAndMatrix.Remove(splinePoint); ;
+                            savedSplinePointAndMatrix.Remove(splinePoint);
                         }
                     }
                     canvas.UpdateRect(splinePoint.DrawElement);
@@ -623,8 +623,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
         {
 
             Ac2DVector logicalDragPoint = canvas.GetInversedWorldMatrix() * savedDragPoint;
-            Ac2DVector mouseMoveLocation = logicalDragPoint - logicalDownPoint;
-            return mouseMoveLocation;
+            return logicalDragPoint - logicalDownPoint;
         }
         protected virtual Ac2DVector convertSnappedPoint(AcSplineCanvas canvas, Ac2DVector pt)
         {
@@ -758,24 +757,24 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
         protected virtual void updateControllerRect(AcSplineCanvas canvas, AcSplinePoint sp)
         {
-            Ac2DVector sppt;
-            Ac2DVector tnpt1;
-            Ac2DVector tnpt2;
+            Ac2DVector splinePoint;
+            Ac2DVector tangentFirstPoint;
+            Ac2DVector tangentSecondPoint;
             RectangleF rect1;
             RectangleF rect2;
-            getControllerPointAndRect(canvas, sp, out sppt, out tnpt1, out tnpt2, out rect1, out rect2);
+            getControllerPointAndRect(canvas, sp, out splinePoint, out tangentFirstPoint, out tangentSecondPoint, out rect1, out rect2);
             if (!rect1.Size.IsEmpty)
             {
                 // Invalidates the box from the point to the handle corner, padded by 2 px on each
                 // side, so the 2 px wide handle line is fully repainted.
-                canvas.UpdateRect(new RectangleF(((float)Math.Min(sppt.X, rect1.X) - 2), ((float)Math.Min(sppt.Y, rect1.Y) - 2),
-                    ((float)Math.Abs(sppt.X - rect1.X) + 4), ((float)Math.Abs(sppt.Y - rect1.Y) + 4)));
+                canvas.UpdateRect(new RectangleF(((float)Math.Min(splinePoint.X, rect1.X) - 2), ((float)Math.Min(splinePoint.Y, rect1.Y) - 2),
+                    ((float)Math.Abs(splinePoint.X - rect1.X) + 4), ((float)Math.Abs(splinePoint.Y - rect1.Y) + 4)));
                 canvas.UpdateRect(rect1);
             }
             if (!rect2.Size.IsEmpty)
             {
-                canvas.UpdateRect(new RectangleF(((float)Math.Min(sppt.X, rect2.X) - 2), ((float)Math.Min(sppt.Y, rect2.Y) - 2),
-                    ((float)Math.Abs(sppt.X - rect2.X) + 4), ((float)Math.Abs(sppt.Y - rect2.Y) + 4)));
+                canvas.UpdateRect(new RectangleF(((float)Math.Min(splinePoint.X, rect2.X) - 2), ((float)Math.Min(splinePoint.Y, rect2.Y) - 2),
+                    ((float)Math.Abs(splinePoint.X - rect2.X) + 4), ((float)Math.Abs(splinePoint.Y - rect2.Y) + 4)));
                 canvas.UpdateRect(rect2);
             }
         }
@@ -792,11 +791,11 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
             if (canvas == null) return;
 
 
-            List<AcSplinePoint> savea = new List<AcSplinePoint>();
+            List<AcSplinePoint> savedSplinePoints = new List<AcSplinePoint>();
 
             foreach (KeyValuePair<AcSplinePoint, Matrix> item in savedSplinePointAndMatrix)
             {
-                savea.Add(item.Key);
+                savedSplinePoints.Add(item.Key);
             }
             if (this.SelectMode == SplineSelectModeKind.Rect)
             {
@@ -808,7 +807,7 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
                     canvas.UpdateRect();
                     this.dragRect = new Rectangle();
                 }
-                foreach (AcSplinePoint sp in savea)
+                foreach (AcSplinePoint sp in savedSplinePoints)
                 {
                     canvas.UpdateRect(sp.DrawElement);
 
@@ -816,12 +815,12 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics
 
                 }
                 canvas.UpdateRect();
-                AcSplinePointEventArgs argsr = new AcSplinePointEventArgs(canvas.CurrentSplineOperator, savea, false);
-                canvas.ThrowSelchangedSplinePointEvent(canvas, argsr);
+                AcSplinePointEventArgs args = new AcSplinePointEventArgs(canvas.CurrentSplineOperator, savedSplinePoints, false);
+                canvas.ThrowSelchangedSplinePointEvent(canvas, args);
             }
             else if (this.isMoveModeStart)
             {
-                canvas.ThrowChangedSplinePointEvent(canvas, new AcSplinePointEventArgs(canvas.CurrentSplineOperator, savea, !(this.SelectMode == SplineSelectModeKind.PointMove)));
+                canvas.ThrowChangedSplinePointEvent(canvas, new AcSplinePointEventArgs(canvas.CurrentSplineOperator, savedSplinePoints, !(this.SelectMode == SplineSelectModeKind.PointMove)));
             }
             // Every drag field goes back to its initial state so the next press starts clean.
             this.savedDragControllerPoint = new Ac2DVector();
