@@ -45,7 +45,7 @@ namespace aktool
                     // only while some screen has a page number above 0.
                     if (document.Screens.Exists((screen) => screen.PageNum > 0))
                     {
-                        this.Items.Add(new AKSelectItem(Properties.Resources.ScreenIndivisual, document.CurrentScreen));
+                        this.Items.Add(new AKSelectItem(Properties.Resources.ScreenIndividual, document.CurrentScreen));
                     }
 
                     if (document.App != null) { this.Items.Add(new AKSelectItem(Properties.Resources.ApplicationIcon, document.App)); }

@@ -22,7 +22,7 @@ namespace aktool
             FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
 
             // フォルダを指定する際に表示されるメッセージを設定
-            folderBrowser.Description = aktool.Properties.Resources.SelectOutputFolderMessave;
+            folderBrowser.Description = aktool.Properties.Resources.SelectOutputFolderMessage;
 
             // 初期選択序フォルダを設定
             folderBrowser.SelectedPath = outputPackageFolderTextBox.Text;
@@ -41,7 +41,7 @@ namespace aktool
             FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
 
             // フォルダを指定する際に表示されるメッセージを設定
-            folderBrowser.Description = aktool.Properties.Resources.SelectOutputFolderMessave;
+            folderBrowser.Description = aktool.Properties.Resources.SelectOutputFolderMessage;
 
             // 初期選択序フォルダを設定
             folderBrowser.SelectedPath = outputArchiveFolderTextBox.Text;

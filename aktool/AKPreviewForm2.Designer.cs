@@ -122,7 +122,7 @@ namespace aktool
          this.toolStripButton_home.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
          this.toolStripButton_home.Image = global::aktool.Properties.Resources.EmuHomeButton32;
          this.toolStripButton_home.Name = "toolStripButton_home";
-         this.toolStripButton_home.CheckedChanged += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.toolStripButton_home.CheckedChanged += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // toolStripButton_trash
          // 
@@ -132,7 +132,7 @@ namespace aktool
          this.toolStripButton_trash.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
          this.toolStripButton_trash.Image = global::aktool.Properties.Resources.EmuDustboxButton32;
          this.toolStripButton_trash.Name = "toolStripButton_trash";
-         this.toolStripButton_trash.CheckedChanged += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.toolStripButton_trash.CheckedChanged += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // toolStripButton_lock
          // 
@@ -142,7 +142,7 @@ namespace aktool
          this.toolStripButton_lock.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
          this.toolStripButton_lock.Image = global::aktool.Properties.Resources.EmuLockButton32;
          this.toolStripButton_lock.Name = "toolStripButton_lock";
-         this.toolStripButton_lock.CheckedChanged += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.toolStripButton_lock.CheckedChanged += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // toolStripSeparator1
          // 
@@ -246,7 +246,7 @@ namespace aktool
          this.ToolStripMenuItem_MenuHome.BackgroundImage = null;
          this.ToolStripMenuItem_MenuHome.Image = global::aktool.Properties.Resources.EmuHomeButton32;
          this.ToolStripMenuItem_MenuHome.Name = "ToolStripMenuItem_MenuHome";
-         this.ToolStripMenuItem_MenuHome.Click += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.ToolStripMenuItem_MenuHome.Click += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // ToolStripMenuItem_MenuTrash
          // 
@@ -254,7 +254,7 @@ namespace aktool
          this.ToolStripMenuItem_MenuTrash.BackgroundImage = null;
          this.ToolStripMenuItem_MenuTrash.Image = global::aktool.Properties.Resources.EmuDustboxButton32;
          this.ToolStripMenuItem_MenuTrash.Name = "ToolStripMenuItem_MenuTrash";
-         this.ToolStripMenuItem_MenuTrash.Click += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.ToolStripMenuItem_MenuTrash.Click += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // ToolStripMenuItem_MenuLock
          // 
@@ -262,7 +262,7 @@ namespace aktool
          this.ToolStripMenuItem_MenuLock.BackgroundImage = null;
          this.ToolStripMenuItem_MenuLock.Image = global::aktool.Properties.Resources.EmuLockButton32;
          this.ToolStripMenuItem_MenuLock.Name = "ToolStripMenuItem_MenuLock";
-         this.ToolStripMenuItem_MenuLock.Click += new System.EventHandler(this.OnCheckedCheanged_TrushMode);
+         this.ToolStripMenuItem_MenuLock.Click += new System.EventHandler(this.OnCheckedChanged_Mode);
          // 
          // ToolStripMenuItem_Tool
          // 

@@ -316,7 +316,7 @@ namespace aktool
       }
 
       // ボタンのチェック状態元変更処理
-      private void OnCheckedCheanged_TrushMode(object sender, EventArgs e)
+      private void OnCheckedChanged_Mode(object sender, EventArgs e)
       {
          // CheckOnClick buttons and these Checked writes raise CheckedChanged again into this same
          // handler, so _buttonLock stops the re-entry. Re-checking the sender also undoes a click

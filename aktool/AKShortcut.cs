@@ -30,7 +30,7 @@ namespace aktool
 		{
 			get
 			{
-				return shotcutIconImages;
+				return shortcutIconImages;
 			}
 		}
 		
@@ -38,11 +38,11 @@ namespace aktool
 		{
 			get
 			{
-				return shotcutIconImages.Count;
+				return shortcutIconImages.Count;
 			}
 		}
 		
-		protected List<AcResourceImageProperty> shotcutIconImages = new List<AcResourceImageProperty>();
+		protected List<AcResourceImageProperty> shortcutIconImages = new List<AcResourceImageProperty>();
 		
 		public AKShortcut()
 		{
@@ -51,16 +51,16 @@ namespace aktool
 		
 		protected void initialize()
 		{
-			shotcutIconImages.Clear();
+			shortcutIconImages.Clear();
 			// -1 means no icon is selected.
 			CurrentIndex = -1;
 		}
 		
         public override void XMLSerialize(XElement element, String baseDirectory, Boolean isProjectXml, AKFileInfos fileInfos)
         {
-			for(int i = 0; i < shotcutIconImages.Count; i++)
+			for(int i = 0; i < shortcutIconImages.Count; i++)
 			{
-				AcResourceImageProperty image = shotcutIconImages[i];
+				AcResourceImageProperty image = shortcutIconImages[i];
 				
 				// Images whose file no longer exists are skipped, so the written "index" values
 				// can have gaps, for example 1 and 3.
@@ -102,7 +102,7 @@ namespace aktool
 					String relPath = attr.Value;
 					String fullPath = AKUtils.ToAbsolutePath(directoryName, relPath);
 					
-					shotcutIconImages.Add(new AcResourceImageProperty(Path.GetDirectoryName(fullPath), Path.GetFileName(fullPath)));
+					shortcutIconImages.Add(new AcResourceImageProperty(Path.GetDirectoryName(fullPath), Path.GetFileName(fullPath)));
 				}
 			}
 			
@@ -140,7 +140,7 @@ namespace aktool
 				new AcResourceImageProperty():
 				new AcResourceImageProperty(Path.GetDirectoryName(shortcutImageFilePath), Path.GetFileName(shortcutImageFilePath));
 			
-			shotcutIconImages.Add(resImageProp);
+			shortcutIconImages.Add(resImageProp);
 			
 			rebuildPropertyInfos();
 			
@@ -149,15 +149,15 @@ namespace aktool
 		
 		public AcResourceImageProperty GetShortcutIconImage(int index)
 		{
-			return shotcutIconImages[index];
+			return shortcutIconImages[index];
 		}
 		
 		public void RemoveShortcutIconImage(int index)
 		{
 			// Out-of-range indexes are ignored; a negative index still reaches RemoveAt.
-			if(shotcutIconImages.Count > index)
+			if(shortcutIconImages.Count > index)
 			{
-				shotcutIconImages.RemoveAt(index);
+				shortcutIconImages.RemoveAt(index);
 				rebuildPropertyInfos();
 			}
 		}
@@ -165,13 +165,13 @@ namespace aktool
 		public void InsertShortcutIconImage(int index, AcResourceImageProperty resImageProp)
 		{
 			// An index at or beyond the count appends to the end instead of throwing.
-			if(shotcutIconImages.Count > index)
+			if(shortcutIconImages.Count > index)
 			{
-				shotcutIconImages.Insert(index, resImageProp);
+				shortcutIconImages.Insert(index, resImageProp);
 			}
 			else
 			{
-				shotcutIconImages.Add(resImageProp);
+				shortcutIconImages.Add(resImageProp);
 			}
 			
 			rebuildPropertyInfos();
@@ -182,7 +182,7 @@ namespace aktool
 			// The whole list is rebuilt after any change so that names and indexes stay in step
 			// with the image order.
 			this.PropertyInfos.Clear();
-			for(int i = 0; i < shotcutIconImages.Count; i++)
+			for(int i = 0; i < shortcutIconImages.Count; i++)
 			{
 				// Copying the loop variable gives each getter and setter lambda its own fixed
 				// slot.
@@ -192,8 +192,8 @@ namespace aktool
 						SHORTCUT_PROP_LABEL + (index + 1).ToString(),
 						Properties.Resources.DescShortcut,
 						"Shortcut",
-						()=>{return shotcutIconImages[index];},
-						o=>shotcutIconImages[index] = (AcResourceImageProperty)o,
+						()=>{return shortcutIconImages[index];},
+						o=>shortcutIconImages[index] = (AcResourceImageProperty)o,
 						null
 					)
 				);

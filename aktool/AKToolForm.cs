@@ -249,10 +249,10 @@ namespace aktool
             {
                 // For i = 3 the item is "3-Wallpaper" and the file is "./s3-Wallpaper.png". The
                 // category joins the individual-screen label with the page number.
-                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_WALLPAPER, i), @"./s" + i.ToString() + "-Wallpaper.png", Properties.Resources.DescHomeWallpaper, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategScreen));
-                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_MENU, i), @"./s" + i.ToString() + "-Menu.vui", Properties.Resources.DescHomeMenu, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategScreen));
-                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_NORMAL, i), @"./s" + i.ToString() + "-IndicatorNormal.png", Properties.Resources.DescHomeScreenIndicatorNormal, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
-                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_SELECT, i), @"./s" + i.ToString() + "-IndicatorSelect.png", Properties.Resources.DescHomeScreenIndicatorSelect, Properties.Resources.ScreenIndivisual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
+                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_WALLPAPER, i), @"./s" + i.ToString() + "-Wallpaper.png", Properties.Resources.DescHomeWallpaper, Properties.Resources.ScreenIndividual + i.ToString() + " / " + Properties.Resources.PropCategScreen));
+                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_MENU, i), @"./s" + i.ToString() + "-Menu.vui", Properties.Resources.DescHomeMenu, Properties.Resources.ScreenIndividual + i.ToString() + " / " + Properties.Resources.PropCategScreen));
+                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_NORMAL, i), @"./s" + i.ToString() + "-IndicatorNormal.png", Properties.Resources.DescHomeScreenIndicatorNormal, Properties.Resources.ScreenIndividual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
+                rps.Add(new AKResourcePackage(String.Format(RPS_HOME_SCREEN_INDICATOR_SELECT, i), @"./s" + i.ToString() + "-IndicatorSelect.png", Properties.Resources.DescHomeScreenIndicatorSelect, Properties.Resources.ScreenIndividual + i.ToString() + " / " + Properties.Resources.PropCategIndicator));
             }
             rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_BACKGROUND, 0), @"./s0-DrawerBackground.png", Properties.Resources.DescHomeDrawerBackground, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
             rps.Add(new AKResourcePackage(String.Format(RPS_HOME_DRAWER_NORMAL, 0), @"./s0-DrawerNormal.png", Properties.Resources.DescHomeDrawerNormal, Properties.Resources.ScreenCommon + " / " + Properties.Resources.PropCategDrawer));
@@ -1210,7 +1210,7 @@ namespace aktool
 
             if (doc.CommandProcessor.IsModified())
             {
-                DialogResult dialogRet = MessageBox.Show(String.Format(Properties.Resources.AscAboutSaveChanges, doc.DocumentName), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                DialogResult dialogRet = MessageBox.Show(String.Format(Properties.Resources.AskAboutSaveChanges, doc.DocumentName), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (dialogRet == DialogResult.Cancel) return false;
                 if (dialogRet == DialogResult.Yes) SaveDocument();
             }

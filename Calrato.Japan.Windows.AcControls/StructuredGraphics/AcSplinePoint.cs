@@ -317,14 +317,14 @@ namespace Calrato.Japan.Windows.AcControls.StructuredGraphics {
 		/// <summary>
 		/// 点の表示のサイズ.
 		/// </summary>
-		private const float POINT_EDGH_SIZE = 8;
+		private const float POINT_EDGE_SIZE = 8;
 		/// <summary>
 		/// 表示のための四角の領域を取得します。
 		/// </summary>
 		protected virtual RectangleF getPointRectangle(AcSplineCanvas canvas, Ac2DVector point) {
 			// The rectangle is centred on the point: an 8-unit square offset by 4 in each
 			// direction.
-			var rect = new RectangleF((float)point.X - POINT_EDGH_SIZE / 2, (float)point.Y - POINT_EDGH_SIZE / 2, POINT_EDGH_SIZE, POINT_EDGH_SIZE);
+			var rect = new RectangleF((float)point.X - POINT_EDGE_SIZE / 2, (float)point.Y - POINT_EDGE_SIZE / 2, POINT_EDGE_SIZE, POINT_EDGE_SIZE);
 			return rect;
 		}
 

@@ -71,9 +71,9 @@ namespace aktool.Properties {
             }
         }
 
-        internal static string AscAboutSaveChanges {
+        internal static string AskAboutSaveChanges {
             get {
-                return ResourceManager.GetString("AscAboutSaveChanges", resourceCulture);
+                return ResourceManager.GetString("AskAboutSaveChanges", resourceCulture);
             }
         }
 
@@ -743,15 +743,15 @@ namespace aktool.Properties {
             }
         }
 
-        internal static string ScreenIndivisual {
+        internal static string ScreenIndividual {
             get {
-                return ResourceManager.GetString("ScreenIndivisual", resourceCulture);
+                return ResourceManager.GetString("ScreenIndividual", resourceCulture);
             }
         }
 
-        internal static string SelectOutputFolderMessave {
+        internal static string SelectOutputFolderMessage {
             get {
-                return ResourceManager.GetString("SelectOutputFolderMessave", resourceCulture);
+                return ResourceManager.GetString("SelectOutputFolderMessage", resourceCulture);
             }
         }
 
