@@ -12,12 +12,12 @@ namespace Tests.aktool
             using (var log = new AKPreviewForm_Log(() => { }))
             {
                 log.Show();
-                var autoScroll = (CheckBox)log.Controls.Find("checkBox_autoScroll", true)[0];
+                var autoScroll = Forms.Find<CheckBox>(log, "checkBox_autoScroll");
                 autoScroll.Checked = false;
                 log.Add("first");
                 log.Add("second");
                 autoScroll.Checked = true;
-                var list = (ListView)log.Controls.Find("listView1", true)[0];
+                var list = Forms.Find<ListView>(log, "listView1");
                 Assert.Equal(2, list.VirtualListSize);
             }
         }

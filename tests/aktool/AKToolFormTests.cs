@@ -88,7 +88,7 @@ namespace Tests.aktool
                 Assert.Equal(new[] { "1", "3", "5", "7" }, dialog.screenNumComboBox.Items.Cast<string>());
                 dialog.documentFolderPathTextBox.Text = root;
                 dialog.Show();
-                var ok = (Button)dialog.Controls.Find("okButton", false)[0];
+                var ok = Forms.Find<Button>(dialog, "okButton");
                 foreach (string name in new[] { "p", "x/y" })
                 {
                     dialog.documentNameTextBox.Text = name;
@@ -103,11 +103,6 @@ namespace Tests.aktool
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
             Assert.Equal("kept", File.ReadAllText(Path.Combine(root, "p", "p.akproj")));
-        }
-
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
         }
 
         [Fact]
@@ -125,20 +120,20 @@ namespace Tests.aktool
                 // As two images dropped on the grid add them.
                 doc.PushBackShortcut(first);
                 doc.PushBackShortcut(second);
-                var grid = Find<PropertyGrid>(form, "propertyGrid");
+                var grid = Forms.Find<PropertyGrid>(form, "propertyGrid");
                 Assert.Equal("ShortcutIcon1", grid.SelectedGridItem.Label);
                 Assert.Equal(0, doc.Shortcut.CurrentIndex);
-                Assert.False(Find<Button>(form, "upShortcutButton").Enabled);
+                Assert.False(Forms.Find<Button>(form, "upShortcutButton").Enabled);
 
-                Find<Button>(form, "downShortcutButton").PerformClick();
+                Forms.Find<Button>(form, "downShortcutButton").PerformClick();
                 Assert.Equal(second, doc.Shortcut.GetShortcutIconImage(0).GetFullPath());
-                Find<Button>(form, "deleteShortcutButton").PerformClick();
+                Forms.Find<Button>(form, "deleteShortcutButton").PerformClick();
                 Assert.Equal(first, doc.Shortcut.GetShortcutIconImage(0).GetFullPath());
-                Assert.False(Find<Button>(form, "downShortcutButton").Enabled);
-                Find<Button>(form, "deleteShortcutButton").PerformClick();
+                Assert.False(Forms.Find<Button>(form, "downShortcutButton").Enabled);
+                Forms.Find<Button>(form, "deleteShortcutButton").PerformClick();
                 Assert.Equal(0, doc.Shortcut.ShortcutIconImagesCount);
-                Assert.False(Find<Button>(form, "deleteShortcutButton").Enabled);
-                Assert.False(Find<Button>(form, "upShortcutButton").Enabled);
+                Assert.False(Forms.Find<Button>(form, "deleteShortcutButton").Enabled);
+                Assert.False(Forms.Find<Button>(form, "upShortcutButton").Enabled);
             }
         }
 
@@ -179,7 +174,7 @@ namespace Tests.aktool
                 form.Show();
                 AKToolDocument doc = NewProject(Path.Combine(Path.GetTempPath(), "akform-edit"));
                 doc.SelectItem(doc.MetaData, true);
-                var grid = Find<PropertyGrid>(form, "propertyGrid");
+                var grid = Forms.Find<PropertyGrid>(form, "propertyGrid");
                 foreach (string id in new[] { "T1", "T2" })
                 {
                     TypeIntoRow(grid, "ContentId", id);

@@ -10,11 +10,6 @@ namespace Tests.lws2a3t
 {
     public class Lws2a3tTests
     {
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void OptionsFollowTheFormAndTheVersionGatesTheStateSwitches()
         {
@@ -24,20 +19,20 @@ namespace Tests.lws2a3t
                 Assert.Equal("  --version 3 --zclip 0.5 128 --blendover --texmaxdim 8192 --compresstextures --texlinear --texpers --interpolate 0 ", options[0]);
                 Assert.Equal("", options[1]);
 
-                Find<NumericUpDown>(form, "version").Value = 5;
-                Find<CheckBox>(form, "a3t_clear_z_buffer").Checked = false;
-                Find<CheckBox>(form, "a3t_state_completion").Checked = true;
-                Find<CheckBox>(form, "geometry_stitch").Checked = false;
-                Find<NumericUpDown>(form, "animation_interpolation").Value = 25;
+                Forms.Find<NumericUpDown>(form, "version").Value = 5;
+                Forms.Find<CheckBox>(form, "a3t_clear_z_buffer").Checked = false;
+                Forms.Find<CheckBox>(form, "a3t_state_completion").Checked = true;
+                Forms.Find<CheckBox>(form, "geometry_stitch").Checked = false;
+                Forms.Find<NumericUpDown>(form, "animation_interpolation").Value = 25;
                 options = form.getOptions();
                 Assert.Contains(" --version 5 ", options[0]);
                 Assert.Contains(" --nostitch ", options[0]);
                 Assert.Contains(" --interpolate 0.25 ", options[0]);
                 Assert.Equal(" --nozclear --statecompletion", options[1]);
-                Assert.True(Find<CheckBox>(form, "a3t_state_completion").Enabled);
+                Assert.True(Forms.Find<CheckBox>(form, "a3t_state_completion").Enabled);
 
-                Find<NumericUpDown>(form, "version").Value = 4;
-                Assert.False(Find<CheckBox>(form, "a3t_state_completion").Enabled);
+                Forms.Find<NumericUpDown>(form, "version").Value = 4;
+                Assert.False(Forms.Find<CheckBox>(form, "a3t_state_completion").Enabled);
                 Assert.Equal("", form.getOptions()[1]);
             }
         }
@@ -58,7 +53,7 @@ namespace Tests.lws2a3t
                 }
                 var thread = new Thread(converter.convert);
                 thread.Start();
-                TextBox text = Find<TextBox>(form, "textBox1");
+                TextBox text = Forms.Find<TextBox>(form, "textBox1");
                 var watch = Stopwatch.StartNew();
                 int results = 0;
                 while (watch.ElapsedMilliseconds < 30000 && results < files.Length)
